@@ -1,0 +1,93 @@
+using UnityEngine;
+
+public class Wars_DataExporter : MonoBehaviour
+{
+	Wars_ResourcePath path;
+	Wars_MissionData missionData;
+	void Start()
+	{
+		Debug.Log("Loading Data...");
+		path = GameObject.FindWithTag("DataPath").GetComponent<Wars_ResourcePath>();
+		missionData = Resources.Load<Wars_MissionData>("Logics/MissionData");
+
+		if(exportDataPath)
+		{
+			Debug.Log("DataPath : Start Serializing...");
+			Wars_XMLDataContainer xmlData;
+			xmlData = new Wars_XMLDataContainer ();
+			xmlData.FillResourcePath (path);
+			xmlData.Save("resourcePath.xml");
+			Debug.Log("DataPath : Serialization Complete");
+		}
+		if(exportObjectData)
+		{
+			Debug.Log("ObjectData : Start Serializing...");
+			Wars_XMLDataContainer xmlData;
+			xmlData = new Wars_XMLDataContainer ();
+			xmlData.FillObjectData (path);
+			xmlData.Save("objectData.xml");
+			Debug.Log("ObjectData : Serialization Complete");
+		}
+		if(exportGunData){
+			Debug.Log("GunData: Start Serializing...");
+			Wars_XMLDataContainer xmlData;
+			xmlData = new Wars_XMLDataContainer ();
+			xmlData.FillGunData (path);
+			xmlData.Save("gunData.xml");
+			Debug.Log("GunData: Serialization Complete");
+		}
+		if(exportMissionData){
+			Debug.Log("MissionData: Start Serializing...");
+			Wars_XMLDataContainer xmlData;
+			xmlData = new Wars_XMLDataContainer ();
+			xmlData.FillMissionData (missionData);
+			xmlData.Save("missionData.xml");
+			Debug.Log("MissionData: Serialization Complete");
+		}
+		if(testForLoading){
+			if(exportDataPath){
+				Wars_XMLDataContainer loaded;
+				loaded = Wars_XMLDataContainer.Load("resourcePath.xml");
+				Wars_ResourcePath t1 = loaded.GetResourcePath();
+				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
+				loaded2.FillResourcePath(t1);
+				loaded2.Save("resourcePath2.xml");
+				Debug.Log("Test for resourcePath Complete");
+			}
+			if(exportObjectData){
+				Wars_XMLDataContainer loaded;
+				loaded = Wars_XMLDataContainer.Load("objectData.xml");
+				Wars_ObjectData[] t2 = loaded.GetObjectData();
+				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
+				loaded2.FillObjectData(t2);
+				loaded2.Save("objectData2.xml");
+				Debug.Log("Test for objectData Complete");
+			}
+			if(exportGunData){
+				Wars_XMLDataContainer loaded;
+				loaded = Wars_XMLDataContainer.Load("gunData.xml");
+				Wars_GlobalGunData[] t3 = loaded.GetGunData();
+				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
+				loaded2.FillGunData(t3);
+				loaded2.Save("gunData2.xml");
+				Debug.Log("Test for gunData Complete");
+			}
+			if(exportMissionData){
+				Wars_XMLDataContainer loaded;
+				loaded = Wars_XMLDataContainer.Load("missionData.xml");
+				Wars_MissionData t4 = loaded.GetMissionData();
+				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
+				loaded2.FillMissionData(t4);
+				loaded2.Save("missionData2.xml");
+				Debug.Log("Test for missionData Complete");
+			}
+		}
+	}
+
+	public bool exportDataPath = true;
+	public bool exportObjectData = true;
+	public bool exportGunData = true;
+	public bool exportMissionData = true;
+
+	public bool testForLoading = true;
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class Wars_HitParticles : MonoBehaviour {
+    [HideInInspector]
+    public string particlesName;
+    public float activeDistance;
+    public ParticleSystem[] wParticles;
+    public int[] burstCount;
+    public float minEmit;
+    public float maxDis;
+    public float minDis;
+
+    public Wars_HitParticles() {
+    }
+
+    public void EmitParticlesWithPos(Vector3 pos) {
+        if(this.maxDis - this.minDis == 0f) {
+            return;
+        }
+        float num = Vector3.Distance(pos, Camera.main.transform.position);
+        if(num > activeDistance) {
+            return;
+        }
+        this.transform.position = pos;
+        float d = 1f - (Mathf.Clamp(num, minDis, maxDis) - minDis) / (maxDis - minDis);
+        for(int i = 0; i < wParticles.Length; i++) {
+            wParticles[i].Emit(Mathf.FloorToInt(Mathf.Clamp((float)((float)burstCount[i] * d), (float)((float)burstCount[i] * minEmit), (float)burstCount[i])));
+        }
+    }
+
+    public void EmitParticlesWithPos(Vector3 pos, Vector3 normal) {
+        if(this.maxDis - this.minDis == 0f) {
+            return;
+        }
+        float num = Vector3.Distance(pos, Camera.main.transform.position);
+        if(num > activeDistance) {
+            return;
+        }
+        this.transform.position = pos;
+        this.transform.forward = normal;
+        float d = 1f - (Mathf.Clamp(num, minDis, maxDis) - minDis) / (maxDis - minDis);
+        for(int i = 0; i < wParticles.Length; i++) {
+            wParticles[i].Emit(Mathf.FloorToInt(Mathf.Clamp((float)((float)burstCount[i] * d), (float)((float)burstCount[i] * minEmit), (float)burstCount[i])));
+        }
+    }
+
+    void OnValidate() {
+        if(this.minEmit < 0f) {
+            this.minEmit = 0f;
+        }
+        if(this.minEmit > 1f) {
+            this.minEmit = 1f;
+        }
+        this.particlesName = this.gameObject.name;
+    }
+}

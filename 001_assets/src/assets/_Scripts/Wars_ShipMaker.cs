@@ -1,0 +1,5 @@
+using UnityEngine;
+public class Wars_ShipMaker : MonoBehaviour
+{
+    public GUIText[] markers;
+}
