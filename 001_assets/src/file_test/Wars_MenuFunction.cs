@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System;
-using Photon;
 
 public partial class Wars_MenuFunction : Wars_SceneElements
 {
-	public ITEMSLOT[] shipList;
 	private void ModShowUpgradeBoard(int showSlot)
 	{
 		upBoard.upgradeBoard.SetActive(true);
@@ -350,7 +348,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 	}
 	private void ReturnModPanelData(bool update)
 	{
-		if (modPanel.displaying == ShipModificationPanel.DISPLAYSET.Off)
+		if (modPanel.displaying == ShipModificationPanel.DISPLAYSET.Nothing)
 		{
 			if (blackScreen.gameObject.activeSelf)
 			{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
-using NormalResource;
 
 public partial class Wars_MenuFunction : Wars_SceneElements {
 

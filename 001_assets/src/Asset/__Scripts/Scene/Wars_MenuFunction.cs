@@ -5,8 +5,6 @@ using System;
 using System.Linq;
 
 using ExitGames.Client.Photon;
-using ExitGames.Client.Photon.Chat;
-using ExitGames.Client.Photon.LoadBalancing;
 
 //Wars_MenuFunction
 

@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using System.Linq;
 using System;
 
-using JalnevelGames.Photon;
-using JalnevelGames;
 
 public partial class Wars_MenuFunction : Wars_SceneElements
 {

@@ -1,0 +1,84 @@
+// The scenes, built as Unity's loader would build them from the scene files (which are not written): the
+// objects, their tags, the array lengths each controller's code indexes, and the buttons placed apart on the
+// screen so that each can be hit. Every other field is filled by the Unity stand-in's rule.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static int cell;
+
+	public static void Register()
+	{
+		StandIn.Scenes["Logo"] = Logo;
+		StandIn.FillTypes.Add(typeof(Wars_MenuButtons));
+	}
+
+	public static IEnumerable<T> All<T>() where T : Component
+	{
+		foreach (GameObject g in StandIn.Objects)
+		{
+			T c = g.GetComponent<T>();
+			if (c != null) yield return c;
+		}
+	}
+
+	static void Lengths<T>(params object[] fieldAndLength)
+	{
+		for (int i = 0; i < fieldAndLength.Length; i += 2)
+			StandIn.ArrayLengths[typeof(T).Name + "." + fieldAndLength[i]] = (int)fieldAndLength[i + 1];
+	}
+
+	static T Controller<T>(string name) where T : Wars_SceneElements
+	{
+		cell = 0;
+		Host.Boards.Clear();
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		T controller = new GameObject(name).AddComponent<T>();
+		Host.Controller = controller;
+		Host.Boards.Add(controller);
+		return controller;
+	}
+
+	// Each button gets a cell of its own on a 24 x 16 pixel grid.
+	static void Place(Wars_MenuButtons button)
+	{
+		button.transform.position = Vector3.zero;
+		button.guiTexture.pixelInset = new Rect(cell % 80 * 24, cell / 80 * 16, 20, 12);
+		cell++;
+	}
+	static void PlaceButtons(Wars_SceneElements board)
+	{
+		foreach (Wars_MenuButtons b in board.messBoxBut) Place(b);
+		foreach (Wars_MenuButtons b in board.clickButton) Place(b);
+		foreach (Wars_MenuButtons b in board.buttonList) Place(b);
+	}
+
+	static void Network()
+	{
+		if (GameObject.Find("PhotonGlobal") == null) new GameObject("PhotonGlobal").AddComponent<PhotonGlobal>();
+	}
+
+	static void Logo()
+	{
+		Network();
+		Wars_LogoScene logo = Controller<Wars_LogoScene>("Logo");
+		Lengths<Wars_LogoScene>("nonLanguageBG", 2, "textUse", 2, "messBoxBut", 2);
+		logo.goldCheck = new[] { "gold_01", "gold_02", "gold_03" };
+		logo.lagest = 0;
+		logo.iabW = new GameObject("iabWrapper");
+		logo.iabW.AddComponent<iabWrapper>();
+		logo.iabW.SetActive(false);
+		logo.adMobM = new GameObject("AdMobManager");
+		logo.adMobM.AddComponent<AdMobManager>();
+		logo.adMobM.SetActive(false);
+		StandIn.Fill();
+		PlaceButtons(logo);
+		foreach (GUITexture t in logo.nonLanguageBG) t.color = new Color(0.5f, 0.5f, 0.5f, 0);
+		foreach (GUIText t in logo.textUse) t.color = new Color(1, 1, 1, 0);
+		logo.messBoxBg.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,230 @@
+// Stand-in for Unity's built-in components and assets (GUIText, GUITexture, Camera, audio, Rigidbody, Collider,
+// renderers, particles, legacy networking, Texture, Material), part of the headless Unity stand-in. Nothing is
+// drawn or played; positions, colours and texts are kept so that the game's code and the host can read them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class ScriptableObject : Object { }
+	public class Texture : Object { }
+	public class AudioClip : Object { }
+	public class Material : Object
+	{
+		public void SetColor(string propertyName, Color color) { }
+		public void SetFloat(string propertyName, float value) { }
+	}
+
+	// GUIText and GUITexture sit at their transform's position in viewport space (0..1), offset in pixels.
+	public class GUIElement : Behaviour
+	{
+		public Rect GetScreenRect()
+		{
+			Vector3 p = transform.position;
+			GUITexture t = this as GUITexture;
+			Rect inset = t != null ? t.pixelInset : new Rect(((GUIText)this).pixelOffset.x, ((GUIText)this).pixelOffset.y, 0, 0);
+			return new Rect(p.x * Screen.width + inset.x, p.y * Screen.height + inset.y, inset.width, inset.height);
+		}
+	}
+	public class GUIText : GUIElement
+	{
+		public string text = string.Empty;
+		public Color color = Color.white;
+		public int fontSize;
+		public Vector2 pixelOffset;
+	}
+	public class GUITexture : GUIElement
+	{
+		public Texture texture;
+		public Color color = Color.gray;
+		public Rect pixelInset;
+	}
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60;
+		public float[] layerCullDistances = new float[32];
+		public bool layerCullSpherical;
+		public static Camera main
+		{
+			get
+			{
+				GameObject g = GameObject.FindWithTag("MainCamera");
+				return g == null ? null : g.GetComponent<Camera>();
+			}
+		}
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 l = transform.InverseTransformPoint(position);
+			float f = Screen.height / 2f / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
+			if (Math.Abs(l.z) < 1e-4f) l.z = 1e-4f;
+			return new Vector3(Screen.width / 2f + l.x / l.z * f, Screen.height / 2f + l.y / l.z * f, l.z);
+		}
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = clip != null; }
+	}
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1;
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material sharedMaterial;
+	}
+	public class MeshRenderer : Renderer { }
+	public class TrailRenderer : Renderer { }
+
+	public class ParticleSystem : Component
+	{
+		public float emissionRate = 10, gravityModifier, startLifetime = 5, startRotation, startSpeed = 5;
+		public bool enableEmission = true;
+		public Color startColor = Color.white;
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Play(bool withChildren) { isPlaying = true; }
+		public void Emit(int count) { }
+		public void Clear() { }
+	}
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+	}
+
+	public struct NetworkPlayer { }
+	public class NetworkView : Behaviour
+	{
+		public bool SetScope(NetworkPlayer player, bool relevancy) { return relevancy; }
+	}
+	public static class Network
+	{
+		public static NetworkPlayer[] connections { get { return new NetworkPlayer[0]; } }
+	}
+
+	// A collider is a sphere round its object (radius set by the data or the host): enough for shells to hit hulls.
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public float radius = 1;
+	}
+
+	public class Rigidbody : Component
+	{
+		public float mass = 1, drag, angularDrag = 0.05f;
+		public bool useGravity = true, detectCollisions = true;
+		public Vector3 velocity, angularVelocity;
+		public RigidbodyConstraints constraints;
+		Vector3 force, torque;
+
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+		public void MovePosition(Vector3 target) { transform.position = target; }
+		public void AddForce(Vector3 f, ForceMode mode)
+		{
+			switch (mode)
+			{
+				case ForceMode.Force: force += f; break;
+				case ForceMode.Acceleration: force += f * mass; break;
+				case ForceMode.Impulse: velocity += f / mass; break;
+				default: velocity += f; break;
+			}
+		}
+		public void AddForceAtPosition(Vector3 f, Vector3 at) { AddForceAtPosition(f, at, ForceMode.Force); }
+		public void AddForceAtPosition(Vector3 f, Vector3 at, ForceMode mode)
+		{
+			AddForce(f, mode);
+			torque += Vector3.Cross(at - position, mode == ForceMode.Force ? f : f * mass / Time.fixedDeltaTime);
+		}
+
+		internal void Step(float dt)
+		{
+			if (constraints == RigidbodyConstraints.FreezeAll) { force = torque = Vector3.zero; return; }
+			if (useGravity) force += Physics.gravity * mass;
+			velocity = (velocity + force / mass * dt) * Math.Max(0, 1 - drag * dt);
+			if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) velocity.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) velocity.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) velocity.z = 0;
+			// a plain inertia: the mass spread over a sphere of the collider's radius
+			Collider c = GetComponent<Collider>();
+			float r = c == null ? 1 : c.radius;
+			angularVelocity = (angularVelocity + torque / (0.4f * mass * r * r) * dt) * Math.Max(0, 1 - angularDrag * dt);
+			if ((constraints & RigidbodyConstraints.FreezeRotationX) != 0) angularVelocity.x = 0;
+			if ((constraints & RigidbodyConstraints.FreezeRotationY) != 0) angularVelocity.y = 0;
+			if ((constraints & RigidbodyConstraints.FreezeRotationZ) != 0) angularVelocity.z = 0;
+			transform.position = position + velocity * dt;
+			if (angularVelocity.magnitude > 1e-6f)
+				transform.rotation = Quaternion.Euler(angularVelocity * dt * Mathf.Rad2Deg) * rotation;
+			force = torque = Vector3.zero;
+		}
+	}
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+
+		static IEnumerable<Collider> Colliders(int layerMask)
+		{
+			foreach (GameObject g in Engine.objects.ToArray())
+			{
+				if (g.destroyed || !g.activeInHierarchy || (layerMask & (1 << g.layer)) == 0) continue;
+				Collider c = g.GetComponent<Collider>();
+				if (c != null && c.enabled) yield return c;
+			}
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			float best = distance;
+			foreach (Collider c in Colliders(layerMask))
+			{
+				if (c.isTrigger) continue;
+				Vector3 o = ray.origin - c.transform.position;
+				float b = Vector3.Dot(o, ray.direction), q = Vector3.Dot(o, o) - c.radius * c.radius;
+				float disc = b * b - q;
+				if (disc < 0) continue;
+				float t = -b - Mathf.Sqrt(disc);
+				if (t < 0) t = 0;
+				if (t <= best && (q <= 0 || -b >= 0))
+				{
+					best = t;
+					hitInfo.collider = c;
+					hitInfo.point = ray.origin + ray.direction * t;
+				}
+			}
+			return hitInfo.collider != null;
+		}
+
+		// Moves the bodies one fixed step, then tells the scripts of a body which triggers it is inside.
+		internal static void Step()
+		{
+			List<Rigidbody> bodies = new List<Rigidbody>();
+			foreach (GameObject g in Engine.objects.ToArray())
+			{
+				if (g.destroyed || !g.activeInHierarchy) continue;
+				Rigidbody r = g.GetComponent<Rigidbody>();
+				if (r != null) { r.Step(Time.fixedDeltaTime); bodies.Add(r); }
+			}
+			foreach (Rigidbody r in bodies)
+			{
+				if (r.destroyed || !r.detectCollisions) continue;
+				foreach (Collider c in Colliders(-1))
+				{
+					if (!c.isTrigger || c.gameObject == r.gameObject) continue;
+					if (Vector3.Distance(c.transform.position, r.position) > c.radius) continue;
+					foreach (Component m in r.gameObject.components.ToArray())
+						if (m is MonoBehaviour && ((MonoBehaviour)m).enabled) Engine.Send(m, "OnTriggerStay", c);
+				}
+			}
+		}
+	}
+}
