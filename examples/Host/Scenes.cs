@@ -12,6 +12,8 @@ public static partial class Scenes
 	public static void Register()
 	{
 		StandIn.Scenes["Logo"] = Logo;
+		StandIn.Scenes["TestScript"] = TestScript;
+		StandIn.Scenes["CarrierPlane"] = CarrierPlane;
 		StandIn.FillTypes.Add(typeof(Wars_MenuButtons));
 	}
 

@@ -52,7 +52,7 @@ public class Wars_TestScript : MonoBehaviour
 		requestStream.Close();
 
 
-		WebResponse webResponse = webRequest.GetResponse();
+		WebResponse webResponse = null;
 
 		yield return webResponse;
 
@@ -60,6 +60,7 @@ public class Wars_TestScript : MonoBehaviour
 
         try
         {
+			webResponse = webRequest.GetResponse();
 			Debug.Log("Part 4-2");
 
 	        StreamReader streamReader = new StreamReader(webResponse.GetResponseStream());
