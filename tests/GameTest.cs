@@ -27,5 +27,16 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefs);
 	}
 
-	protected bool Printed(string line) { return output.Contains(line); }
+	protected static string Sentence(int n) { return GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>().sentence[n]; }
+	protected bool Box(int sentence) { return output.Exists(l => l.StartsWith("[box] " + Sentence(sentence).Replace("\\n", " "))); }
+	protected int Ops(byte code) { return ServerStandIn.GameServer.Received.FindAll(op => op.Code == code).Count; }
+
+	// From the first run's logo to the title scene, its fade done.
+	protected void ToTitle()
+	{
+		StandIn.Start("Logo");
+		Host.Wait(20);
+		Host.Box(1);
+		Host.Wait(1);
+	}
 }

@@ -25,6 +25,7 @@ public static class Host
 		shown.Clear();
 		Scenes.Register();
 		StandIn.SceneLoaded += name => Print("[scene] " + name);
+		StandIn.UrlOpened += url => Print("[url] " + url);
 		GameServer.OperationReceived += op => Print("[" + op + "]");
 	}
 
@@ -57,6 +58,7 @@ public static class Host
 		Step();
 	}
 	public static void Click(int button) { Press(Controller.clickButton[button]); }
+	public static void Click(string board, int button) { Press(Boards.Find(b => b.name == board).clickButton[button]); }
 	public static void Box(int button)
 	{
 		foreach (Wars_SceneElements board in Boards)
@@ -104,7 +106,10 @@ public static class Host
 		switch (w[0])
 		{
 			case "wait": Wait(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-			case "click": Click(int.Parse(w[1])); break;
+			case "click":
+				if (w.Length > 2) Click(w[1], int.Parse(w[2]));
+				else Click(int.Parse(w[1]));
+				break;
 			case "box": Box(int.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "type": Type(line.Trim().Substring(5)); break;

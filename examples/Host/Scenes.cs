@@ -12,6 +12,8 @@ public static partial class Scenes
 	public static void Register()
 	{
 		StandIn.Scenes["Logo"] = Logo;
+		StandIn.Scenes["TitleWars"] = Title;
+		StandIn.Scenes["Menu"] = Menu;
 		StandIn.Scenes["TestScript"] = TestScript;
 		StandIn.Scenes["CarrierPlane"] = CarrierPlane;
 		StandIn.FillTypes.Add(typeof(Wars_MenuButtons));
@@ -52,11 +54,22 @@ public static partial class Scenes
 		button.guiTexture.pixelInset = new Rect(cell % 80 * 24, cell / 80 * 16, 20, 12);
 		cell++;
 	}
+	// Places a board's buttons and closes its message box, as the scene holds it.
 	static void PlaceButtons(Wars_SceneElements board)
 	{
+		if (board.messBoxBg != null) board.messBoxBg.gameObject.SetActive(false);
 		foreach (Wars_MenuButtons b in board.messBoxBut) Place(b);
 		foreach (Wars_MenuButtons b in board.clickButton) Place(b);
 		foreach (Wars_MenuButtons b in board.buttonList) Place(b);
+	}
+
+	// The settings board that the title and the menu open.
+	static Wars_Settings SettingBoard()
+	{
+		Wars_Settings settings = new GameObject("SettingBoard").AddComponent<Wars_Settings>();
+		Lengths<Wars_Settings>("textUse", 10, "clickButton", 14);
+		Host.Boards.Add(settings);
+		return settings;
 	}
 
 	static void Network()
@@ -81,6 +94,5 @@ public static partial class Scenes
 		PlaceButtons(logo);
 		foreach (GUITexture t in logo.nonLanguageBG) t.color = new Color(0.5f, 0.5f, 0.5f, 0);
 		foreach (GUIText t in logo.textUse) t.color = new Color(1, 1, 1, 0);
-		logo.messBoxBg.gameObject.SetActive(false);
 	}
 }

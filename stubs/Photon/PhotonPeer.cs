@@ -78,16 +78,15 @@ namespace ExitGames.Client.Photon
 		{
 			lock (incoming) return connected;
 		}
+		// Dispatches what was queued before the call; what the listener causes meanwhile waits for the next call.
 		public void Service()
 		{
-			while (true)
+			int count;
+			lock (incoming) count = incoming.Count;
+			for (; count > 0; count--)
 			{
 				object next;
-				lock (incoming)
-				{
-					if (incoming.Count == 0) return;
-					next = incoming.Dequeue();
-				}
+				lock (incoming) next = incoming.Dequeue();
 				if (next is StatusCode)
 				{
 					StatusCode status = (StatusCode)next;

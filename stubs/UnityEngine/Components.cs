@@ -204,7 +204,8 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		// Moves the bodies one fixed step, then tells the scripts of a body which triggers it is inside.
+		// Moves the bodies one fixed step; then, where a body's collider overlaps another and either is a trigger,
+		// tells the scripts of both (OnTriggerStay), as Unity does.
 		internal static void Step()
 		{
 			List<Rigidbody> bodies = new List<Rigidbody>();
@@ -216,15 +217,21 @@ namespace UnityEngine
 			}
 			foreach (Rigidbody r in bodies)
 			{
-				if (r.destroyed || !r.detectCollisions) continue;
+				Collider own = r.GetComponent<Collider>();
+				if (r.destroyed || !r.detectCollisions || own == null || !own.enabled) continue;
 				foreach (Collider c in Colliders(-1))
 				{
-					if (!c.isTrigger || c.gameObject == r.gameObject) continue;
-					if (Vector3.Distance(c.transform.position, r.position) > c.radius) continue;
-					foreach (Component m in r.gameObject.components.ToArray())
-						if (m is MonoBehaviour && ((MonoBehaviour)m).enabled) Engine.Send(m, "OnTriggerStay", c);
+					if (!(c.isTrigger || own.isTrigger) || c.transform.root == r.transform.root) continue;
+					if (Vector3.Distance(c.transform.position, r.position) > c.radius + own.radius) continue;
+					Tell(r.gameObject, c);
+					Tell(c.gameObject, own);
 				}
 			}
+		}
+		static void Tell(GameObject g, Collider other)
+		{
+			foreach (Component m in g.components.ToArray())
+				if (m is MonoBehaviour && ((MonoBehaviour)m).enabled) Engine.Send(m, "OnTriggerStay", other);
 		}
 	}
 }

@@ -165,6 +165,8 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set
 			{
+				// as in Unity, a transform cannot become its own parent or its child's child
+				for (Transform t = value; t != null; t = t.parentTransform) if (t == this) return;
 				Vector3 p = position;
 				Quaternion r = rotation;
 				if (parentTransform != null) parentTransform.children.Remove(this);

@@ -504,7 +504,7 @@ public class Wars_LanguageData : MonoBehaviour
 			
 			return true;
 		}
-		catch(UnityException e)
+		catch(Exception e)
 		{
 			Debug.Log(e);
 			return false;

@@ -1,0 +1,24 @@
+// The title scene, TitleWars: Wars_LoginScene with its log-in and register panels, camera fly-by and settings board.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Title()
+	{
+		Wars_LoginScene title = Controller<Wars_LoginScene>("TitleWars");
+		Lengths<Wars_LoginScene>("textUse", 28, "clickButton", 18, "messBoxBut", 2, "camSet", 2);
+		Lengths<Wars_LoginScene.CameraRotationSet>("pos", 1);
+		title.settingBoard = SettingBoard();
+		title.settingBoard.loginScene = title;
+		StandIn.Fill();
+		PlaceButtons(title);
+		PlaceButtons(title.settingBoard);
+		foreach (Wars_LoginScene.CameraRotationSet set in title.camSet) set.timeUse = new Vector2(8, 12);
+		// the panels stand mid-screen, their text fields clear of the buttons
+		title.login.transform.position = title.regist.transform.position = new Vector3(0.5f, 0.5f, 0);
+		title.login.SetActive(false);
+		title.regist.SetActive(false);
+		title.inviterText.SetActive(false);
+		title.superBoard.SetActive(false);
+	}
+}
