@@ -1,9 +1,16 @@
 // The menu scene, Menu: Wars_MenuFunction (tagged SceneStatus) with its boards (settings, chat, fleet, tech tree),
 // the resource paths (DataPath) and the docks. Slots of the menu's lists are its click buttons, as in the scene.
+// What one group of the menu's jobs needs of the scene stands in its own file, in the part named for it, called
+// once before the scene's fields are filled (filled false) and once after.
 using UnityEngine;
 
 public static partial class Scenes
 {
+	static partial void MenuDocks(Wars_MenuFunction menu, bool filled);
+	static partial void MenuShipyard(Wars_MenuFunction menu, bool filled);
+	static partial void MenuShopAndBattle(Wars_MenuFunction menu, bool filled);
+	static partial void MenuSocial(Wars_MenuFunction menu, bool filled);
+
 	static void Menu()
 	{
 		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
@@ -20,11 +27,35 @@ public static partial class Scenes
 		Lengths<Wars_MenuFunction.RESEARCH>("dragShip", 5, "nationFlags", 10);
 		menu.settingBoard = SettingBoard();
 		menu.settingBoard.menuScene = menu;
+		menu.chatBoard = new GameObject("ChatRoom").AddComponent<Wars_ChatRoom>();
+		Lengths<Wars_ChatRoom>("textUse", 17, "clickButton", 9, "messBoxBut", 2);
+		menu.chatBoard.settingBoard = menu.settingBoard;
+		menu.chatBoard.buttonText = new[] { 0, 1, 2, 3 };
+		menu.chatBoard.buttonChannel = new[] { 0, 1, 2, 3 };
+		menu.chatBoard.buttonNumber = new[] { 0, 1, 2, 3 };
+		menu.chatBoard.buttonLan = new[] { 363, 364, 365, 534 };
+		Host.Boards.Add(menu.chatBoard);
+		menu.fleetBoard = new GameObject("FleetBoard").AddComponent<Wars_FleetBoard>();
+		Lengths<Wars_FleetBoard>("textUse", 128, "clickButton", 62, "messBoxBut", 2, "fleetMemberSet", 10, "selectWindowMemberSet", 6,
+			"selectWindowButtonSet", 6, "harbourPoints", 4, "shipMemberIcon", 5);
+		menu.fleetBoard.settingBoard = menu.settingBoard;
+		menu.fleetBoard.menuFunction = menu;
+		menu.fleetBoard.missionData = Resources.Load<Wars_MissionData>("Logics/MissionData");
+		Host.Boards.Add(menu.fleetBoard);
 		menu.techTree = new GameObject("TechTree");
 		menu.techTree.AddComponent<Wars_TechTree>();
+		MenuDocks(menu, false);
+		MenuShipyard(menu, false);
+		MenuShopAndBattle(menu, false);
+		MenuSocial(menu, false);
 		StandIn.Fill();
 		PlaceButtons(menu);
 		PlaceButtons(menu.settingBoard);
+		PlaceButtons(menu.chatBoard);
+		PlaceButtons(menu.fleetBoard);
+		// the text fields' places are GUITextures of the scene
+		Textures(menu.chatBoard.chatTextFieldObj, menu.chatBoard.chatContentFieldObj,
+			menu.fleetBoard.newFleetNameFieldObj, menu.fleetBoard.newFleetTagFieldObj, menu.fleetBoard.exsistingFleetIDFieldObj);
 		menu.techTree.SetActive(false);
 		// the list slots are the menu's click buttons
 		Slots(menu, menu.slot, 0);
@@ -34,6 +65,15 @@ public static partial class Scenes
 		Slots(menu, menu.mission.shipSelectList, 117);
 		Slots(menu, menu.mission.selectShip, 122);
 		Slots(menu, menu.r_researchBoard.dragShip, 156);
+		MenuDocks(menu, true);
+		MenuShipyard(menu, true);
+		MenuShopAndBattle(menu, true);
+		MenuSocial(menu, true);
+	}
+
+	static void Textures(params GameObject[] objects)
+	{
+		foreach (GameObject g in objects) g.AddComponent<GUITexture>();
 	}
 
 	static void Slots(Wars_MenuFunction menu, Wars_MenuFunction.ITEMSLOT[] slots, int firstButton)
