@@ -11,7 +11,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
 	protected readonly List<string> output = new List<string>();
-	readonly string prefs = Path.GetTempFileName();
+	protected readonly string prefs = Path.GetTempFileName();
 
 	protected GameTest()
 	{

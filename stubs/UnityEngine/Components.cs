@@ -36,7 +36,7 @@ namespace UnityEngine
 	public class GUITexture : GUIElement
 	{
 		public Texture texture;
-		public Color color = Color.gray;
+		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 	}
 
