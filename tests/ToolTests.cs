@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using SignInStandIn;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,16 @@ public class ToolTests : GameTest
 		try { run(); }
 		finally { Console.SetOut(console); }
 		return log.ToString().TrimEnd('\n').Split('\n');
+	}
+
+	// Runs the tool in a fresh temporary directory, its current directory, where the tools write and read their files.
+	static void InTemp(Action run)
+	{
+		string back = Directory.GetCurrentDirectory();
+		DirectoryInfo dir = Directory.CreateTempSubdirectory();
+		Directory.SetCurrentDirectory(dir.FullName);
+		try { run(); }
+		finally { Directory.SetCurrentDirectory(back); dir.Delete(true); }
 	}
 
 	static float Angle(Transform plane, Transform target)
@@ -72,4 +83,64 @@ public class ToolTests : GameTest
 		Host.Wait(2);
 		Assert.True(plane.transform.forward.y < 0.3f);
 	}
+
+	[Theory]
+	[InlineData("DataExporter", "")]
+	[InlineData("DataExporterFull", "Full")]
+	public void ExporterWritesTheDataAndRoundTripCopies(string scene, string full) => InTemp(() =>
+	{
+		string[] log = Logged(() => { StandIn.Start(scene); Host.Step(); });
+		Assert.Equal(new[] { "Test for resourcePath Complete", "Test for objectData Complete", "Test for gunData Complete",
+			"Test for missionData Complete" }, log[^4..]);
+		foreach (string data in new[] { "resourcePath", "gunData", "missionData" })
+			Assert.Equal(File.ReadAllText(data + full + ".xml"), File.ReadAllText(data + full + "2.xml"));
+		Assert.Contains("<ObjectData name=\"New Mexico-class battleship\" num=\"2\">", File.ReadAllText("objectData" + full + "2.xml"));
+	});
+
+	[Fact]
+	public void FullExporterLoadsTheXmlBackIntoItsComponents() => InTemp(() =>
+	{
+		StandIn.Start("DataExporterFull");
+		Host.Step();
+		Wars_DataExporterFull exporter = GameObject.Find("DataExporterFull").GetComponent<Wars_DataExporterFull>();
+		exporter.loadAtInspector = true;
+		string[] log = Logged(() => StandIn.Validate(exporter));
+		Assert.Equal(new[] { "ObjectData Loaded", "GunData Loaded", "MissionData Loaded" }, log[^3..]);
+		Assert.Equal(GameObject.FindWithTag("DataPath").GetComponent<Wars_ResourcePath>().shipData, exporter.dataPathN.shipData);
+		Assert.Equal("New Mexico-class battleship", exporter.shipDataN[2].objectName);
+		Assert.Equal(Resources.Load<Wars_MissionData>("Logics/MissionData").nationMission[1].missions[0].name,
+			exporter.missionDataN.nationMission[1].missions[0].name);
+	});
+
+	// The editor runs the export and the import when their boxes are ticked in the Inspector (OnValidate).
+	[Fact]
+	public void LanguageTextExportThenImportRoundTrips() => InTemp(() =>
+	{
+		StandIn.Start("LanguageText");
+		Wars_LanguageData lan = GameObject.Find("Dialogue_EN").GetComponent<Wars_LanguageData>();
+		string[][] texts = { lan.sentence, lan.shipName, lan.npcName, lan.npcShip };
+		lan.exportText = true;
+		Assert.Equal("Dialogue_EN export completed", Logged(() => StandIn.Validate(lan))[^1]);
+		Assert.Contains("# 67 : " + lan.sentence[67], File.ReadAllLines("Dialogue_EN.txt"));
+		lan.exportText = false;
+		lan.sentence = lan.shipName = lan.npcName = lan.npcShip = new string[0];
+		lan.importText = true;
+		Assert.Equal("Dialogue_EN import completed", Logged(() => StandIn.Validate(lan))[^1]);
+		Assert.Equal(texts, new[] { lan.sentence, lan.shipName, lan.npcName, lan.npcShip });
+	});
+
+	[Theory]
+	[InlineData(true, "Custom 67", "CUSTOM")]
+	[InlineData(false, "Would you like to play the tutorial first?", "EN")]
+	public void LogoReadsTheCustomLanguageFileOrFallsBackToEnglish(bool file, string prompt, string language) => InTemp(() =>
+	{
+		if (file) File.WriteAllLines("Dialogue_CUSTOM.txt", new[] { "== Sentence ==", "Length : 562" }
+			.Concat(Enumerable.Range(0, 562).Select(i => $"#{i,3} : Custom {i}"))
+			.Concat(new[] { "", "== ShipName ==", "Length : 0", "", "== NpcName ==", "Length : 0", "", "== NpcShip ==", "Length : 0", "" }));
+		PlayerPrefs.SetString("UseLanguage", "CUSTOM");
+		StandIn.Start("Logo");
+		Host.Wait(20);
+		Assert.Contains("[box] " + prompt, output);
+		Assert.Equal("Dialogue_" + language, GameObject.FindWithTag("Dialogue").name);
+	});
 }

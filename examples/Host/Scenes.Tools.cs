@@ -1,5 +1,5 @@
-// The tool scenes: the .NET features test script against the sign-in stand-in, and a carrier plane flown by its AI
-// toward a target.
+// The tool scenes: the .NET features test script against the sign-in stand-in, a carrier plane flown by its AI
+// toward a target, the XML data exporters, and a language object whose text export / import the host starts.
 using SignInStandIn;
 using UnityEngine;
 
@@ -23,5 +23,29 @@ public static partial class Scenes
 		// launched at half its top speed
 		body.velocity = plane.transform.forward * manager.planeData.maxSpeed / 3.6f * 0.5f;
 		plane.AddComponent<Wars_PlaneAI>().SetTarget(target.transform);
+	}
+
+	// The resource paths and the exporter, whose boxes stand ticked as it declares them.
+	static void DataExporter()
+	{
+		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
+		new GameObject("DataExporter").AddComponent<Wars_DataExporter>();
+	}
+
+	// The same with the Full exporter, its boxes ticked, and the objects its load-back fills.
+	static void DataExporterFull()
+	{
+		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
+		Wars_DataExporterFull exporter = new GameObject("DataExporterFull").AddComponent<Wars_DataExporterFull>();
+		exporter.exportDataPath = exporter.exportObjectData = exporter.exportGunData = exporter.exportMissionData = true;
+		exporter.testForLoading = true;
+		exporter.dataPathN = new GameObject("DataPathN").AddComponent<Wars_ResourcePath>();
+		exporter.missionDataN = new GameObject("MissionDataN").AddComponent<Wars_MissionData>();
+	}
+
+	// The English language object, named as the logo names it; the host ticks its exportText / importText boxes.
+	static void LanguageText()
+	{
+		Object.Instantiate(Resources.Load<GameObject>("Logics/Dialogue_EN")).name = "Dialogue_EN";
 	}
 }

@@ -16,6 +16,9 @@ public static partial class Scenes
 		StandIn.Scenes["Menu"] = Menu;
 		StandIn.Scenes["TestScript"] = TestScript;
 		StandIn.Scenes["CarrierPlane"] = CarrierPlane;
+		StandIn.Scenes["DataExporter"] = DataExporter;
+		StandIn.Scenes["DataExporterFull"] = DataExporterFull;
+		StandIn.Scenes["LanguageText"] = LanguageText;
 		StandIn.FillTypes.Add(typeof(Wars_MenuButtons));
 	}
 
