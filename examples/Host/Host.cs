@@ -98,6 +98,22 @@ public static class Host
 		return texts;
 	}
 
+	// The developer ticks a box of a component in the editor's Inspector, which runs its OnValidate.
+	public static void Tick(string type, string field)
+	{
+		Type t = typeof(Wars_SceneElements).Assembly.GetType(type);
+		foreach (GameObject g in StandIn.Objects)
+		{
+			MonoBehaviour m = t == null ? null : g.GetComponent(t) as MonoBehaviour;
+			if (m == null) continue;
+			t.GetField(field).SetValue(m, true);
+			StandIn.Validate(m);
+			Step();
+			return;
+		}
+		Print("no " + type);
+	}
+
 	// One command of the host's plain language; false when the game has quit.
 	public static bool Command(string line)
 	{
@@ -122,6 +138,7 @@ public static class Host
 				GameServer.SendStatus((StatusCode)Enum.Parse(typeof(StatusCode), w[1]));
 				Step();
 				break;
+			case "tick": Tick(w[1], w[2]); break;
 			case "show": Show(); break;
 			case "quit": StandIn.Quit(); break;
 			default: Print("unknown command: " + w[0]); break;

@@ -1,4 +1,5 @@
-// Starts the game from its first scene, Logo, and reads the host's commands from standard input, one a line.
+// Starts the game from its first scene, Logo (or the scene named after the PlayerPrefs file: a tool scene), and
+// reads the host's commands from standard input, one a line.
 using System;
 using UnityEngine;
 
@@ -7,7 +8,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Host.Reset(args.Length > 0 ? args[0] : "PlayerPrefs.txt");
-		StandIn.Start("Logo");
+		StandIn.Start(args.Length > 1 ? args[1] : "Logo");
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
