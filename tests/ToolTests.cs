@@ -130,12 +130,13 @@ public class ToolTests : GameTest
 	});
 
 	[Theory]
-	[InlineData(true, "Custom 67", "CUSTOM")]
-	[InlineData(false, "Would you like to play the tutorial first?", "EN")]
-	public void LogoReadsTheCustomLanguageFileOrFallsBackToEnglish(bool file, string prompt, string language) => InTemp(() =>
+	[InlineData(562, "Custom 67", "CUSTOM")]
+	[InlineData(100, "Would you like to play the tutorial first?", "EN")]
+	[InlineData(0, "Would you like to play the tutorial first?", "EN")]
+	public void LogoReadsTheCustomLanguageFileOrFallsBackToEnglish(int lines, string prompt, string language) => InTemp(() =>
 	{
-		if (file) File.WriteAllLines("Dialogue_CUSTOM.txt", new[] { "== Sentence ==", "Length : 562" }
-			.Concat(Enumerable.Range(0, 562).Select(i => $"#{i,3} : Custom {i}"))
+		if (lines > 0) File.WriteAllLines("Dialogue_CUSTOM.txt", new[] { "== Sentence ==", "Length : 562" }
+			.Concat(Enumerable.Range(0, lines).Select(i => $"#{i,3} : Custom {i}"))
 			.Concat(new[] { "", "== ShipName ==", "Length : 0", "", "== NpcName ==", "Length : 0", "", "== NpcShip ==", "Length : 0", "" }));
 		PlayerPrefs.SetString("UseLanguage", "CUSTOM");
 		StandIn.Start("Logo");
