@@ -235,7 +235,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 	void UpdateAndCheckTime (int serverTime){
 		DateTime epoch = new DateTime(1970,1,1,0,0,0,DateTimeKind.Utc);
 		DateTime tempDate = epoch;
-		tempDate = tempDate.AddSeconds(serverTime - (int)(DateTime.UtcNow - epoch).TotalSeconds);
+		tempDate = tempDate.AddSeconds((int)(DateTime.UtcNow - epoch).TotalSeconds - serverTime);
 
 		dialogue.epochStart = tempDate;
 	}
