@@ -1428,7 +1428,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 			UpdateHarbourDetailWindow(harbourPoints[ID]);
 		}
 
-		dialogue.fleet.harbours[dialogue.fleet.player.pLocation].situation = battleStatus;
+		dialogue.fleet.harbours[ID].situation = battleStatus;
 		if(dialogue.fleet.harbours[ID].fleetID == dialogue.fleet.fID){
 			textUse[90].text = winScore.ToString();
 		}
