@@ -14,8 +14,14 @@ public static partial class Scenes
 	static void Menu()
 	{
 		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
-		Wars_MenuFunction menu = Controller<Wars_MenuFunction>("Menu");
-		menu.gameObject.tag = "SceneStatus";
+		NewScene();
+		GameObject scene = new GameObject("Menu");
+		scene.tag = "SceneStatus";
+		// the boards that the menu's Awake calls into wake first
+		Wars_Settings settingBoard = SettingBoard();
+		Wars_ChatRoom chatBoard = new GameObject("ChatRoom").AddComponent<Wars_ChatRoom>();
+		Wars_FleetBoard fleetBoard = new GameObject("FleetBoard").AddComponent<Wars_FleetBoard>();
+		Wars_MenuFunction menu = Controller<Wars_MenuFunction>(scene);
 		Lengths<Wars_MenuFunction>("textUse", 266, "clickButton", 204, "bgTexture", 13, "nonLanguageBG", 1, "messBoxBut", 2,
 			"EventText", 3, "dockPos", 2, "slotNumber", 20, "bulletTypes", 6, "battleModeText", 3, "patchBoard", 2);
 		Lengths<Wars_MenuFunction.CommunityPanel>("kickButton", 5, "playerList", 6);
@@ -25,9 +31,9 @@ public static partial class Scenes
 		Lengths<Wars_MenuFunction.SHOPPANEL>("elements", 4, "title", 4, "disc", 4, "price", 4);
 		Lengths<Wars_MenuFunction.MISSIONPANEL>("nationTab", 10, "selectShip", 2, "shipSelectList", 5);
 		Lengths<Wars_MenuFunction.RESEARCH>("dragShip", 5, "nationFlags", 10);
-		menu.settingBoard = SettingBoard();
+		menu.settingBoard = settingBoard;
 		menu.settingBoard.menuScene = menu;
-		menu.chatBoard = new GameObject("ChatRoom").AddComponent<Wars_ChatRoom>();
+		menu.chatBoard = chatBoard;
 		Lengths<Wars_ChatRoom>("textUse", 17, "clickButton", 9, "messBoxBut", 2);
 		menu.chatBoard.settingBoard = menu.settingBoard;
 		menu.chatBoard.buttonText = new[] { 0, 1, 2, 3 };
@@ -35,7 +41,7 @@ public static partial class Scenes
 		menu.chatBoard.buttonNumber = new[] { 0, 1, 2, 3 };
 		menu.chatBoard.buttonLan = new[] { 363, 364, 365, 534 };
 		Host.Boards.Add(menu.chatBoard);
-		menu.fleetBoard = new GameObject("FleetBoard").AddComponent<Wars_FleetBoard>();
+		menu.fleetBoard = fleetBoard;
 		Lengths<Wars_FleetBoard>("textUse", 128, "clickButton", 62, "messBoxBut", 2, "fleetMemberSet", 10, "selectWindowMemberSet", 6,
 			"selectWindowButtonSet", 6, "harbourPoints", 4, "shipMemberIcon", 5);
 		menu.fleetBoard.settingBoard = menu.settingBoard;

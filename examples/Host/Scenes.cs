@@ -37,16 +37,25 @@ public static partial class Scenes
 			StandIn.ArrayLengths[typeof(T).Name + "." + fieldAndLength[i]] = (int)fieldAndLength[i + 1];
 	}
 
-	static T Controller<T>(string name) where T : Wars_SceneElements
+	static void NewScene()
 	{
 		cell = 0;
 		Host.Boards.Clear();
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
 		camera.AddComponent<Camera>();
-		T controller = new GameObject(name).AddComponent<T>();
+	}
+	static T Controller<T>(string name) where T : Wars_SceneElements
+	{
+		NewScene();
+		return Controller<T>(new GameObject(name));
+	}
+	// The scene's controller on an object of the scene: boards made before it wake before it.
+	static T Controller<T>(GameObject scene) where T : Wars_SceneElements
+	{
+		T controller = scene.AddComponent<T>();
 		Host.Controller = controller;
-		Host.Boards.Add(controller);
+		Host.Boards.Insert(0, controller);
 		return controller;
 	}
 
@@ -60,7 +69,13 @@ public static partial class Scenes
 	// Places a board's buttons and closes its message box, as the scene holds it.
 	static void PlaceButtons(Wars_SceneElements board)
 	{
-		if (board.messBoxBg != null) board.messBoxBg.gameObject.SetActive(false);
+		if (board.messBoxBg != null)
+		{
+			// the box's text and buttons stand on the box
+			board.messageText.transform.parent = board.messBoxBg.transform;
+			foreach (Wars_MenuButtons b in board.messBoxBut) b.transform.parent = board.messBoxBg.transform;
+			board.messBoxBg.gameObject.SetActive(false);
+		}
 		foreach (Wars_MenuButtons b in board.messBoxBut) Place(b);
 		foreach (Wars_MenuButtons b in board.clickButton) Place(b);
 		foreach (Wars_MenuButtons b in board.buttonList) Place(b);
