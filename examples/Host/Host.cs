@@ -59,6 +59,19 @@ public static class Host
 	}
 	public static void Click(int button) { Press(Controller.clickButton[button]); }
 	public static void Click(string board, int button) { Press(Boards.Find(b => b.name == board).clickButton[button]); }
+	// Presses the mouse on clickButton[from], moves it to clickButton[to] and releases it there.
+	public static void Drag(int from, int to)
+	{
+		StandIn.MouseDown(Centre(Controller.clickButton[from]));
+		Step();
+		StandIn.MouseUp(Centre(Controller.clickButton[to]));
+		Step();
+	}
+	static Vector3 Centre(Wars_MenuButtons button)
+	{
+		Rect r = button.guiTexture.GetScreenRect();
+		return new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0);
+	}
 	public static void Box(int button)
 	{
 		foreach (Wars_SceneElements board in Boards)
@@ -110,6 +123,7 @@ public static class Host
 				if (w.Length > 2) Click(w[1], int.Parse(w[2]));
 				else Click(int.Parse(w[1]));
 				break;
+			case "drag": Drag(int.Parse(w[1]), int.Parse(w[2])); break;
 			case "box": Box(int.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "type": Type(line.Trim().Substring(5)); break;
