@@ -58,6 +58,16 @@ public static class Host
 		Step();
 	}
 	public static void Click(int button) { Press(Controller.clickButton[button]); }
+	// Presses clickButton[from], holds the mouse that long and releases it over clickButton[to].
+	public static void Drag(int from, int to, float seconds)
+	{
+		Rect a = Controller.clickButton[from].guiTexture.GetScreenRect(), b = Controller.clickButton[to].guiTexture.GetScreenRect();
+		StandIn.MouseDown(new Vector3(a.x + a.width / 2, a.y + a.height / 2, 0));
+		Step();
+		Wait(seconds);
+		StandIn.MouseUp(new Vector3(b.x + b.width / 2, b.y + b.height / 2, 0));
+		Step();
+	}
 	public static void Click(string board, int button) { Press(Boards.Find(b => b.name == board).clickButton[button]); }
 	public static void Box(int button)
 	{
@@ -110,6 +120,7 @@ public static class Host
 				if (w.Length > 2) Click(w[1], int.Parse(w[2]));
 				else Click(int.Parse(w[1]));
 				break;
+			case "drag": Drag(int.Parse(w[1]), int.Parse(w[2]), w.Length > 3 ? float.Parse(w[3], CultureInfo.InvariantCulture) : 0); break;
 			case "box": Box(int.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "type": Type(line.Trim().Substring(5)); break;

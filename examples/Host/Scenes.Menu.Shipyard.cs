@@ -1,0 +1,85 @@
+// The menu's shipyard, as the scene holds it: the ship modification panel (status, weapons, armour, upgrade and
+// camouflage tabs), the weapon list and weapon info panels, the upgrade board, the repair panel, the camouflage
+// board, the research board and the tech tree board, all closed until their buttons open them.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static partial void MenuShipyard(Wars_MenuFunction menu, bool filled)
+	{
+		if (!filled)
+		{
+			// unset in the scene: Awake starts the panel on its status page
+			StandIn.LeaveEmpty.Add("ShipModificationPanel.lastPanel");
+			// the tech tree board: ten ship slots, each with the text of the ships it is upgraded from, and a close button
+			Lengths<Wars_TechTree>("ships", 10, "textUse", 10, "clickButton", 1);
+			return;
+		}
+		Wars_TechTree techTree = menu.techTree.GetComponent<Wars_TechTree>();
+		techTree.menuFunction = menu;
+		PlaceButtons(techTree);
+		Host.Boards.Add(techTree);
+		// the slots and texts stand on the board
+		foreach (Wars_MenuFunction.ITEMSLOT ship in techTree.ships)
+		{
+			ship.slotDisplay.AddComponent<GUITexture>();
+			On(menu.techTree, ship.slotDisplay.transform, ship.slotName, ship.slotLevel);
+		}
+		On(menu.techTree, techTree.textUse);
+		// the panels the jobs open; the fleet board, the battle waiting panel and the mission board, when open, take
+		// the clicks and the dragged docks
+		foreach (GameObject panel in new[] { menu.fleetBoard.fleetBoard, menu.battleWaiting.mainPanel, menu.mission.mainPanel,
+			menu.modPanel.mainPanel, menu.modPanel.statusPanel, menu.modPanel.weaponPanel, menu.modPanel.armorPanel,
+			menu.modPanel.upgradePanel, menu.modPanel.camouflagePanel, menu.wpSelector.wpSelectBox, menu.wpInfo.infoPanel,
+			menu.wpInfo.shellSelect, menu.upBoard.upgradeBoard, menu.upBoard.upgradeDrag.gameObject, menu.repairPanel.mainPanel,
+			menu.camouflageBoard, menu.r_researchBoard.mainBoard.gameObject })
+			panel.SetActive(false);
+		// the upgrade board's two ship icons; the research board's ship slot is its button 155, where ships are dropped
+		menu.upBoard.currentIcon.slotDisplay.AddComponent<GUITexture>();
+		menu.upBoard.nextIcon.slotDisplay.AddComponent<GUITexture>();
+		Slots(menu, new[] { menu.r_researchBoard.researchShip }, 155);
+		// the weapon info's shell types are buttons 16-21
+		for (int i = 0; i < menu.wpInfo.typeButtons.Length; i++)
+		{
+			Object.Destroy(menu.wpInfo.typeButtons[i].gameObject);
+			menu.wpInfo.typeButtons[i] = menu.clickButton[16 + i];
+		}
+		// what each panel shows stands on it
+		Wars_MenuFunction.ShipModificationPanel mod = menu.modPanel;
+		On(mod.mainPanel, mod.mainIcon, mod.className, mod.displayShipName, mod.shipLvl, mod.modText, mod.costText, mod.displaceText,
+			mod.rexpRate, mod.statusPanel.transform, mod.weaponPanel.transform, mod.armorPanel.transform, mod.upgradePanel.transform,
+			mod.camouflagePanel.transform);
+		On(mod.statusPanel, mod.statusText, mod.statusLevel, mod.statusLevelUp, mod.statusLevelText, mod.statusLevelBar);
+		On(mod.armorPanel, mod.basicSet.transform, mod.advancedSet.transform);
+		On(mod.basicSet, mod.basicText);
+		On(mod.advancedSet, mod.advancedText);
+		On(mod.upgradePanel, mod.upgradeCost);
+		Wars_MenuFunction.WEAPON_INFO info = menu.wpInfo;
+		On(info.infoPanel, info.mainIcon, info.weaponName, info.typeABullet, info.typeBBullet, info.typeAIcon, info.typeBIcon, info.level,
+			info.weight, info.angle, info.damage, info.reload, info.cost, info.magazine, info.buySet.transform, info.modifySet.transform,
+			info.tips.transform, info.typeABulletSet.transform, info.typeBBulletSet.transform);
+		Wars_MenuFunction.UPGRADE_BOARD up = menu.upBoard;
+		On(up.upgradeBoard, up.requiredSilver, up.requiredLevelLabel, up.requiredLevel, up.requiredREXPLabel, up.requiredREXP,
+			up.currentREXP, up.UpgradeLabel, up.nationFlag, up.currentIcon.slotDisplay.transform, up.currentIcon.slotName,
+			up.currentIcon.slotLevel, up.nextIcon.slotDisplay.transform, up.nextIcon.slotName, up.nextIcon.slotLevel);
+		On(menu.repairPanel.mainPanel, menu.repairPanel.displayText, menu.repairPanel.normalText, menu.repairPanel.goldText);
+		On(menu.camouflageBoard, menu.textUse[237], menu.textUse[238], menu.textUse[239], menu.textUse[241]);
+		Wars_MenuFunction.RESEARCH research = menu.r_researchBoard;
+		On(research.mainBoard.gameObject, research.t_level, research.t_rexp, research.t_cost, research.t_bar,
+			research.researchShip.slotName, research.researchShip.slotLevel);
+		// the +/- buttons show their pressed texture while held (the auto-repeat reads it)
+		foreach (int b in new[] { 58, 59, 60, 61, 62, 63, 64, 65, 153, 154 })
+		{
+			Wars_MenuButtons button = menu.clickButton[b];
+			button.clickTexture = true;
+			button.normal = new Texture { name = button.name };
+			button.mclick = new Texture { name = button.name + "_Click" };
+			button.guiTexture.texture = button.normal;
+		}
+	}
+
+	static void On(GameObject panel, params Component[] parts)
+	{
+		foreach (Component part in parts) part.transform.parent = panel.transform;
+	}
+}
