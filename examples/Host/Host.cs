@@ -59,11 +59,12 @@ public static class Host
 	}
 	public static void Click(int button) { Press(Controller.clickButton[button]); }
 	public static void Click(string board, int button) { Press(Boards.Find(b => b.name == board).clickButton[button]); }
-	// Presses the mouse on clickButton[from], moves it to clickButton[to] and releases it there.
-	public static void Drag(int from, int to)
+	// Presses the mouse on clickButton[from], holds it that long and releases it over clickButton[to].
+	public static void Drag(int from, int to, float seconds = 0)
 	{
 		StandIn.MouseDown(Centre(Controller.clickButton[from]));
 		Step();
+		Wait(seconds);
 		StandIn.MouseUp(Centre(Controller.clickButton[to]));
 		Step();
 	}
@@ -139,7 +140,7 @@ public static class Host
 				if (w.Length > 2) Click(w[1], int.Parse(w[2]));
 				else Click(int.Parse(w[1]));
 				break;
-			case "drag": Drag(int.Parse(w[1]), int.Parse(w[2])); break;
+			case "drag": Drag(int.Parse(w[1]), int.Parse(w[2]), w.Length > 3 ? float.Parse(w[3], CultureInfo.InvariantCulture) : 0); break;
 			case "box": Box(int.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "type": Type(line.Trim().Substring(5)); break;
