@@ -112,6 +112,8 @@ public static class Host
 				break;
 			case "box": Box(int.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
+			case "hold": StandIn.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Step(); break;
+			case "release": StandIn.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Step(); break;
 			case "type": Type(line.Trim().Substring(5)); break;
 			case "server":
 				object[] p = new object[w.Length - 2];

@@ -57,6 +57,8 @@ public static partial class Scenes
 		Textures(menu.chatBoard.chatTextFieldObj, menu.chatBoard.chatContentFieldObj,
 			menu.fleetBoard.newFleetNameFieldObj, menu.fleetBoard.newFleetTagFieldObj, menu.fleetBoard.exsistingFleetIDFieldObj);
 		menu.techTree.SetActive(false);
+		// the fleet board stands closed (the menu's Update waits while it is open)
+		menu.fleetBoard.fleetBoard.SetActive(false);
 		// the list slots are the menu's click buttons
 		Slots(menu, menu.slot, 0);
 		Slots(menu, menu.wpSelect, 8);

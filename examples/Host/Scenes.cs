@@ -14,6 +14,7 @@ public static partial class Scenes
 		StandIn.Scenes["Logo"] = Logo;
 		StandIn.Scenes["TitleWars"] = Title;
 		StandIn.Scenes["Menu"] = Menu;
+		StandIn.Scenes["BattleMap01"] = Battle;
 		StandIn.Scenes["TestScript"] = TestScript;
 		StandIn.Scenes["CarrierPlane"] = CarrierPlane;
 		StandIn.FillTypes.Add(typeof(Wars_MenuButtons));

@@ -61,6 +61,11 @@ namespace UnityEngine
 			if (Math.Abs(l.z) < 1e-4f) l.z = 1e-4f;
 			return new Vector3(Screen.width / 2f + l.x / l.z * f, Screen.height / 2f + l.y / l.z * f, l.z);
 		}
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float f = Screen.height / 2f / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
+			return new Ray(transform.position, transform.TransformDirection(new Vector3((position.x - Screen.width / 2f) / f, (position.y - Screen.height / 2f) / f, 1)));
+		}
 	}
 
 	public class AudioSource : Behaviour
