@@ -9,7 +9,6 @@ using Xunit;
 // selecting, scrolling and turning the docks, the ship status panel, a new ship for an empty dock.
 public class DocksTests : GameTest
 {
-	static Wars_MenuFunction Menu { get { return (Wars_MenuFunction)Host.Controller; } }
 	object[] Sent(byte code, byte parameter) { return GameServer.Received.FindAll(o => o.Code == code).Select(o => o.Parameters[parameter]).ToArray(); }
 	int Count(string line) { return output.FindAll(l => l == line).Count; }
 

@@ -30,21 +30,34 @@ public abstract class GameTest : IDisposable
 	protected static string Sentence(int n) { return GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>().sentence[n]; }
 	protected bool Box(int sentence) { return output.Exists(l => l.StartsWith("[box] " + Sentence(sentence).Replace("\\n", " "))); }
 	protected int Ops(byte code) { return ServerStandIn.GameServer.Received.FindAll(op => op.Code == code).Count; }
+	// the parameters of the last operation sent with that code
+	protected static object[] Sent(byte code) { return new List<object>(ServerStandIn.GameServer.Received.FindLast(o => o.Code == code).Parameters.Values).ToArray(); }
+	protected static Wars_MenuFunction Menu { get { return (Wars_MenuFunction)Host.Controller; } }
 
-	// From the title, logged in as player 7 with the given progress (0: no captain name yet), into the menu.
-	protected void ToMenu(int progress = 1)
+	// On the title: opens the log-in panel, types the e-mail and password, presses log in and waits for the connection.
+	protected void LogIn(string email, string password)
 	{
-		ToTitle();
 		Host.Click(0);
 		Host.Key(KeyCode.Tab);
-		Host.Type("someone@example.com");
+		Host.Type(email);
 		Host.Key(KeyCode.Tab);
-		Host.Type("secret12");
+		Host.Type(password);
 		Host.Click(2);
 		Host.Wait(0.5f);
+	}
+
+	// From the title, logged in as player 7 with the given progress (0: no captain name yet), into the menu.
+	protected void EnterMenu(int progress = 1)
+	{
+		LogIn("someone@example.com", "secret12");
 		Host.Server(1, false);
 		Host.Server(2, "Captain", "token", 7, progress, false);
 		Host.Wait(5);
+	}
+	protected void ToMenu(int progress = 1)
+	{
+		ToTitle();
+		EnterMenu(progress);
 	}
 
 	// From the first run's logo to the title scene, its fade done.

@@ -8,7 +8,6 @@ using Xunit;
 // research and the tech tree.
 public class ShipyardTests : GameTest
 {
-	static Wars_MenuFunction Menu { get { return (Wars_MenuFunction)Host.Controller; } }
 	static int Now { get { return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds; } }
 
 	// In the menu with this money, "Fletcher" in dock 0 (Clemson class, ship 0, with its guns but none in set 1,
@@ -28,7 +27,6 @@ public class ShipyardTests : GameTest
 		Host.Wait(1);
 		Host.Click(22);
 	}
-	static object[] Sent(byte code) { return GameServer.Received.Last(o => o.Code == code).Parameters.Values.ToArray(); }
 	void Clicks(params int[] buttons) { foreach (int b in buttons) Host.Click(b); }
 
 	// J11

@@ -8,7 +8,6 @@ using Xunit;
 // The menu's shop (J18), battle queue (J19) and mission board (J20), from their buttons to the server's events.
 public class ShopAndBattleTests : GameTest
 {
-	object[] Op(byte code) { return GameServer.Received.Last(o => o.Code == code).Parameters.Values.ToArray(); }
 	bool Shows(string text) { return Host.VisibleTexts().Contains(text); }
 
 	// In the menu with the given money and docks, and a ship in dock 0 selected.
@@ -81,7 +80,7 @@ public class ShopAndBattleTests : GameTest
 		Assert.True(Box(confirm));
 		if (name != null) Host.Type(name);
 		Host.Box(0);
-		Assert.Equal(new object[] { level, click, name ?? "", 1, 7 }, Op(33));
+		Assert.Equal(new object[] { level, click, name ?? "", 1, 7 }, Sent(33));
 		Assert.True(Box(128));
 		if (name != null) Host.Server(15, 1, 0, name, 0, false, 1, 0, 975, 0);
 		Host.Server(9, 95000, 4000, 3, "Captain", 0);
@@ -121,7 +120,7 @@ public class ShopAndBattleTests : GameTest
 		Clicks(67, 113, 114);
 		Assert.True(Box(129));
 		Host.Box(0);
-		Assert.Equal(new object[] { 7 }, Op(32));
+		Assert.Equal(new object[] { 7 }, Sent(32));
 		Assert.True(Box(130));
 		Host.Server(201, allowed);
 		Host.Wait(1);
@@ -141,7 +140,7 @@ public class ShopAndBattleTests : GameTest
 			Host.Box(0);
 			Host.Server(201, true);
 			Host.Step();
-			Assert.Equal(new object[] { 1, 1, "token-1", 1, 7 }, Op(33));
+			Assert.Equal(new object[] { 1, 1, "token-1", 1, 7 }, Sent(33));
 			Assert.Equal("token-1", PlayerPrefs.GetString("jsonCode"));
 		}
 		finally { iabWrapper.PayForTest(null); }
@@ -164,7 +163,7 @@ public class ShopAndBattleTests : GameTest
 			Assert.True(Box(374));
 			Host.Box(0);
 		}
-		Assert.Equal(new object[] { 2, "token-2" }, Op(33).Skip(1).Take(2).ToArray());
+		Assert.Equal(new object[] { 2, "token-2" }, Sent(33).Skip(1).Take(2).ToArray());
 		Host.Server(200);
 		Assert.True(Box(132));
 		Assert.Equal("", PlayerPrefs.GetString("jsonCode"));
@@ -175,7 +174,7 @@ public class ShopAndBattleTests : GameTest
 	{
 		InMenu();
 		Clicks(103, 130);
-		Assert.Equal(new object[] { 0, 1, Wars_Values.version, 7, 0 }, Op(13));
+		Assert.Equal(new object[] { 0, 1, Wars_Values.version, 7, 0 }, Sent(13));
 		Assert.True(Box(31));
 		Host.Server(34, 12, 2, 1, 0, 0, 0, 0, false);
 		Host.Wait(2);
@@ -196,7 +195,7 @@ public class ShopAndBattleTests : GameTest
 		Assert.False(Host.Controller.clickButton[104].gameObject.activeInHierarchy);
 		Host.Wait(5);
 		Host.Click(104);
-		Assert.Equal(new object[] { 7 }, Op(15));
+		Assert.Equal(new object[] { 7 }, Sent(15));
 		Assert.True(Box(33));
 		Host.Server(31);
 		Assert.False(Host.Controller.messBoxBg.gameObject.activeSelf);
@@ -213,7 +212,7 @@ public class ShopAndBattleTests : GameTest
 		Assert.True(Box(52));
 		Assert.Equal(0, Ops(13));
 		Host.Box(0);
-		Assert.Equal(100, Op(13)[1]);
+		Assert.Equal(100, Sent(13)[1]);
 	}
 
 	[Theory]
@@ -249,7 +248,7 @@ public class ShopAndBattleTests : GameTest
 		Assert.True(Box(170));
 		Assert.Equal(0, Ops(13));
 		Host.Box(0);
-		Assert.Equal(new object[] { 0, 1, Wars_Values.version, 7, 0 }, Op(13));
+		Assert.Equal(new object[] { 0, 1, Wars_Values.version, 7, 0 }, Sent(13));
 	}
 
 	[Fact]
@@ -262,12 +261,12 @@ public class ShopAndBattleTests : GameTest
 		Host.Drag(118, 123);
 		Assert.True(Shows("Escort  Raleigh") && Shows("Displacement : 10221"));
 		Host.Click(127);
-		Assert.Equal(new object[] { 2, 0, 0, 7 }, Op(22));
+		Assert.Equal(new object[] { 2, 0, 0, 7 }, Sent(22));
 		Assert.True(Box(24));
 		Host.Server(40, 5, 0);
-		Assert.Equal(new object[] { 0, 0, 7 }, Op(21));
+		Assert.Equal(new object[] { 0, 0, 7 }, Sent(21));
 		Host.Server(40, 5, 1);
-		Assert.Equal(new object[] { 1, 1, 7 }, Op(21));
+		Assert.Equal(new object[] { 1, 1, 7 }, Sent(21));
 		Host.Server(41, 0, 0, 1, 2);
 		Assert.True(LoadsBattleMap());
 		Wars_LanguageData dialogue = GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>();
@@ -290,7 +289,7 @@ public class ShopAndBattleTests : GameTest
 		Host.Drag(118, 122);
 		Assert.True(Shows("Flagship  Texas"));
 		Host.Click(127);
-		Assert.Equal(new object[] { 1, 0, 1, 7 }, Op(22));
+		Assert.Equal(new object[] { 1, 0, 1, 7 }, Sent(22));
 	}
 
 	[Theory]

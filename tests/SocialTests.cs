@@ -16,7 +16,6 @@ public class SocialTests : GameTest
 		Host.Server(15, 0, 0, "Fletcher", 0, false, 3, 100, 1052, 0);
 		Host.Wait(1);
 	}
-	static object[] Sent(byte code) { return GameServer.Received.Last(o => o.Code == code).Parameters.Values.ToArray(); }
 	static bool Shows(string text) { return Host.VisibleTexts().Contains(text.Replace("\\n", "\n")); }
 	// The fleet Armada (5), its admiral the player (40) at no harbour, and Bob (41) asking to join.
 	static void InFleet()
@@ -276,16 +275,7 @@ public class SocialTests : GameTest
 		ToTitle();
 		PlayerPrefs.SetInt("chatRuleAgreement", 1);
 		PlayerPrefs.SetInt("AlwaysChat", 1);
-		Host.Click(0);
-		Host.Key(KeyCode.Tab);
-		Host.Type("someone@example.com");
-		Host.Key(KeyCode.Tab);
-		Host.Type("secret12");
-		Host.Click(2);
-		Host.Wait(0.5f);
-		Host.Server(1, false);
-		Host.Server(2, "Captain", "token", 7, 1, false);
-		Host.Wait(5);
+		EnterMenu();
 		Host.Server(9, 5000, 300, 3, "Captain", 0);
 		Assert.Equal(new object[] { 10, 7 }, Sent(61));
 		Host.Server(25, 0, "Bob", "hi there");

@@ -6,17 +6,6 @@ using Xunit;
 
 public class TitleTests : GameTest
 {
-	void LogIn(string email, string password)
-	{
-		Host.Click(0);
-		Host.Key(KeyCode.Tab);
-		Host.Type(email);
-		Host.Key(KeyCode.Tab);
-		Host.Type(password);
-		Host.Click(2);
-		Host.Wait(0.5f);
-	}
-
 	[Fact]
 	public void LogInSendsTheAccountEncryptedAndEntersTheMenu()
 	{
