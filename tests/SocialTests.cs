@@ -215,6 +215,10 @@ public class SocialTests : GameTest
 		Assert.Equal(new object[] { 7 }, Sent(15));
 		Host.Server(97);
 		Assert.True(Box(540));
+		Host.Box(0);
+		Host.Server(98, 5, 1, 0, 0, true);
+		Host.Wait(4);
+		Assert.Contains("[scene] BattleMap01", output);
 	}
 
 	[Theory]
