@@ -144,7 +144,7 @@ public class BattleTests : GameTest
 		Host.Key(KeyCode.Space);
 		Host.Wait(1);
 		Assert.Equal(0, Ops(109));
-		GameServer.Operation hit = Op(105);
+		GameServer.Operation hit = GameServer.Received.First(o => o.Code == 105 && (int)o.Parameters[6] == 1); // the computer's enemy hits too
 		Assert.Equal(new object[] { -1, 1, 2 }, new object[] { hit.Parameters[3], hit.Parameters[6], hit.Parameters[7] });
 	}
 

@@ -68,6 +68,17 @@ public static class Host
 		StandIn.MouseUp(Centre(Controller.clickButton[to]));
 		Step();
 	}
+	// Presses clickButton[button], moves the pointer dx pixels across while it is held, and lets go there.
+	public static void Swipe(int button, float dx)
+	{
+		Vector3 at = Centre(Controller.clickButton[button]);
+		StandIn.MouseDown(at);
+		Step();
+		StandIn.MouseMove(at + new Vector3(dx, 0, 0));
+		Step();
+		StandIn.MouseUp(at + new Vector3(dx, 0, 0));
+		Step();
+	}
 	static Vector3 Centre(Wars_MenuButtons button)
 	{
 		Rect r = button.guiTexture.GetScreenRect();
@@ -141,6 +152,7 @@ public static class Host
 				else Click(int.Parse(w[1]));
 				break;
 			case "drag": Drag(int.Parse(w[1]), int.Parse(w[2]), w.Length > 3 ? float.Parse(w[3], CultureInfo.InvariantCulture) : 0); break;
+			case "swipe": Swipe(int.Parse(w[1]), float.Parse(w[2], CultureInfo.InvariantCulture)); break;
 			case "box": Box(int.Parse(w[1])); break;
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "hold": StandIn.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Step(); break;

@@ -15,6 +15,8 @@ public static partial class Scenes
 		StandIn.Scenes["TitleWars"] = Title;
 		StandIn.Scenes["Menu"] = Menu;
 		StandIn.Scenes["BattleMap01"] = Battle;
+		StandIn.Scenes["TutorialWars"] = Tutorial;
+		StandIn.Scenes["TestShip"] = TestShip;
 		StandIn.Scenes["TestScript"] = TestScript;
 		StandIn.Scenes["CarrierPlane"] = CarrierPlane;
 		StandIn.Scenes["DataExporter"] = DataExporter;

@@ -210,9 +210,12 @@ namespace UnityEngine
 		}
 
 		// Moves the bodies one fixed step; then, where a body's collider overlaps another and either is a trigger,
-		// tells the scripts of both (OnTriggerStay), as Unity does.
+		// tells the scripts of both (OnTriggerStay); where neither is, the first step they touch tells both
+		// (OnCollisionEnter, once a body and another object), as Unity does.
+		static HashSet<KeyValuePair<Collider, Transform>> touching = new HashSet<KeyValuePair<Collider, Transform>>();
 		internal static void Step()
 		{
+			HashSet<KeyValuePair<Collider, Transform>> touched = new HashSet<KeyValuePair<Collider, Transform>>();
 			List<Rigidbody> bodies = new List<Rigidbody>();
 			foreach (GameObject g in Engine.objects.ToArray())
 			{
@@ -226,12 +229,28 @@ namespace UnityEngine
 				if (r.destroyed || !r.detectCollisions || own == null || !own.enabled) continue;
 				foreach (Collider c in Colliders(-1))
 				{
-					if (!(c.isTrigger || own.isTrigger) || c.transform.root == r.transform.root) continue;
+					if (c.transform.root == r.transform.root) continue;
 					if (Vector3.Distance(c.transform.position, r.position) > c.radius + own.radius) continue;
-					Tell(r.gameObject, c);
-					Tell(c.gameObject, own);
+					if (c.isTrigger || own.isTrigger)
+					{
+						Tell(r.gameObject, c);
+						Tell(c.gameObject, own);
+						continue;
+					}
+					KeyValuePair<Collider, Transform> pair = new KeyValuePair<Collider, Transform>(own, c.transform.root);
+					if (!touched.Add(pair) || touching.Contains(pair)) continue;
+					Vector3 point = c.transform.position + (r.position - c.transform.position).normalized * c.radius;
+					Touch(r.gameObject, c, point);
+					Touch(c.gameObject, own, point);
 				}
 			}
+			touching = touched;
+		}
+		static void Touch(GameObject g, Collider other, Vector3 point)
+		{
+			Collision collision = new Collision { contacts = new[] { new ContactPoint { otherCollider = other, point = point } } };
+			foreach (Component m in g.components.ToArray())
+				if (m is MonoBehaviour && ((MonoBehaviour)m).enabled) Engine.Send(m, "OnCollisionEnter", collision);
 		}
 		static void Tell(GameObject g, Collider other)
 		{

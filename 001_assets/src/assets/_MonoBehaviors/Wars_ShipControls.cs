@@ -7,7 +7,7 @@ using System.Collections.Generic;
 // the end of the battle, and the operations the battle sends.
 //   clickButton : 1 telegraph ahead, 2 joystick, 4/5 elevation up/down, 6 fire, 7/8/9 weapon sets, 10 telegraph astern,
 //                 15 the sea (drag: camera, click: lock the ship clicked), 16/17 focus in/out, 21 smoke, 24 all stop,
-//                 25 steering wheel
+//                 25 steering wheel, 0 leave a test drive
 //   textUse     : 0 battle time, 1 hit points, 2 speed, 3 telegraph and rudder, 4 locked target, 5 capture,
 //                 6 weapon set, 7 hits, 8 the commander's target
 public class Wars_ShipControls : Wars_SceneElements
@@ -414,6 +414,10 @@ public class Wars_ShipControls : Wars_SceneElements
 		else if (button == 24){
 			SetTelegraphPos(0f);
 			ResetJoyStickSteerPosition();
+		}
+		else if (button == 0 && testDrive){
+			///結束試航
+			ReturnMenuNow();
 		}
 		else if (button >= 7 && button <= 9){
 			weaponSet = button - 7;

@@ -1,0 +1,46 @@
+// The tutorial scene, TutorialWars: the object named Tutorial (its step texts are Logics/<lang>Tutorial), tagged
+// SceneStatus, holds the step machine (Wars_Tutorial, with its own next and steering-mode buttons and the message
+// box) and the battle HUD and controls (Wars_ShipControls, the scene's controller: `click N` presses its buttons,
+// `click Tutorial N` the tutorial's). The HUD's button groups are the objects the tutorial shows and hides.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Tutorial()
+	{
+		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
+		NewScene();
+		GameObject scene = new GameObject("Tutorial");
+		scene.tag = "SceneStatus";
+		Wars_ShipControls controls = Controller<Wars_ShipControls>(scene);
+		Wars_Tutorial tutorial = scene.AddComponent<Wars_Tutorial>();
+		Host.Boards.Insert(0, tutorial);
+		Lengths<Wars_ShipControls>("textUse", 9, "clickButton", 26, "messBoxBut", 2);
+		// clickButton: 0 next, 1-3 the steering modes; actions: the steps that wait for the player's act
+		Lengths<Wars_Tutorial>("clickButton", 4, "messBoxBut", 2, "flashTexture", 13, "otherShip", 3);
+		tutorial.playerControl = controls;
+		tutorial.useDefaultData = true;
+		tutorial.actions = new[] { 2, 3, 5, 6, 8, 10, 11, 12, 13, 15, 17, 18, 21 };
+		StandIn.Fill();
+		// a destroyer, its escort, and a cruiser and a battleship as targets
+		tutorial.otherShip[1].shipClass = 1;
+		tutorial.otherShip[2].shipClass = 2;
+		PlaceButtons(controls);
+		PlaceButtons(tutorial);
+		Group(tutorial.joyStick, controls, 2);
+		Group(tutorial.steer, controls, 25);
+		Group(tutorial.movements, controls, 1, 10, 24);
+		Group(tutorial.gunControls, controls, 4, 5, 6, 16, 17);
+		Group(tutorial.weaponSets, controls, 7, 8, 9);
+		foreach (int b in new[] { 1, 2, 3 }) tutorial.clickButton[b].gameObject.SetActive(false);
+		tutorial.targetPositionIndicator.SetActive(false);
+		tutorial.directionIndicator.SetActive(false);
+		tutorial.finger.gameObject.SetActive(false);
+		foreach (GUITexture arrow in new[] { tutorial.arrow, tutorial.arrow1, tutorial.arrow2 }) arrow.gameObject.SetActive(false);
+	}
+
+	static void Group(GameObject group, Wars_SceneElements board, params int[] buttons)
+	{
+		foreach (int b in buttons) board.clickButton[b].transform.parent = group.transform;
+	}
+}
