@@ -7,13 +7,22 @@ public static partial class Scenes
 {
 	static void Battle()
 	{
-		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
-		Wars_ShipControls controls = Controller<Wars_ShipControls>("SceneStatus");
-		controls.gameObject.tag = "SceneStatus";
+		Wars_ShipControls controls = BattleScene("SceneStatus");
 		controls.gameObject.AddComponent<Wars_SceneManage>();
-		Lengths<Wars_ShipControls>("textUse", 9, "clickButton", 26, "messBoxBut", 2);
 		Lengths<Wars_SceneManage>("bgms", 2);
 		StandIn.Fill();
 		PlaceButtons(controls);
+	}
+
+	// What every scene with ships holds: the resource paths, and the battle HUD and controls on the object tagged
+	// SceneStatus, beside which the scene's spawner stands.
+	static Wars_ShipControls BattleScene(string name)
+	{
+		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
+		NewScene();
+		GameObject scene = new GameObject(name);
+		scene.tag = "SceneStatus";
+		Lengths<Wars_ShipControls>("textUse", 9, "clickButton", 26, "messBoxBut", 2);
+		return Controller<Wars_ShipControls>(scene);
 	}
 }

@@ -7,11 +7,8 @@ public static partial class Scenes
 {
 	static void TestShip()
 	{
-		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
-		Wars_ShipControls controls = Controller<Wars_ShipControls>("SceneStatus");
-		controls.gameObject.tag = "SceneStatus";
+		Wars_ShipControls controls = BattleScene("SceneStatus");
 		Wars_TestShipsGuns spawner = controls.gameObject.AddComponent<Wars_TestShipsGuns>();
-		Lengths<Wars_ShipControls>("textUse", 9, "clickButton", 26, "messBoxBut", 2);
 		Lengths<Wars_TestShipsGuns>("sprayColors", 1, "otherShip", 1);
 		spawner.playerControl = controls;
 		spawner.useDefaultData = true;

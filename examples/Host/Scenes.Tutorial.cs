@@ -8,14 +8,9 @@ public static partial class Scenes
 {
 	static void Tutorial()
 	{
-		Object.Instantiate(Resources.Load<GameObject>("Logics/DataPath"));
-		NewScene();
-		GameObject scene = new GameObject("Tutorial");
-		scene.tag = "SceneStatus";
-		Wars_ShipControls controls = Controller<Wars_ShipControls>(scene);
-		Wars_Tutorial tutorial = scene.AddComponent<Wars_Tutorial>();
+		Wars_ShipControls controls = BattleScene("Tutorial");
+		Wars_Tutorial tutorial = controls.gameObject.AddComponent<Wars_Tutorial>();
 		Host.Boards.Insert(0, tutorial);
-		Lengths<Wars_ShipControls>("textUse", 9, "clickButton", 26, "messBoxBut", 2);
 		// clickButton: 0 next, 1-3 the steering modes; actions: the steps that wait for the player's act
 		Lengths<Wars_Tutorial>("clickButton", 4, "messBoxBut", 2, "flashTexture", 13, "otherShip", 3);
 		tutorial.playerControl = controls;
