@@ -57,14 +57,14 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{
 			Vector3 l = transform.InverseTransformPoint(position);
-			float f = Screen.height / 2f / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
 			if (Math.Abs(l.z) < 1e-4f) l.z = 1e-4f;
-			return new Vector3(Screen.width / 2f + l.x / l.z * f, Screen.height / 2f + l.y / l.z * f, l.z);
+			return new Vector3(Screen.width / 2f + l.x / l.z * Focal, Screen.height / 2f + l.y / l.z * Focal, l.z);
 		}
+		// pixels from the screen's centre to a point one unit ahead and one unit aside
+		float Focal { get { return Screen.height / 2f / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2); } }
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			float f = Screen.height / 2f / Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) * Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
-			return new Ray(transform.position, transform.TransformDirection(new Vector3((position.x - Screen.width / 2f) / f, (position.y - Screen.height / 2f) / f, 1)));
+			return new Ray(transform.position, transform.TransformDirection(new Vector3((position.x - Screen.width / 2f) / Focal, (position.y - Screen.height / 2f) / Focal, 1)));
 		}
 	}
 
