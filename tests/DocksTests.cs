@@ -54,7 +54,7 @@ public class DocksTests : GameTest
 	}
 
 	[Fact]
-	public void TheCaptainIsNamedAndAskedAgainWhenTheNameIsTaken()
+	public void TheCaptainIsNamedAndAskedAgainWhenTheNameIsTakenThenTheFirstShip()
 	{
 		ToMenu(0);
 		Host.Type("Nelson");
@@ -73,6 +73,11 @@ public class DocksTests : GameTest
 		Assert.False(Menu.messBoxBg.gameObject.activeSelf);
 		Assert.Contains("Drake", Host.VisibleTexts());
 		Assert.True(Menu.nationPanel.mainPanel.activeSelf);
+		// the same field then asks for the first ship's name
+		Host.Click(70);
+		Host.Type("Yukikaze");
+		Host.Box(0);
+		Assert.Equal("Yukikaze", Sent(31)[0]);
 	}
 
 	[Theory]

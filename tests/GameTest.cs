@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -25,6 +26,26 @@ public abstract class GameTest : IDisposable
 	{
 		PhotonGlobal.EndGame = true;
 		File.Delete(prefs);
+	}
+
+	// Runs the test in a fresh temporary directory, its current directory, where the game writes and reads its files.
+	protected static void InTemp(Action run)
+	{
+		string back = Directory.GetCurrentDirectory();
+		DirectoryInfo dir = Directory.CreateTempSubdirectory();
+		Directory.SetCurrentDirectory(dir.FullName);
+		try { run(); }
+		finally { Directory.SetCurrentDirectory(back); dir.Delete(true); }
+	}
+
+	// Dialogue_CUSTOM.txt in the current directory: its 562 sentences "Custom N", of which only the first lines are
+	// written, and the English object's numbers of ship and computer captain names.
+	protected static void CustomLanguageFile(int lines)
+	{
+		string[] Part(string name, int length, int written) => new[] { "== " + name + " ==", "Length : " + length }
+			.Concat(Enumerable.Range(0, written).Select(i => $"#{i,3} : Custom {i}")).Append("").ToArray();
+		File.WriteAllLines("Dialogue_CUSTOM.txt", Part("Sentence", 562, lines).Concat(Part("ShipName", 150, 150))
+			.Concat(Part("NpcName", 8, 8)).Concat(Part("NpcShip", 8, 8)));
 	}
 
 	protected static string Sentence(int n) { return GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>().sentence[n]; }

@@ -4,7 +4,7 @@ using Xunit;
 public class SettingsTests : GameTest
 {
 	[Fact]
-	public void SettingsAreStoredAndALanguageChangeRestartsTheScene()
+	public void SettingsAreStoredAndALanguageChangeWithoutTheCustomFileStaysInEnglish() => InTemp(() =>
 	{
 		ToTitle();
 		Host.Click(9);
@@ -20,8 +20,8 @@ public class SettingsTests : GameTest
 		Assert.Equal(1.2f, dialogue.camSen);
 		Host.Click("SettingBoard", 1);
 		Host.Wait(3);
-		Assert.Equal("CUSTOM", PlayerPrefs.GetString("UseLanguage"));
-		Assert.Equal("CUSTOM", dialogue.language);
+		Assert.Equal("EN", PlayerPrefs.GetString("UseLanguage"));
+		Assert.Equal("EN", dialogue.language);
 		Assert.Equal(2, output.FindAll(l => l == "[scene] TitleWars").Count);
-	}
+	});
 }

@@ -303,8 +303,9 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void ALanguageChangeRestartsTheMenuInThatLanguage()
+	public void ALanguageChangeRestartsTheMenuInThatLanguage() => InTemp(() =>
 	{
+		CustomLanguageFile(562);
 		InMenu();
 		Host.Click(141);
 		Host.Click("SettingBoard", 1);
@@ -312,8 +313,8 @@ public class SocialTests : GameTest
 		Assert.Equal(2, output.Count(l => l == "[scene] Menu"));
 		Assert.Equal("CUSTOM", PlayerPrefs.GetString("UseLanguage"));
 		Host.Click(141);
-		Assert.True(Shows("CUSTOM") && Shows("5000"));
-	}
+		Assert.True(Shows("CUSTOM") && Shows("5000") && Shows("Custom 160"));
+	});
 
 	[Fact]
 	public void NewsBoardPagesAndStoreLinkThenTheMenuLinksWhileThePatchNoticeStaysClosed()

@@ -105,6 +105,25 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
+	public void AStoredGuestTheServerDoesNotKnowIsRegisteredAnew()
+	{
+		PlayerPrefs.SetInt("QuickReg", 1);
+		PlayerPrefs.SetString("QrEmail", "gk0000000");
+		PlayerPrefs.SetString("QrPass", "old");
+		ToTitle();
+		Host.Click(15);
+		Host.Box(0);
+		Host.Wait(0.5f);
+		Host.Server(1, false);
+		Assert.Equal("gk0000000", Sent(1)[0]);
+		Host.Server(5, 15);
+		string account = (string)Sent(2)[0], password = (string)Sent(2)[1];
+		Host.Server(2, "Guest", "token", 9, 0, false);
+		Assert.Contains(output, l => l.StartsWith("[box] " + Sentence(280) + account) && l.Contains(password));
+		Assert.Equal(new[] { account, password }, new[] { PlayerPrefs.GetString("QrEmail"), PlayerPrefs.GetString("QrPass") });
+	}
+
+	[Fact]
 	public void TitleExtrasRememberLinkAndQuit()
 	{
 		ToTitle();

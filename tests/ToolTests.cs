@@ -18,16 +18,6 @@ public class ToolTests : GameTest
 		return log.ToString().TrimEnd('\n').Split('\n');
 	}
 
-	// Runs the tool in a fresh temporary directory, its current directory, where the tools write and read their files.
-	static void InTemp(Action run)
-	{
-		string back = Directory.GetCurrentDirectory();
-		DirectoryInfo dir = Directory.CreateTempSubdirectory();
-		Directory.SetCurrentDirectory(dir.FullName);
-		try { run(); }
-		finally { Directory.SetCurrentDirectory(back); dir.Delete(true); }
-	}
-
 	static float Angle(Transform plane, Transform target)
 	{
 		Vector3 to = (target.position - plane.position).normalized;
@@ -135,9 +125,7 @@ public class ToolTests : GameTest
 	[InlineData(0, "Would you like to play the tutorial first?", "EN")]
 	public void LogoReadsTheCustomLanguageFileOrFallsBackToEnglish(int lines, string prompt, string language) => InTemp(() =>
 	{
-		if (lines > 0) File.WriteAllLines("Dialogue_CUSTOM.txt", new[] { "== Sentence ==", "Length : 562" }
-			.Concat(Enumerable.Range(0, lines).Select(i => $"#{i,3} : Custom {i}"))
-			.Concat(new[] { "", "== ShipName ==", "Length : 0", "", "== NpcName ==", "Length : 0", "", "== NpcShip ==", "Length : 0", "" }));
+		if (lines > 0) CustomLanguageFile(lines);
 		PlayerPrefs.SetString("UseLanguage", "CUSTOM");
 		StandIn.Start("Logo");
 		Host.Wait(20);

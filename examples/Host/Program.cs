@@ -8,6 +8,8 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		Host.Reset(args.Length > 0 ? args[0] : "PlayerPrefs.txt");
+		// Unity seeds its random numbers differently at each start
+		UnityEngine.Random.InitState(Environment.TickCount);
 		StandIn.Start(args.Length > 1 ? args[1] : "Logo");
 		string line;
 		while ((line = Console.ReadLine()) != null)

@@ -96,6 +96,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     ShowMessageBox(20, 1, true);
                     naming = false;
                     PlayerApplyNewName(nameEntered1, dialogue.number);
+                    nameEntered1 = string.Empty;
                 }
                 else if (messageBuffer[0].message == 300)
                 {

@@ -117,7 +117,7 @@ public class Wars_Settings : Wars_SceneElements
 
 	int ChangeValue(string key, bool up, int min, int max)
 	{
-		int value = System.Math.Min(max, System.Math.Max(min, PlayerPrefs.GetInt(key) + (up ? 1 : -1)));
+		int value = Mathf.Clamp(PlayerPrefs.GetInt(key) + (up ? 1 : -1), min, max);
 		PlayerPrefs.SetInt(key, value);
 		return value;
 	}
@@ -135,9 +135,11 @@ public class Wars_Settings : Wars_SceneElements
 				continue;
 			}
 			dialogue.ReplaceLanguage(newLan);
-			if(lang == "CUSTOM")
+			// as at the logo: without a readable Dialogue_CUSTOM.txt the game stays in English
+			if(lang == "CUSTOM" && !dialogue.ReadToFile("Dialogue_CUSTOM.txt"))
 			{
-				dialogue.ReadToFile();
+				lang = "EN";
+				dialogue.ReplaceLanguage(Resources.Load<Wars_LanguageData>("Logics/Dialogue_" + lang));
 			}
 			PlayerPrefs.SetString("UseLanguage", lang);
 			PlayerPrefs.Save();

@@ -1014,7 +1014,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 			passwordReg = RandomReg(false);
 			inviter = string.Empty;
 			NewRegister(usernameReg , passwordReg , inviter , versionCode);
-			connectionStage = 6;
+			connectionStage = 7;
 		}
 		else
 		{
