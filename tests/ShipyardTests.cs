@@ -45,11 +45,18 @@ public class ShipyardTests : GameTest
 		Assert.Contains("48520", Host.VisibleTexts());
 	}
 
+	// Changing a mounted gun lists the others; the chosen one's info offers no Buy, and the closed list shows none.
 	[Fact]
-	public void ModifyingAMountedGunSendsItsNewShellsAndCounts()
+	public void AMountedGunIsNotBoughtOverButItsShellsAreModified()
 	{
 		ToDock();
-		Clicks(30, 36, 0, 48, 51, 17, 101);
+		Clicks(30, 36, 0, 138);
+		string other = Menu.wpSelect[2].slotName.text;
+		Assert.Contains(other, Host.VisibleTexts());
+		Clicks(9, 102);
+		Assert.DoesNotContain(other, Host.VisibleTexts());
+		Assert.False(Box(202));
+		Clicks(53, 0, 48, 51, 17, 101);
 		Assert.Equal(new object[] { 0, 0, 0, 0, 1, 90, 1, 50, 7 }, Sent(47));
 	}
 
@@ -82,7 +89,6 @@ public class ShipyardTests : GameTest
 	[InlineData(1000, 1027, 26, 1, 9, 102)]
 	[InlineData(50000, 1160, 27, 1, 9, 102)]
 	[InlineData(50000, 1000, 156, 1, 8, 102)]
-	[InlineData(50000, 1027, 202, 0, 138, 9, 102)]
 	[InlineData(50000, 1027, 25, 0, 101)]
 	public void GunChecksRefuseAndSendNothing(int silver, int displacement, int message, params int[] clicks)
 	{
@@ -162,7 +168,11 @@ public class ShipyardTests : GameTest
 	{
 		ToDock(100000, level: 8);
 		Host.Server(10, -1, 20000, 0, 0, 0, 0, 0, 0);
-		Clicks(30, 38, 76, 196);
+		Clicks(30, 38, 76);
+		// the board shows the silver, level and REXP the upgrade needs
+		var texts = Host.VisibleTexts();
+		Assert.Equal(new[] { "60000", "8", "12000" }, texts.GetRange(texts.IndexOf("60000"), 3));
+		Host.Click(196);
 		Assert.True(Box(29));
 		Host.Box(0);
 		Assert.Equal(new object[] { 0, 0, 1, 7 }, Sent(44));

@@ -103,8 +103,9 @@ public class SocialTests : GameTest
 		Assert.Equal(0, Ops(71) + Ops(72));
 	}
 
+	// After the creation form, which kept the keyboard, the admiral taps the invite prompt's field to type in it.
 	[Fact]
-	public void FleetIsCreatedForGoldAndShowsItsPage()
+	public void FleetIsCreatedForGoldShowsItsPageAndItsAdmiralInvites()
 	{
 		InMenu();
 		Host.Click(199);
@@ -117,7 +118,12 @@ public class SocialTests : GameTest
 		Assert.Equal(new object[] { "Armada", "ARM", 7 }, Sent(81));
 		Host.Server(90, 5, 1, "Armada", "ARM", 0, 1000, 1, 0, true);
 		Host.Server(91, 40, 7, "Captain", 1000, 2, true, -1);
-		Assert.True(Shows("Armada") && Shows(" [ARM]") && Shows("Your rank : Admiral") && !Shows(Sentence(397)));
+		Assert.True(Shows("Armada") && Shows(" [ARM]") && Shows("Your rank : Admiral") && Shows(Sentence(472)) && !Shows(Sentence(397)));
+		Host.Click("FleetBoard", 27);
+		Host.Field(0);
+		Host.Type("Dave");
+		Host.Box(0);
+		Assert.Equal(new object[] { 5, 1, -1, -1, "Dave", 0, -1, 7, 7 }, Sent(83));
 	}
 
 	[Theory]
@@ -152,6 +158,10 @@ public class SocialTests : GameTest
 		Host.Click("FleetBoard", 17);
 		Host.Box(0);
 		Assert.Equal(new object[] { 5, -1, -1, -1, "", 2, -1, -1, 7 }, Sent(83));
+		// an applicant sees the fleet's page without the invite button
+		Host.Server(90, 5, 1, "Armada", "ARM", 0, 1000, 1, 0, true);
+		Host.Server(91, 40, 7, "Captain", 1000, -2, true, -1);
+		Assert.True(Shows("Your rank : Applicant") && !Shows(Sentence(472)));
 		Host.Server(93, "Bob", "Armada", "ARM", 6);
 		Assert.True(Box(477));
 		Host.Box(0);
@@ -159,15 +169,11 @@ public class SocialTests : GameTest
 	}
 
 	[Fact]
-	public void FleetAdmiralInvitesAcceptsMakesPrivateAndLeavesWithTheCode()
+	public void FleetAdmiralAcceptsMakesPrivateAndLeavesWithTheCode()
 	{
 		InMenu();
 		InFleet();
 		Host.Click(199);
-		Host.Click("FleetBoard", 27);
-		Host.Type("Dave");
-		Host.Box(0);
-		Assert.Equal(new object[] { 5, 1, -1, -1, "Dave", 0, -1, 7, 7 }, Sent(83));
 		Host.Click("FleetBoard", 6);
 		Host.Click("FleetBoard", 19);
 		Assert.True(Box(470));

@@ -109,6 +109,9 @@ public class TitleTests : GameTest
 	{
 		ToTitle();
 		Host.Click(10);
+		Assert.Equal(0, PlayerPrefs.GetInt("RememberEmail"));
+		Host.Click(0);
+		Host.Click(10);
 		Assert.Equal(1, PlayerPrefs.GetInt("RememberEmail"));
 		LogIn("someone@example.com", "secret12");
 		Assert.Equal("someone@example.com", PlayerPrefs.GetString("UserEmail"));

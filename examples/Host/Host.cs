@@ -48,15 +48,15 @@ public static class Host
 		for (int n = Mathf.RoundToInt(seconds / Time.deltaTime); n > 0 && !StandIn.QuitRequested; n--) Step();
 	}
 
-	public static void Press(Wars_MenuButtons button)
+	// Presses and releases the mouse at a point of the screen (pixels from the bottom left).
+	static void Tap(Vector3 at)
 	{
-		Rect r = button.guiTexture.GetScreenRect();
-		Vector3 centre = new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0);
-		StandIn.MouseDown(centre);
+		StandIn.MouseDown(at);
 		Step();
-		StandIn.MouseUp(centre);
+		StandIn.MouseUp(at);
 		Step();
 	}
+	public static void Press(Wars_MenuButtons button) { Tap(Centre(button)); }
 	public static void Click(int button) { Press(Controller.clickButton[button]); }
 	public static void Click(string board, int button) { Press(Boards.Find(b => b.name == board).clickButton[button]); }
 	// Presses the mouse on clickButton[from], holds it that long and releases it over clickButton[to].
@@ -100,6 +100,12 @@ public static class Host
 		Step();
 		StandIn.KeyUp(key);
 		Step();
+	}
+	// Taps the n-th text field drawn (0 the first), which takes the keyboard, as a player taps a field to type in it.
+	public static void Field(int n)
+	{
+		Rect r = StandIn.Fields[n];
+		Tap(new Vector3(r.x + r.width / 2, Screen.height - r.y - r.height / 2, 0));
 	}
 	public static void Type(string text)
 	{
@@ -157,6 +163,7 @@ public static class Host
 			case "key": Key((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "hold": StandIn.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Step(); break;
 			case "release": StandIn.KeyUp((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Step(); break;
+			case "field": Field(int.Parse(w[1])); break;
 			case "type": Type(line.Trim().Substring(5)); break;
 			case "server":
 				object[] p = new object[w.Length - 2];

@@ -1,5 +1,5 @@
-// Starts the game from its first scene, Logo (or the scene named after the PlayerPrefs file: a tool scene), and
-// reads the host's commands from standard input, one a line.
+// Starts the game from its first scene, Logo (or the scene named by the second argument, after the PlayerPrefs
+// file: a tool scene), and reads the host's commands from standard input, one a line.
 using System;
 using UnityEngine;
 

@@ -1,6 +1,6 @@
 // The menu's shipyard, as the scene holds it: the ship modification panel (status, weapons, armour, upgrade and
 // camouflage tabs), the weapon list and weapon info panels, the upgrade board, the repair panel, the camouflage
-// board, the research board and the tech tree board, all closed until their buttons open them.
+// board, the research board and the tech tree board, what each shows standing on it.
 using UnityEngine;
 
 public static partial class Scenes
@@ -26,14 +26,6 @@ public static partial class Scenes
 			On(menu.techTree, ship.slotDisplay.transform, ship.slotName, ship.slotLevel);
 		}
 		On(menu.techTree, techTree.textUse);
-		// the panels the jobs open; the fleet board, the battle waiting panel and the mission board, when open, take
-		// the clicks and the dragged docks
-		foreach (GameObject panel in new[] { menu.fleetBoard.fleetBoard, menu.battleWaiting.mainPanel, menu.mission.mainPanel,
-			menu.modPanel.mainPanel, menu.modPanel.statusPanel, menu.modPanel.weaponPanel, menu.modPanel.armorPanel,
-			menu.modPanel.upgradePanel, menu.modPanel.camouflagePanel, menu.wpSelector.wpSelectBox, menu.wpInfo.infoPanel,
-			menu.wpInfo.shellSelect, menu.upBoard.upgradeBoard, menu.upBoard.upgradeDrag.gameObject, menu.repairPanel.mainPanel,
-			menu.camouflageBoard, menu.r_researchBoard.mainBoard.gameObject })
-			panel.SetActive(false);
 		// the upgrade board's two ship icons; the research board's ship slot is its button 155, where ships are dropped
 		menu.upBoard.currentIcon.slotDisplay.AddComponent<GUITexture>();
 		menu.upBoard.nextIcon.slotDisplay.AddComponent<GUITexture>();
@@ -54,11 +46,20 @@ public static partial class Scenes
 		On(mod.basicSet, mod.basicText);
 		On(mod.advancedSet, mod.advancedText);
 		On(mod.upgradePanel, mod.upgradeCost);
+		// the weapon list: its slots (buttons 8-15) with their guns' names and levels, its pages (44, 45) and close (46)
+		foreach (Wars_MenuFunction.ITEMSLOT slot in menu.wpSelect) On(slot.slotDisplay, slot.slotName, slot.slotLevel);
+		On(menu.wpSelector.wpSelectBox, menu.clickButton, 8, 9, 10, 11, 12, 13, 14, 15, 44, 45, 46);
 		Wars_MenuFunction.WEAPON_INFO info = menu.wpInfo;
+		// apply (101) for a mounted gun, buy (102) for a new one
+		On(info.modifySet, menu.clickButton[101]);
+		On(info.buySet, menu.clickButton[102]);
 		On(info.infoPanel, info.mainIcon, info.weaponName, info.typeABullet, info.typeBBullet, info.typeAIcon, info.typeBIcon, info.level,
 			info.weight, info.angle, info.damage, info.reload, info.cost, info.magazine, info.buySet.transform, info.modifySet.transform,
 			info.tips.transform, info.typeABulletSet.transform, info.typeBBulletSet.transform);
 		Wars_MenuFunction.UPGRADE_BOARD up = menu.upBoard;
+		// the required figures in white when met, in red when not
+		up.okColor = Color.white;
+		up.denineColor = Color.red;
 		On(up.upgradeBoard, up.requiredSilver, up.requiredLevelLabel, up.requiredLevel, up.requiredREXPLabel, up.requiredREXP,
 			up.currentREXP, up.UpgradeLabel, up.nationFlag, up.currentIcon.slotDisplay.transform, up.currentIcon.slotName,
 			up.currentIcon.slotLevel, up.nextIcon.slotDisplay.transform, up.nextIcon.slotName, up.nextIcon.slotLevel);
@@ -76,10 +77,5 @@ public static partial class Scenes
 			button.mclick = new Texture { name = button.name + "_Click" };
 			button.guiTexture.texture = button.normal;
 		}
-	}
-
-	static void On(GameObject panel, params Component[] parts)
-	{
-		foreach (Component part in parts) part.transform.parent = panel.transform;
 	}
 }

@@ -1,7 +1,7 @@
 // The menu's shop, battle queue and mission board (J18-J20), as the Menu scene holds them: the shop's contents
 // (its Inspector strings: tile textures, titles, descriptions, prices as shown, and the prices the code checks,
-// which agree), the panels closed, and their buttons and texts on the panel they belong to. The shop's tiles
-// are click buttons 113-116 and the battle button is click button 103.
+// which agree), and their buttons and texts on the panel they belong to. The shop's tiles are click buttons
+// 113-116 and the battle button is click button 103.
 using UnityEngine;
 
 public static partial class Scenes
@@ -66,43 +66,22 @@ public static partial class Scenes
 		shop.sItem2Price = new[] { "30000 Silver", "32000 Silver", "55000 Silver", "300000 Silver" };
 		shop.sItem2Check = new[] { 30000, 32000, 55000, 300000 };
 
-		// the buttons and texts on the panel they belong to, the panels closed
-		void On(GameObject panel, params Component[] parts)
-		{
-			foreach (Component c in parts) c.transform.parent = panel.transform;
-		}
-		Component[] Buttons(params int[] numbers)
-		{
-			return System.Array.ConvertAll(numbers, n => (Component)menu.clickButton[n]);
-		}
+		// the buttons and texts on the panel they belong to
 		Wars_MenuFunction.MISSIONPANEL mission = menu.mission;
 		Wars_MenuFunction.BattlePanel waiting = menu.battleWaiting;
-		On(shop.mainPanel, Buttons(111, 112, 113, 114, 115, 116, 146, 147, 186));
+		On(shop.mainPanel, menu.clickButton, 111, 112, 113, 114, 115, 116, 146, 147, 186);
 		On(shop.mainPanel, shop.shopText, shop.moneyN, shop.moneyG);
 		On(shop.mainPanel, shop.title);
 		On(shop.mainPanel, shop.disc);
 		On(shop.mainPanel, shop.price);
-		On(menu.battleModeBoard, Buttons(128, 129, 130, 131, 200));
+		On(menu.battleModeBoard, menu.clickButton, 128, 129, 130, 131, 200);
 		On(menu.battleModeBoard, menu.battleModeText);
 		On(waiting.mainPanel, menu.clickButton[104], waiting.tClass_BB, waiting.tClass_BC, waiting.tClass_CA, waiting.tClass_CL,
 			waiting.tClass_DD, waiting.tClass_SS, waiting.timerText, waiting.roomText, waiting.totalPlayerText);
-		On(mission.mainPanel, Buttons(117, 118, 119, 120, 121, 122, 123, 124, 125, 126, 127, 132, 133, 143, 144, 183, 184, 194, 195));
+		On(mission.mainPanel, menu.clickButton, 117, 118, 119, 120, 121, 122, 123, 124, 125, 126, 127, 132, 133, 143, 144, 183, 184, 194, 195);
 		On(mission.mainPanel, mission.title, mission.flagShip, mission.escortShip, mission.maxTon, mission.cTon, mission.dragText,
 			mission.briefing, mission.winLose);
 		foreach (Wars_MenuFunction.ITEMSLOT s in mission.shipSelectList) On(mission.mainPanel, s.slotName, s.slotLevel);
 		foreach (Wars_MenuFunction.ITEMSLOT s in mission.selectShip) On(mission.mainPanel, s.slotName, s.slotLevel);
-		shop.mainPanel.SetActive(false);
-		menu.battleModeBoard.SetActive(false);
-		waiting.mainPanel.SetActive(false);
-		mission.mainPanel.SetActive(false);
-		// the squad list shows the members' ships (the battle-rating check reads the squad that list shows)
-		foreach (Wars_MenuFunction.ITEMSLOT s in menu.community.playerList)
-			if (s.slotDisplay.GetComponent<GUITexture>() == null) s.slotDisplay.AddComponent<GUITexture>();
-		// closed too: the fleet board (while it is open the menu takes no click), and the drag image and the
-		// research board, which a ship's drag passes by
-		menu.fleetBoard.fleetBoard.SetActive(false);
-		menu.upBoard.upgradeDrag.gameObject.SetActive(false);
-		menu.r_researchBoard.mainBoard.gameObject.SetActive(false);
 	}
-
 }

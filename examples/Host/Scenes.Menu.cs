@@ -36,9 +36,7 @@ public static partial class Scenes
 		menu.chatBoard = chatBoard;
 		Lengths<Wars_ChatRoom>("textUse", 17, "clickButton", 9, "messBoxBut", 2);
 		menu.chatBoard.settingBoard = menu.settingBoard;
-		menu.chatBoard.buttonText = new[] { 0, 1, 2, 3 };
 		menu.chatBoard.buttonChannel = new[] { 0, 1, 2, 3 };
-		menu.chatBoard.buttonNumber = new[] { 0, 1, 2, 3 };
 		menu.chatBoard.buttonLan = new[] { 363, 364, 365, 534 };
 		Host.Boards.Add(menu.chatBoard);
 		menu.fleetBoard = fleetBoard;
@@ -62,9 +60,6 @@ public static partial class Scenes
 		// the text fields' places are GUITextures of the scene
 		Textures(menu.chatBoard.chatTextFieldObj, menu.chatBoard.chatContentFieldObj,
 			menu.fleetBoard.newFleetNameFieldObj, menu.fleetBoard.newFleetTagFieldObj, menu.fleetBoard.exsistingFleetIDFieldObj);
-		menu.techTree.SetActive(false);
-		// the fleet board stands closed (the menu's Update waits while it is open)
-		menu.fleetBoard.fleetBoard.SetActive(false);
 		// the list slots are the menu's click buttons
 		Slots(menu, menu.slot, 0);
 		Slots(menu, menu.wpSelect, 8);
@@ -77,6 +72,19 @@ public static partial class Scenes
 		MenuShipyard(menu, true);
 		MenuShopAndBattle(menu, true);
 		MenuSocial(menu, true);
+		// the panels, boards, pages and windows stand closed until the jobs open them; the fleet board (the menu's
+		// Update waits while it is open), the battle waiting panel and the mission board would take the clicks and the
+		// dragged docks, and a ship's drag passes by the drag image and the research board
+		Wars_MenuFunction.ShipModificationPanel mod = menu.modPanel;
+		Wars_FleetBoard fleet = menu.fleetBoard;
+		foreach (GameObject panel in new[] { menu.techTree, menu.headerSelect, menu.headerSelectMod, menu.headerSelectNew,
+			menu.nationPanel.mainPanel, mod.mainPanel, mod.statusPanel, mod.weaponPanel, mod.armorPanel, mod.upgradePanel,
+			mod.camouflagePanel, menu.wpSelector.wpSelectBox, menu.wpInfo.infoPanel, menu.wpInfo.shellSelect, menu.upBoard.upgradeBoard,
+			menu.upBoard.upgradeDrag.gameObject, menu.repairPanel.mainPanel, menu.pBar.gameObject, menu.camouflageBoard,
+			menu.r_researchBoard.mainBoard.gameObject, menu.shop.mainPanel, menu.battleModeBoard, menu.battleWaiting.mainPanel,
+			menu.mission.mainPanel, menu.community.haveTeamBoard, menu.chatRuleAgreementBoard, fleet.fleetBoard, fleet.movingShade,
+			fleet.harbourBattleReady, menu.patchBoard[1], menu.newpatch })
+			panel.SetActive(false);
 	}
 
 	static void Textures(params GameObject[] objects)

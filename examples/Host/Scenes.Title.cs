@@ -14,8 +14,14 @@ public static partial class Scenes
 		PlaceButtons(title);
 		PlaceButtons(title.settingBoard);
 		foreach (Wars_LoginScene.CameraRotationSet set in title.camSet) set.timeUse = new Vector2(8, 12);
-		// the panels stand mid-screen, their text fields clear of the buttons
+		// the panels stand mid-screen, their text fields clear of the buttons; as OnGUI draws each panel's fields,
+		// the log-in panel holds log in, close and the remember boxes, the register panel register, close, the
+		// inviter box and the inviter text, the update board its link and close
 		title.login.transform.position = title.regist.transform.position = new Vector3(0.5f, 0.5f, 0);
+		On(title.login, title.clickButton, 2, 3, 8, 10, 11, 12);
+		On(title.regist, title.clickButton, 4, 5, 14);
+		title.inviterText.transform.parent = title.regist.transform;
+		On(title.superBoard, title.clickButton, 16, 17);
 		title.login.SetActive(false);
 		title.regist.SetActive(false);
 		title.inviterText.SetActive(false);

@@ -17,11 +17,8 @@ public static partial class Scenes
 		target.transform.position = new Vector3(1500, 200, 0);
 		GameObject plane = new GameObject("Plane");
 		plane.transform.position = new Vector3(0, 200, 0);
-		Rigidbody body = plane.AddComponent<Rigidbody>();
-		Wars_PlaneManager manager = plane.AddComponent<Wars_PlaneManager>();
-		manager.planeData = Resources.Load<Wars_ObjectData>("Data/Planes/Plane_Test");
-		// launched at half its top speed
-		body.velocity = plane.transform.forward * manager.planeData.maxSpeed / 3.6f * 0.5f;
+		plane.AddComponent<Rigidbody>();
+		plane.AddComponent<Wars_PlaneManager>().planeData = Resources.Load<Wars_ObjectData>("Data/Planes/Plane_Test");
 		plane.AddComponent<Wars_PlaneAI>().SetTarget(target.transform);
 	}
 

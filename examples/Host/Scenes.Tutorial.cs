@@ -22,20 +22,15 @@ public static partial class Scenes
 		tutorial.otherShip[2].shipClass = 2;
 		PlaceButtons(controls);
 		PlaceButtons(tutorial);
-		Group(tutorial.joyStick, controls, 2);
-		Group(tutorial.steer, controls, 25);
-		Group(tutorial.movements, controls, 1, 10, 24);
-		Group(tutorial.gunControls, controls, 4, 5, 6, 16, 17);
-		Group(tutorial.weaponSets, controls, 7, 8, 9);
+		On(tutorial.joyStick, controls.clickButton, 2);
+		On(tutorial.steer, controls.clickButton, 25);
+		On(tutorial.movements, controls.clickButton, 1, 10, 24);
+		On(tutorial.gunControls, controls.clickButton, 4, 5, 6, 16, 17);
+		On(tutorial.weaponSets, controls.clickButton, 7, 8, 9);
 		foreach (int b in new[] { 1, 2, 3 }) tutorial.clickButton[b].gameObject.SetActive(false);
 		tutorial.targetPositionIndicator.SetActive(false);
 		tutorial.directionIndicator.SetActive(false);
 		tutorial.finger.gameObject.SetActive(false);
 		foreach (GUITexture arrow in new[] { tutorial.arrow, tutorial.arrow1, tutorial.arrow2 }) arrow.gameObject.SetActive(false);
-	}
-
-	static void Group(GameObject group, Wars_SceneElements board, params int[] buttons)
-	{
-		foreach (int b in buttons) board.clickButton[b].transform.parent = group.transform;
 	}
 }

@@ -3,6 +3,7 @@
 // screen so that each can be hit. Every other field is filled by the Unity stand-in's rule.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -82,6 +83,18 @@ public static partial class Scenes
 		foreach (Wars_MenuButtons b in board.messBoxBut) Place(b);
 		foreach (Wars_MenuButtons b in board.clickButton) Place(b);
 		foreach (Wars_MenuButtons b in board.buttonList) Place(b);
+	}
+
+	// A panel's parts stand on it: they show and take clicks only while it is open.
+	static void On(GameObject panel, params Component[] parts)
+	{
+		foreach (Component part in parts) part.transform.parent = panel.transform;
+	}
+	// The same for a list's items by index (all of them when none is named): a board's buttons or texts.
+	static void On<T>(GameObject panel, T[] list, params int[] indexes) where T : Component
+	{
+		if (indexes.Length == 0) indexes = Enumerable.Range(0, list.Length).ToArray();
+		foreach (int i in indexes) list[i].transform.parent = panel.transform;
 	}
 
 	// The settings board that the title and the menu open.
