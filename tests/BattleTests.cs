@@ -7,7 +7,7 @@ public class BattleTests : GameTest
 {
 	// From the menu (dock 0: the Clemson "Fletcher"), event 32 into BattleMap01, room 5, and the ships the server
 	// sends: the player's (view 1) at the origin, an enemy (view 2) 30 m ahead, broadside on.
-	void ToBattle(int match = 1, int displacement = 1052, int enemyBelt = 5)
+	void ToBattle(int match = 1, int displacement = 1052, int enemyBelt = 5, float wait = 4)
 	{
 		ToMenu();
 		Host.Server(9, 5000, 20, 3, "Captain", 0);
@@ -17,7 +17,7 @@ public class BattleTests : GameTest
 		Ship(1, 0, "Captain", displacement, 5, 0f);
 		Ship(2, 1, "Enemy", 1007 + 9 * enemyBelt, enemyBelt, 30f);
 		GameServer.SendEvent(35, 0, 85f, 4f, 0.8f, 1.5f, 25f);
-		Host.Wait(4);
+		Host.Wait(wait);
 	}
 
 	// A Clemson with armour 5 (belt as given), two 4" guns (AP first), torpedoes and depth charges.
@@ -131,8 +131,10 @@ public class BattleTests : GameTest
 		Assert.Equal(penetrates, GameObject.Find("Hit_Metal(Clone)").transform.position.z > 25);
 	}
 
+	// Convoy Escort, stage 1: the shot stays here and every hit is reported; the stage cleared (event 42), the
+	// battle fades into the next stage, whose scene reports itself loaded again.
 	[Fact]
-	public void InAMissionTheShotStaysHereAndEveryHitIsReported()
+	public void InAMissionTheShotStaysHereEveryHitIsReportedAndAClearedStageGoesOn()
 	{
 		ToMenu();
 		Host.Server(41, 0, 0, 0, 0);
@@ -146,17 +148,30 @@ public class BattleTests : GameTest
 		Assert.Equal(0, Ops(109));
 		GameServer.Operation hit = GameServer.Received.First(o => o.Code == 105 && (int)o.Parameters[6] == 1); // the computer's enemy hits too
 		Assert.Equal(new object[] { -1, 1, 2 }, new object[] { hit.Parameters[3], hit.Parameters[6], hit.Parameters[7] });
+		Host.Server(42);
+		Host.Wait(4);
+		Assert.Equal(2, output.Count(l => l == "[scene] BattleMap01"));
+		Assert.Equal(2, Ops(93));
+		Assert.Equal(0, Ops(104));
+		Assert.Equal(1, GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>().match);
 	}
 
+	static bool Smoking(string ship) { return GameObject.Find(ship).GetComponent<Wars_ShipLocalValue>().smokePoint.gameObject.activeSelf; }
+
+	// The fire and smoke buttons leave the lock alone; a click on the enemy ahead locks her.
 	[Fact]
-	public void SmokeAndTheCommandersTargetShow()
+	public void SmokeTheLockAndTheCommandersTargetShow()
 	{
 		ToBattle();
+		Assert.False(Smoking("Enemy"));
 		Host.Server(58, 2);
-		Assert.True(GameObject.Find("Enemy").GetComponent<Wars_ShipLocalValue>().smokePoint.gameObject.activeSelf);
+		Assert.True(Smoking("Enemy"));
+		Host.Click(6);
 		Host.Click(21);
+		Assert.True(Smoking("Captain"));
 		Assert.Equal(new object[] { 5, 1, 7 }, Values(Op(107)));
-		Host.Key(KeyCode.F12);
+		Assert.Equal(0, Ops(114));
+		Host.Click(15);
 		Assert.Equal(new object[] { 5, 2, 7 }, Values(Op(114)));
 		Assert.Contains("Foe  30 m", Host.VisibleTexts());
 		Host.Server(59, 1, 2);
@@ -175,6 +190,19 @@ public class BattleTests : GameTest
 		Assert.Equal(1, GameServer.Received.Last(o => o.Code == 113).Parameters[1]);
 		Host.Server(78, 1, 0, 15);
 		Assert.Contains("50%", Host.VisibleTexts());
+	}
+
+	// The officer speaks at the battle's start and when it is won (event 65).
+	[Fact]
+	public void TheOfficerSpeaksAtTheStartAndAtTheWin()
+	{
+		ToBattle(wait: 1.5f);
+		string[] lines = GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>().officers;
+		Assert.Contains(lines[2], Host.VisibleTexts());
+		Host.Wait(2.5f);
+		Host.Server(65, 1);
+		Host.Wait(1);
+		Assert.Contains(lines[4], Host.VisibleTexts());
 	}
 
 	[Fact]

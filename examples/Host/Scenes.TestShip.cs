@@ -15,6 +15,6 @@ public static partial class Scenes
 		StandIn.Fill();
 		// the ship to sail against: a Mutsuki-class destroyer
 		spawner.otherShip[0].shipClass = 4;
-		PlaceButtons(controls);
+		PlaceHud(controls);
 	}
 }

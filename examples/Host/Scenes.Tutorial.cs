@@ -20,7 +20,7 @@ public static partial class Scenes
 		// a destroyer, its escort, and a cruiser and a battleship as targets
 		tutorial.otherShip[1].shipClass = 1;
 		tutorial.otherShip[2].shipClass = 2;
-		PlaceButtons(controls);
+		PlaceHud(controls);
 		PlaceButtons(tutorial);
 		Group(tutorial.joyStick, controls, 2);
 		Group(tutorial.steer, controls, 25);

@@ -8,7 +8,11 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object { }
 	public class Texture : Object { }
-	public class AudioClip : Object { }
+	// no sound is here: every clip is a blank placeholder, two seconds long
+	public class AudioClip : Object
+	{
+		public float length { get { return 2; } }
+	}
 	public class Material : Object
 	{
 		public void SetColor(string propertyName, Color color) { }
@@ -72,8 +76,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
+		float end;
+		// plays until its clip has run, as Unity's does
+		public bool isPlaying { get { return clip != null && Time.time < end; } }
+		public void Play() { end = clip == null ? 0 : Time.time + clip.length; }
 	}
 	public class AudioListener : Behaviour
 	{
@@ -120,6 +126,23 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public float radius = 1;
+
+		// a ray against this collider alone, whatever its layer, as Unity's
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			if (!enabled || !gameObject.activeInHierarchy) return false;
+			Vector3 o = ray.origin - transform.position;
+			float b = Vector3.Dot(o, ray.direction), q = Vector3.Dot(o, o) - radius * radius;
+			float disc = b * b - q;
+			if (disc < 0 || q > 0 && b > 0) return false;
+			float t = Math.Max(0, -b - Mathf.Sqrt(disc));
+			if (t > maxDistance) return false;
+			hitInfo.collider = this;
+			hitInfo.point = ray.origin + ray.direction * t;
+			hitInfo.distance = t;
+			return true;
+		}
 	}
 
 	public class Rigidbody : Component
@@ -189,22 +212,10 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			float best = distance;
 			foreach (Collider c in Colliders(layerMask))
 			{
-				if (c.isTrigger) continue;
-				Vector3 o = ray.origin - c.transform.position;
-				float b = Vector3.Dot(o, ray.direction), q = Vector3.Dot(o, o) - c.radius * c.radius;
-				float disc = b * b - q;
-				if (disc < 0) continue;
-				float t = -b - Mathf.Sqrt(disc);
-				if (t < 0) t = 0;
-				if (t <= best && (q <= 0 || -b >= 0))
-				{
-					best = t;
-					hitInfo.collider = c;
-					hitInfo.point = ray.origin + ray.direction * t;
-				}
+				RaycastHit hit;
+				if (!c.isTrigger && c.Raycast(ray, out hit, hitInfo.collider == null ? distance : hitInfo.distance)) hitInfo = hit;
 			}
 			return hitInfo.collider != null;
 		}

@@ -386,7 +386,8 @@ public class Wars_ShipControls : Wars_SceneElements
 		if (Input.GetKeyDown(keys.toggleShell)){
 			ChangeAmmoSet();
 		}
-		if (Input.GetKeyDown(keys.lockTarget) && !clickButton[15].disabled){
+		///左鍵是介面的按鍵：綁定左鍵時由點選船艦鎖定(按鈕15)
+		if (Input.GetKeyDown(keys.lockTarget) && keys.lockTarget != KeyCode.Mouse0 && !clickButton[15].disabled){
 			LockNearestEnemy();
 		}
 		if (Input.GetKey(keys.fire) && !clickButton[6].disabled){
@@ -423,13 +424,19 @@ public class Wars_ShipControls : Wars_SceneElements
 			weaponSet = button - 7;
 		}
 		else if (button == 15 && !dragged){
-			///點選船艦鎖定
+			///點選船艦鎖定：點中的敵艦點擊框(clickBox)中最近的一艘
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 			RaycastHit hit;
-			if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 5000f, 1 << Wars_Values.tabLayer)){
-				Wars_ShipLocalValue ship = hit.collider.transform.root.GetComponent<Wars_ShipLocalValue>();
-				if (ship != null && enemies.Contains(ship) && !ship.sunk){
-					LockTarget(ship);
+			Wars_ShipLocalValue ship = null;
+			float distance = 5000f;
+			for (int i = 0; i < enemies.Count; i++){
+				if (!enemies[i].sunk && enemies[i].clickBox != null && enemies[i].clickBox.Raycast(ray, out hit, distance)){
+					ship = enemies[i];
+					distance = hit.distance;
 				}
+			}
+			if (ship != null){
+				LockTarget(ship);
 			}
 		}
 		else if (button == 21 && controlObject.smokingCD <= 0f){
@@ -559,12 +566,21 @@ public class Wars_ShipControls : Wars_SceneElements
 		ReturnMenuNow();
 	}
 
+	///任務過關：經戰場的淡出載入下一階段
+	private void PlayerStageClearNext () {
+		Wars_MissionData mission = Resources.Load<Wars_MissionData>("Logics/MissionData");
+		dialogue.match = mission.nationMission[dialogue.nation].missions[dialogue.mission].stages[dialogue.match].nextStage[0];
+		targetScene = "BattleMap01";
+		changeScene = true;
+	}
+
 	private void AddNetworkEvent ()
 	{
 		PhotonGlobal.PS.handleReceiveRandomTable			+= ReceiveRandomTable;
 		PhotonGlobal.PS.handlePlayerReturnMenuWithResult	+= PlayerReturnMenuWithResult;
 		PhotonGlobal.PS.handlePlayerReturnMenu				+= PlayerReturnMenu;
 		PhotonGlobal.PS.handleReturnMenuNow					+= ReturnMenuNow;
+		PhotonGlobal.PS.handlePlayerStageClearNext			+= PlayerStageClearNext;
 	}
 
 	private void RemoveNetworkEvent ()
@@ -573,6 +589,7 @@ public class Wars_ShipControls : Wars_SceneElements
 		PhotonGlobal.PS.handlePlayerReturnMenuWithResult	-= PlayerReturnMenuWithResult;
 		PhotonGlobal.PS.handlePlayerReturnMenu				-= PlayerReturnMenu;
 		PhotonGlobal.PS.handleReturnMenuNow					-= ReturnMenuNow;
+		PhotonGlobal.PS.handlePlayerStageClearNext			-= PlayerStageClearNext;
 	}
 
 	//==============================================================================================================
