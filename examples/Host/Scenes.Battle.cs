@@ -58,7 +58,7 @@ public static partial class Scenes
 	{
 		officer.officerBoard.position = new Vector3(1, 0.75f, 0);
 		officer.officerBoard.GetComponent<GUITexture>().pixelInset = new Rect(-480, 0, 480, 128);
-		officer.officerIcon.transform.parent = officer.officerName.transform.parent = officer.dialogueBG.transform.parent = officer.officerBoard;
-		officer.dialogueText.transform.parent = officer.dialogueBG.transform;
+		On(officer.officerBoard.gameObject, officer.officerIcon, officer.officerName, officer.dialogueBG);
+		On(officer.dialogueBG.gameObject, officer.dialogueText);
 	}
 }
