@@ -20,7 +20,7 @@ public static partial class Scenes
 		title.login.transform.position = title.regist.transform.position = new Vector3(0.5f, 0.5f, 0);
 		On(title.login, title.clickButton, 2, 3, 8, 10, 11, 12);
 		On(title.regist, title.clickButton, 4, 5, 14);
-		title.inviterText.transform.parent = title.regist.transform;
+		On(title.regist, title.inviterText.transform);
 		On(title.superBoard, title.clickButton, 16, 17);
 		title.login.SetActive(false);
 		title.regist.SetActive(false);
