@@ -51,11 +51,7 @@ public class AITests : GameTest
 		ToMenu();
 		Host.Server(9, 50000, 20, 3, "Captain", 0);
 		Host.Server(15, 0, 0, "Fletcher", 0, false, 8, 100, 1052, 0);
-		Host.Server(17, 0, 0, 5, 5, 5, 5, 5, 5);
-		Host.Server(18, 0, 0, 0, 0, 0, 100, 1, 50);
-		Host.Server(18, 0, 0, 1, 0, 0, 100, 1, 50);
-		Host.Server(18, 0, 0, 2, 10, 3, 6, 3, 0);
-		Host.Server(18, 0, 0, 3, 13, 4, 10, 4, 0);
+		Fit(0);
 		Host.Wait(1);
 		Host.Click(22);
 	}

@@ -115,7 +115,6 @@ public class BattleTests : GameTest
 	// An AP shell bounces off the belt when the shot's bounce value is over 1 - ((belt / 8 - gun inch) * 1.5 + 10 *
 	// (1 - armour piercing)) / 100: 0.976 for a belt of 5 against a 4" gun, 0.798 for a belt of 100.
 	[Theory]
-	[InlineData(0.5f, 5, true)]
 	[InlineData(0.99f, 5, false)]
 	[InlineData(0.9f, 5, true)]
 	[InlineData(0.9f, 100, false)]

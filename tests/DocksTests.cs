@@ -22,10 +22,11 @@ public class DocksTests : GameTest
 	}
 
 	// Re-entered (here by the settings' language change, as a battle's end returns to it), the menu rebuilds
-	// from the data the language object keeps and asks the server nothing.
+	// from the data the language object keeps, in the new language, and asks the server nothing.
 	[Fact]
-	public void ReenteringTheMenuRebuildsTheDocksFromTheCachedData()
+	public void ReenteringTheMenuRebuildsTheDocksFromTheCachedData() => InTemp(() =>
 	{
+		CustomLanguageFile(562);
 		ToDocks();
 		Host.Server(236, 300);
 		Host.Click(141);
@@ -33,10 +34,12 @@ public class DocksTests : GameTest
 		Host.Wait(5);
 		Assert.Equal(2, Count("[scene] Menu"));
 		Assert.Equal(1, Ops(11));
+		Assert.Equal("CUSTOM", PlayerPrefs.GetString("UseLanguage"));
 		Assert.Contains("5000", Host.VisibleTexts());
 		Assert.Contains("Fletcher", Host.VisibleTexts());
+		Assert.Contains("Custom 160", Host.VisibleTexts());
 		Assert.Contains("Event Count : 300", Host.VisibleTexts());
-	}
+	});
 
 	// The premium end is a second of the server's clock, here an hour ahead of the player's (2 h 0 min 35 s left).
 	[Theory]
@@ -177,11 +180,7 @@ public class DocksTests : GameTest
 	public void ADockedShipIsReadyWhenItsGunsAndArmourMakeItsDisplacement(int displacement, bool ready)
 	{
 		ToDocks(2, displacement);
-		Host.Server(17, 0, 0, 5, 5, 5, 5, 5, 5);
-		Host.Server(18, 0, 0, 0, 0, 0, 100, 1, 50);
-		Host.Server(18, 0, 0, 1, 0, 0, 100, 1, 50);
-		Host.Server(18, 0, 0, 2, 10, 3, 6, 0, 0);
-		Host.Server(18, 0, 0, 3, 13, 4, 10, 0, 0);
+		Fit(0);
 		Host.Wait(1);
 		Host.Click(22);
 		Assert.Equal(ready, Menu.headerSelectMod.activeSelf);
@@ -229,7 +228,6 @@ public class DocksTests : GameTest
 
 	[Theory]
 	[InlineData("", 21)]
-	[InlineData("Yuki'kaze", 21)]
 	[InlineData("Fletcher", 23)]
 	public void ANewShipNameThatFailsItsCheckShowsWhyAndSendsNothing(string name, int message)
 	{

@@ -13,6 +13,9 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly List<string> output = new List<string>();
 	protected readonly string prefs = Path.GetTempFileName();
+	// The exceptions the engine logged (Debug.LogException writes to standard error).
+	readonly StringWriter errors = new StringWriter();
+	readonly TextWriter standardError = Console.Error;
 
 	protected GameTest()
 	{
@@ -20,12 +23,27 @@ public abstract class GameTest : IDisposable
 		Wars_LanguageData.setLoadText = false;
 		Host.Print = output.Add;
 		Host.Reset(prefs);
+		Console.SetError(errors);
 	}
 
+	// A test fails on an exception in the scene it drives, which the engine only logs.
 	public void Dispose()
 	{
+		Console.SetError(standardError);
 		PhotonGlobal.EndGame = true;
 		File.Delete(prefs);
+		Assert.Equal("", errors.ToString());
+	}
+
+	// What the scripts logged while running (Debug.Log writes to standard output), one line an entry.
+	protected static string[] Logged(Action run)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
+		try { run(); }
+		finally { Console.SetOut(console); }
+		return log.ToString().TrimEnd('\n').Split('\n');
 	}
 
 	// Runs the test in a fresh temporary directory, its current directory, where the game writes and reads its files.
@@ -53,6 +71,8 @@ public abstract class GameTest : IDisposable
 	protected int Ops(byte code) { return ServerStandIn.GameServer.Received.FindAll(op => op.Code == code).Count; }
 	// the parameters of the last operation sent with that code
 	protected static object[] Sent(byte code) { return new List<object>(ServerStandIn.GameServer.Received.FindLast(o => o.Code == code).Parameters.Values).ToArray(); }
+	protected static bool Shows(string text) { return Host.VisibleTexts().Contains(text.Replace("\\n", "\n")); }
+	protected static void Clicks(params int[] buttons) { foreach (int b in buttons) Host.Click(b); }
 	protected static Wars_MenuFunction Menu { get { return (Wars_MenuFunction)Host.Controller; } }
 
 	// On the title: opens the log-in panel, types the e-mail and password, presses log in and waits for the connection.
@@ -79,6 +99,19 @@ public abstract class GameTest : IDisposable
 	{
 		ToTitle();
 		EnterMenu(progress);
+	}
+
+	// What the server sends for the ship in a dock: its armour all round and the Clemson's default guns (two 4" in
+	// slots 0 and 1, torpedoes, depth charges) with their default ammunition. So fitted a Clemson weighs its full
+	// displacement, 1052 t (975 t without guns, 1027 t without slot 1), and is ready to sail.
+	protected static void Fit(int dock, int ship = 0, int armour = 5, bool guns = true, bool slot1 = true)
+	{
+		Host.Server(17, dock, ship, armour, armour, armour, armour, armour, armour);
+		if (!guns) return;
+		Host.Server(18, dock, ship, 0, 0, 0, 100, 1, 50);
+		if (slot1) Host.Server(18, dock, ship, 1, 0, 0, 100, 1, 50);
+		Host.Server(18, dock, ship, 2, 10, 3, 6, 3, 0);
+		Host.Server(18, dock, ship, 3, 13, 4, 10, 4, 0);
 	}
 
 	// From the first run's logo to the title scene, its fade done.

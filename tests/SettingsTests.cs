@@ -1,23 +1,23 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class SettingsTests : GameTest
 {
 	[Fact]
-	public void SettingsAreStoredAndALanguageChangeWithoutTheCustomFileStaysInEnglish() => InTemp(() =>
+	public void SettingsAreStoredAndShownAgainAndALanguageChangeWithoutTheCustomFileStaysInEnglish() => InTemp(() =>
 	{
 		ToTitle();
 		Host.Click(9);
-		Host.Click("SettingBoard", 2);
-		Host.Click("SettingBoard", 3);
-		Host.Click("SettingBoard", 6);
-		Host.Click("SettingBoard", 9);
-		Assert.Equal(1, PlayerPrefs.GetInt("SteerControl"));
-		Assert.Equal(0, PlayerPrefs.GetInt("AutoCenter"));
-		Assert.Equal(6, PlayerPrefs.GetInt("CamSen"));
-		Assert.Equal(4, PlayerPrefs.GetInt("Volume"));
+		foreach (int button in new[] { 2, 3, 4, 6, 8, 9, 11, 12, 13 }) Host.Click("SettingBoard", button);
+		Host.Click("SettingBoard", 0);
+		Assert.Equal(new[] { 1, 0, 0, 6, 6, 4, 0, 0, 4 }, new[] { "SteerControl", "AutoCenter", "AutoFire", "CamSen", "GunSen", "Volume",
+			"BGM", "HitPointAssist", "GraphicLevel" }.Select(k => PlayerPrefs.GetInt(k)));
 		Wars_LanguageData dialogue = GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>();
 		Assert.Equal(1.2f, dialogue.camSen);
+		Host.Click(9);
+		var texts = Host.VisibleTexts();
+		Assert.Equal(new[] { "EN", "1", "OFF", "OFF", "6", "6", "4", "OFF", "OFF", "4" }, texts.GetRange(texts.IndexOf("EN"), 10));
 		Host.Click("SettingBoard", 1);
 		Host.Wait(3);
 		Assert.Equal("EN", PlayerPrefs.GetString("UseLanguage"));

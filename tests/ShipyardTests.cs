@@ -17,17 +17,10 @@ public class ShipyardTests : GameTest
 		ToMenu();
 		Host.Server(9, silver, gold, 3, "Captain", 0);
 		Host.Server(15, 0, ship, "Fletcher", repairTime, false, level, 100, displacement, camo);
-		if (ship == 0)
-		{
-			Host.Server(17, 0, 0, 5, 5, 5, 5, 5, 5);
-			Host.Server(18, 0, 0, 0, 0, 0, 100, 1, 50);
-			Host.Server(18, 0, 0, 2, 10, 3, 6, 3, 0);
-			Host.Server(18, 0, 0, 3, 13, 4, 10, 4, 0);
-		}
+		if (ship == 0) Fit(0, slot1: false);
 		Host.Wait(1);
 		Host.Click(22);
 	}
-	void Clicks(params int[] buttons) { foreach (int b in buttons) Host.Click(b); }
 
 	// J11
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using ServerStandIn;
 using UnityEngine;
@@ -8,8 +7,6 @@ using Xunit;
 // The menu's shop (J18), battle queue (J19) and mission board (J20), from their buttons to the server's events.
 public class ShopAndBattleTests : GameTest
 {
-	bool Shows(string text) { return Host.VisibleTexts().Contains(text); }
-
 	// In the menu with the given money and docks, and a ship in dock 0 selected.
 	void InMenu(int silver = 100000, int gold = 5000, int docks = 3, int displacement = 1052, int armour = 5, bool guns = true)
 	{
@@ -19,30 +16,18 @@ public class ShopAndBattleTests : GameTest
 		Host.Wait(0.5f);
 		Host.Click(22);
 	}
-	// A ship as the server sends it: hull, armour and the Clemson's default guns with their default ammunition;
-	// so fitted a Clemson weighs its full displacement, 1052 t (975 t without guns), and is ready to sail.
+	// A ship as the server sends it: hull, armour and the Clemson's default guns.
 	void Ship(int dock, int ship, string name, int displacement, int armour = 5, bool guns = true)
 	{
 		Host.Server(15, dock, ship, name, 0, false, 3, 100, displacement, 0);
-		Host.Server(17, dock, ship, armour, armour, armour, armour, armour, armour);
-		if (!guns) return;
-		Host.Server(18, dock, ship, 0, 0, 0, 100, 1, 50);
-		Host.Server(18, dock, ship, 1, 0, 0, 100, 1, 50);
-		Host.Server(18, dock, ship, 2, 10, 3, 6, 3, 0);
-		Host.Server(18, dock, ship, 3, 13, 4, 10, 4, 0);
+		Fit(dock, ship, armour, guns);
 	}
-	void Clicks(params int[] buttons) { foreach (int b in buttons) Host.Click(b); }
 
-	// The scene change that events 32 and 41 start: the fade, then BattleMap01 is loaded (or, while no builder
-	// is registered for it, the engine says it could not be).
+	// The scene change that events 32 and 41 start: the fade, then BattleMap01 is loaded.
 	bool LoadsBattleMap()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { Host.Wait(3); }
-		finally { Console.SetOut(console); }
-		return output.Contains("[scene] BattleMap01") || log.ToString().Contains("Level 'BattleMap01'");
+		Host.Wait(3);
+		return output.Contains("[scene] BattleMap01");
 	}
 
 	[Fact]
@@ -179,10 +164,10 @@ public class ShopAndBattleTests : GameTest
 		Host.Server(34, 12, 2, 1, 0, 0, 0, 0, false);
 		Host.Wait(2);
 		Assert.True(Shows("Room : 12") && Shows("Players : 3") && Shows("Battle starts in 28 s"));
-		Host.Server(32, 12, 1, 3, 2, true);
+		Host.Server(32, 12, 1, 1, 1, true);
 		Assert.True(LoadsBattleMap());
 		Wars_LanguageData dialogue = GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>();
-		Assert.Equal(new object[] { true, 12, 1, 3, 2 }, new object[] { dialogue.multi, dialogue.room, dialogue.group, dialogue.match, dialogue.condition });
+		Assert.Equal(new object[] { true, 12, 1, 1, 1 }, new object[] { dialogue.multi, dialogue.room, dialogue.group, dialogue.match, dialogue.condition });
 	}
 
 	[Fact]
@@ -267,10 +252,10 @@ public class ShopAndBattleTests : GameTest
 		Assert.Equal(new object[] { 0, 0, 7 }, Sent(21));
 		Host.Server(40, 5, 1);
 		Assert.Equal(new object[] { 1, 1, 7 }, Sent(21));
-		Host.Server(41, 0, 0, 1, 2);
+		Host.Server(41, 0, 0, 1, 1);
 		Assert.True(LoadsBattleMap());
 		Wars_LanguageData dialogue = GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>();
-		Assert.Equal(new object[] { false, 5, 0, 0, 1, 2 }, new object[] { dialogue.multi, dialogue.room, dialogue.nation, dialogue.mission, dialogue.match, dialogue.condition });
+		Assert.Equal(new object[] { false, 5, 0, 0, 1, 1 }, new object[] { dialogue.multi, dialogue.room, dialogue.nation, dialogue.mission, dialogue.match, dialogue.condition });
 	}
 
 	[Fact]

@@ -4,8 +4,8 @@ using ServerStandIn;
 using UnityEngine;
 using Xunit;
 
-// The menu's social jobs: squad (J21), fleet and fleet war (J22), chat (J23), settings, news board, patch board
-// and links (J24).
+// The menu's social jobs: squad (J21), fleet and fleet war (J22), chat (J23), news board, patch board and links
+// (J24).
 public class SocialTests : GameTest
 {
 	// In the menu with 5000 silver and the given gold, the destroyer Fletcher in dock 0.
@@ -16,7 +16,6 @@ public class SocialTests : GameTest
 		Host.Server(15, 0, 0, "Fletcher", 0, false, 3, 100, 1052, 0);
 		Host.Wait(1);
 	}
-	static bool Shows(string text) { return Host.VisibleTexts().Contains(text.Replace("\\n", "\n")); }
 	// The fleet Armada (5), its admiral the player (40) at no harbour, and Bob (41) asking to join.
 	static void InFleet()
 	{
@@ -292,35 +291,6 @@ public class SocialTests : GameTest
 		Assert.True(Shows("Bob : hi there"));
 		Assert.Equal(0, Ops(62));
 	}
-
-	[Fact]
-	public void SettingsFromThePullDownMenuAreStoredAndShownAgain()
-	{
-		InMenu();
-		Host.Click(141);
-		Assert.True(Shows("EN"));
-		foreach (int button in new[] { 4, 8, 10, 11, 12, 13 }) Host.Click("SettingBoard", button);
-		Host.Click("SettingBoard", 0);
-		Assert.False(Shows("EN"));
-		Assert.Equal(new[] { 0, 6, 6, 0, 0, 4 }, new[] { "AutoFire", "GunSen", "Volume", "BGM", "HitPointAssist", "GraphicLevel" }.Select(k => PlayerPrefs.GetInt(k)));
-		Host.Click(141);
-		var texts = Host.VisibleTexts();
-		Assert.Equal(new[] { "EN", "0", "ON", "OFF", "5", "6", "6", "OFF", "OFF", "4" }, texts.GetRange(texts.IndexOf("EN"), 10));
-	}
-
-	[Fact]
-	public void ALanguageChangeRestartsTheMenuInThatLanguage() => InTemp(() =>
-	{
-		CustomLanguageFile(562);
-		InMenu();
-		Host.Click(141);
-		Host.Click("SettingBoard", 1);
-		Host.Wait(6);
-		Assert.Equal(2, output.Count(l => l == "[scene] Menu"));
-		Assert.Equal("CUSTOM", PlayerPrefs.GetString("UseLanguage"));
-		Host.Click(141);
-		Assert.True(Shows("CUSTOM") && Shows("5000") && Shows("Custom 160"));
-	});
 
 	[Fact]
 	public void NewsBoardPagesAndStoreLinkThenTheMenuLinksWhileThePatchNoticeStaysClosed()

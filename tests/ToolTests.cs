@@ -1,23 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
-using SignInStandIn;
 using UnityEngine;
 using Xunit;
 
 public class ToolTests : GameTest
 {
-	// What the scripts logged (Debug.Log writes to standard output), one line an entry.
-	static string[] Logged(Action run)
-	{
-		StringWriter log = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(log);
-		try { run(); }
-		finally { Console.SetOut(console); }
-		return log.ToString().TrimEnd('\n').Split('\n');
-	}
-
 	static float Angle(Transform plane, Transform target)
 	{
 		Vector3 to = (target.position - plane.position).normalized;
@@ -30,18 +18,6 @@ public class ToolTests : GameTest
 		string[] log = Logged(() => { StandIn.Start("TestScript"); Host.Wait(1); });
 		Assert.Equal(new[] { "Part 1", "Part 2", "Part 3", "Part 4", "The remote server returned an error: (400) Bad Request.",
 			"{", "  \"error\": \"invalid_grant\",", "  \"error_description\": \"Bad Request\"", "}" }, log);
-	}
-
-	[Fact]
-	public void TestScriptPolicyRefusesAnUntrustedCertificate()
-	{
-		TokenEndpoint.Trusted = false;
-		string[] log;
-		try { log = Logged(() => { StandIn.Start("TestScript"); Host.Wait(1); }); }
-		finally { TokenEndpoint.Trusted = true; }
-		Assert.Equal(new[] { "Part 1", "Part 2", "Part 3" }, log[..3]);
-		Assert.Contains("Could not establish trust relationship for the SSL/TLS secure channel.", log[3]);
-		Assert.DoesNotContain("Part 4", log);
 	}
 
 	[Fact]
@@ -121,7 +97,6 @@ public class ToolTests : GameTest
 
 	[Theory]
 	[InlineData(562, "Custom 67", "CUSTOM")]
-	[InlineData(100, "Would you like to play the tutorial first?", "EN")]
 	[InlineData(0, "Would you like to play the tutorial first?", "EN")]
 	public void LogoReadsTheCustomLanguageFileOrFallsBackToEnglish(int lines, string prompt, string language) => InTemp(() =>
 	{

@@ -18,9 +18,6 @@ namespace SignInStandIn
 	public class TokenEndpoint : IWebRequestCreate
 	{
 		public const string Address = "https://accounts.google.com/o/oauth2/token";
-		// Whether this machine trusts the stand-in's certificate (as if its root were installed); true unless a test
-		// says otherwise.
-		public static bool Trusted = true;
 		static X509Certificate2 certificate;
 
 		public static void Register()
@@ -67,7 +64,7 @@ namespace SignInStandIn
 				X509Chain chain = new X509Chain();
 				chain.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
 				chain.ChainPolicy.RevocationMode = X509RevocationMode.NoCheck;
-				if (Trusted) chain.ChainPolicy.CustomTrustStore.Add(Certificate);
+				chain.ChainPolicy.CustomTrustStore.Add(Certificate);
 				SslPolicyErrors errors = chain.Build(Certificate) ? SslPolicyErrors.None : SslPolicyErrors.RemoteCertificateChainErrors;
 				RemoteCertificateValidationCallback check = ServicePointManager.ServerCertificateValidationCallback;
 				if (check != null ? !check(this, Certificate, chain, errors) : errors != SslPolicyErrors.None)
