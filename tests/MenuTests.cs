@@ -18,5 +18,6 @@ public class MenuTests : GameTest
 		Assert.Contains("20", texts);
 		Assert.Contains("Fletcher", texts);
 		Assert.Contains("Lv 3", texts);
+		Assert.DoesNotContain(Sentence(374), texts);
 	}
 }

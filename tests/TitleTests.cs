@@ -127,6 +127,7 @@ public class TitleTests : GameTest
 	public void TitleExtrasRememberLinkAndQuit()
 	{
 		ToTitle();
+		Assert.False(Shows(Sentence(172)));
 		Host.Click(10);
 		Assert.Equal(0, PlayerPrefs.GetInt("RememberEmail"));
 		Host.Click(0);

@@ -46,6 +46,10 @@ public static partial class Scenes
 		On(mod.basicSet, mod.basicText);
 		On(mod.advancedSet, mod.advancedText);
 		On(mod.upgradePanel, mod.upgradeCost);
+		// the labels that Awake writes for a panel stand on it: the weapon page's hint and title, the armour page's
+		// deck, belt, basic and advanced
+		On(mod.weaponPanel, menu.textUse, 153, 154);
+		On(mod.armorPanel, menu.textUse, 172, 173, 174, 175);
 		// the weapon list: its slots (buttons 8-15) with their guns' names and levels, its pages (44, 45) and close (46)
 		foreach (Wars_MenuFunction.ITEMSLOT slot in menu.wpSelect) On(slot.slotDisplay, slot.slotName, slot.slotLevel);
 		On(menu.wpSelector.wpSelectBox, menu.clickButton, 8, 9, 10, 11, 12, 13, 14, 15, 44, 45, 46);
@@ -56,6 +60,12 @@ public static partial class Scenes
 		On(info.infoPanel, info.mainIcon, info.weaponName, info.typeABullet, info.typeBBullet, info.typeAIcon, info.typeBIcon, info.level,
 			info.weight, info.angle, info.damage, info.reload, info.cost, info.magazine, info.buySet.transform, info.modifySet.transform,
 			info.tips.transform, info.typeABulletSet.transform, info.typeBBulletSet.transform);
+		// its figures' and buttons' labels; the tip (sell first) on the tip, buy on the buy set, sell, apply and change
+		// weapon on the mounted gun's set
+		On(info.infoPanel, menu.textUse, 155, 157, 158, 159, 160, 161, 162, 163, 164, 168, 170);
+		On(info.tips, menu.textUse[156]);
+		On(info.buySet, menu.textUse[165]);
+		On(info.modifySet, menu.textUse, 166, 167, 169);
 		Wars_MenuFunction.UPGRADE_BOARD up = menu.upBoard;
 		// the required figures in white when met, in red when not
 		up.okColor = Color.white;
@@ -63,11 +73,14 @@ public static partial class Scenes
 		On(up.upgradeBoard, up.requiredSilver, up.requiredLevelLabel, up.requiredLevel, up.requiredREXPLabel, up.requiredREXP,
 			up.currentREXP, up.UpgradeLabel, up.nationFlag, up.currentIcon.slotDisplay.transform, up.currentIcon.slotName,
 			up.currentIcon.slotLevel, up.nextIcon.slotDisplay.transform, up.nextIcon.slotName, up.nextIcon.slotLevel);
+		On(up.upgradeBoard, menu.textUse, 179, 180, 181, 182, 183, 184, 185);
 		On(menu.repairPanel.mainPanel, menu.repairPanel.displayText, menu.repairPanel.normalText, menu.repairPanel.goldText);
-		On(menu.camouflageBoard, menu.textUse[237], menu.textUse[238], menu.textUse[239], menu.textUse[241]);
+		On(menu.repairPanel.mainPanel, menu.textUse, 176, 177, 178);
+		On(menu.camouflageBoard, menu.textUse[237], menu.textUse[238], menu.textUse[239], menu.textUse[240], menu.textUse[241]);
 		Wars_MenuFunction.RESEARCH research = menu.r_researchBoard;
 		On(research.mainBoard.gameObject, research.t_level, research.t_rexp, research.t_cost, research.t_bar,
 			research.researchShip.slotName, research.researchShip.slotLevel);
+		On(research.mainBoard.gameObject, menu.textUse, 250, 255, 257, 259, 261, 262, 263);
 		// the +/- buttons show their pressed texture while held (the auto-repeat reads it)
 		foreach (int b in new[] { 58, 59, 60, 61, 62, 63, 64, 65, 153, 154 })
 		{

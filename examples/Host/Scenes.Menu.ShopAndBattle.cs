@@ -70,12 +70,13 @@ public static partial class Scenes
 		Wars_MenuFunction.MISSIONPANEL mission = menu.mission;
 		Wars_MenuFunction.BattlePanel waiting = menu.battleWaiting;
 		On(shop.mainPanel, menu.clickButton, 111, 112, 113, 114, 115, 116, 146, 147, 186);
-		On(shop.mainPanel, shop.shopText, shop.moneyN, shop.moneyG);
+		On(shop.mainPanel, shop.shopText, shop.moneyN, shop.moneyG, menu.textUse[234]);
 		On(shop.mainPanel, shop.title);
 		On(shop.mainPanel, shop.disc);
 		On(shop.mainPanel, shop.price);
 		On(menu.battleModeBoard, menu.clickButton, 128, 129, 130, 131, 200);
 		On(menu.battleModeBoard, menu.battleModeText);
+		On(menu.battleModeBoard, menu.textUse[265]);
 		On(waiting.mainPanel, menu.clickButton[104], waiting.tClass_BB, waiting.tClass_BC, waiting.tClass_CA, waiting.tClass_CL,
 			waiting.tClass_DD, waiting.tClass_SS, waiting.timerText, waiting.roomText, waiting.totalPlayerText);
 		On(mission.mainPanel, menu.clickButton, 117, 118, 119, 120, 121, 122, 123, 124, 125, 126, 127, 132, 133, 143, 144, 183, 184, 194, 195);

@@ -22,6 +22,13 @@ public static partial class Scenes
 		On(title.regist, title.clickButton, 4, 5, 14);
 		On(title.regist, title.inviterText.transform);
 		On(title.superBoard, title.clickButton, 16, 17);
+		// each panel's labels as Awake writes them (its title, its fields' names, its boxes' and buttons' labels)
+		// stand on it, the forum link's on its button, which Awake shows only in Chinese
+		On(title.login, title.textUse, 5, 6, 12, 13, 14, 17, 21);
+		On(title.regist, title.textUse, 7, 8, 9, 10, 16, 18, 22);
+		On(title.superBoard, title.textUse, 25, 26, 27);
+		On(title.clickButton[13].gameObject, title.textUse[4]);
+		title.clickButton[13].gameObject.SetActive(false);
 		title.login.SetActive(false);
 		title.regist.SetActive(false);
 		title.inviterText.SetActive(false);
