@@ -76,7 +76,7 @@ public static partial class Scenes
 		On(up.upgradeBoard, menu.textUse, 179, 180, 181, 182, 183, 184, 185);
 		On(menu.repairPanel.mainPanel, menu.repairPanel.displayText, menu.repairPanel.normalText, menu.repairPanel.goldText);
 		On(menu.repairPanel.mainPanel, menu.textUse, 176, 177, 178);
-		On(menu.camouflageBoard, menu.textUse[237], menu.textUse[238], menu.textUse[239], menu.textUse[240], menu.textUse[241]);
+		On(menu.camouflageBoard, menu.textUse, 237, 238, 239, 240, 241);
 		Wars_MenuFunction.RESEARCH research = menu.r_researchBoard;
 		On(research.mainBoard.gameObject, research.t_level, research.t_rexp, research.t_cost, research.t_bar,
 			research.researchShip.slotName, research.researchShip.slotLevel);
