@@ -17,6 +17,12 @@ public abstract class GameTest : IDisposable
 	readonly StringWriter errors = new StringWriter();
 	readonly TextWriter standardError = Console.Error;
 
+	// The tests keep an English system, whatever the machine's language.
+	static GameTest()
+	{
+		Application.systemLanguage = SystemLanguage.English;
+	}
+
 	protected GameTest()
 	{
 		PhotonGlobal.PS = new PhotonService();

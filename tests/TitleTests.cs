@@ -144,4 +144,17 @@ public class TitleTests : GameTest
 		Host.Click(7);
 		Assert.True(StandIn.QuitRequested);
 	}
+
+	// Only a system in Chinese shows the forum link at the title; the English language object stays stored.
+	[Fact]
+	public void ForumLinkOnAChineseSystem()
+	{
+		PlayerPrefs.SetString("UseLanguage", "EN");
+		Application.systemLanguage = SystemLanguage.Chinese;
+		try { ToTitle(); }
+		finally { Application.systemLanguage = SystemLanguage.English; }
+		Assert.True(Shows(Sentence(249)));
+		Host.Click(13);
+		Assert.Contains("[url] http://m.gamer.com.tw/forum/B.php?bsn=26789", output);
+	}
 }
