@@ -76,6 +76,23 @@ public class ToolTests : GameTest
 		Assert.Equal("New Mexico-class battleship", exporter.shipDataN[2].objectName);
 		Assert.Equal(Resources.Load<Wars_MissionData>("Logics/MissionData").nationMission[1].missions[0].name,
 			exporter.missionDataN.nationMission[1].missions[0].name);
+		Assert.Equal(Resources.Load<Wars_MissionData>("Logics/MissionData").multiPlayMatch[0].bgmUse, exporter.missionDataN.multiPlayMatch[0].bgmUse);
+	});
+
+	// Mission data made in code may hold no matches and no harbour points, and a match no capture points; an XML file
+	// may leave a match's capture points out.
+	[Fact]
+	public void MissionDataWithoutMatchesOrPointsGoesToXmlAndBack() => InTemp(() =>
+	{
+		Wars_XMLDataContainer xml = new Wars_XMLDataContainer();
+		xml.FillMissionData(new GameObject().AddComponent<Wars_MissionData>());
+		Assert.Empty(xml.GetMissionData().harbourPoints);
+		Wars_MissionData data = (Wars_MissionData)UnityEngine.Object.Instantiate(Resources.Load<Wars_MissionData>("Logics/MissionData"));
+		data.multiPlayMatch[1].capturePoint = null;
+		xml.FillMissionData(data);
+		xml.Save("missionData.xml");
+		File.WriteAllText("missionData.xml", File.ReadAllText("missionData.xml").Replace("<CapturePoints />", ""));
+		Assert.Empty(Wars_XMLDataContainer.Load("missionData.xml").GetMissionData().multiPlayMatch[1].capturePoint);
 	});
 
 	// The editor runs the export and the import when their boxes are ticked in the Inspector (OnValidate).

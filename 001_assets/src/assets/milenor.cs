@@ -185,7 +185,7 @@ public class Wars_XMLMissionDataFull
 		for (int i=0; i<multiPlayMatch.Length; i++) {
 			multiPlayMatch[i] = new MATCHDATA();
 			multiPlayMatch[i].name = o.multiPlayMatch[i].name;
-			multiPlayMatch[i].battleArea = o.multiPlayMatch[i].battleArea;
+			multiPlayMatch[i].bgmUse = o.multiPlayMatch[i].bgmUse;
 			multiPlayMatch[i].attBGM = o.multiPlayMatch[i].attBGM;
 			multiPlayMatch[i].condition = o.multiPlayMatch[i].condition;
 			multiPlayMatch[i].battleArea = o.multiPlayMatch[i].battleArea;
@@ -383,7 +383,7 @@ public class Wars_XMLMissionDataFull
 		for (int count=0; count<o.multiPlayMatch.Length; count++) {
 			o.multiPlayMatch[count] = new Wars_MissionData.MATCHDATA();
 			o.multiPlayMatch[count].name = multiPlayMatch[count].name;
-			o.multiPlayMatch[count].battleArea = multiPlayMatch[count].battleArea;
+			o.multiPlayMatch[count].bgmUse = multiPlayMatch[count].bgmUse;
 			o.multiPlayMatch[count].attBGM = multiPlayMatch[count].attBGM;
 			o.multiPlayMatch[count].condition = multiPlayMatch[count].condition;
 			o.multiPlayMatch[count].battleArea = multiPlayMatch[count].battleArea;
@@ -569,7 +569,7 @@ public class Wars_XMLMissionDataFull
 		for (int count=0; count<scriptObj.multiPlayMatch.Length; count++) {
 			scriptObj.multiPlayMatch[count] = new Wars_MissionData.MATCHDATA();
 			scriptObj.multiPlayMatch[count].name = multiPlayMatch[count].name;
-			scriptObj.multiPlayMatch[count].battleArea = multiPlayMatch[count].battleArea;
+			scriptObj.multiPlayMatch[count].bgmUse = multiPlayMatch[count].bgmUse;
 			scriptObj.multiPlayMatch[count].attBGM = multiPlayMatch[count].attBGM;
 			scriptObj.multiPlayMatch[count].condition = multiPlayMatch[count].condition;
 			scriptObj.multiPlayMatch[count].battleArea = multiPlayMatch[count].battleArea;

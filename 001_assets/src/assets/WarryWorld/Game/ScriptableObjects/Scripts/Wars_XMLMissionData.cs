@@ -194,11 +194,11 @@ public class Wars_XMLMissionData
         {
             multiPlayMatch = new MATCHDATA[0];
         }
-        for (int i = 0; i < o.multiPlayMatch.Length; i++)
+        for (int i = 0; i < multiPlayMatch.Length; i++)
         {
             multiPlayMatch[i] = new MATCHDATA();
             multiPlayMatch[i].name = o.multiPlayMatch[i].name;
-            multiPlayMatch[i].battleArea = o.multiPlayMatch[i].battleArea;
+            multiPlayMatch[i].bgmUse = o.multiPlayMatch[i].bgmUse;
             multiPlayMatch[i].attBGM = o.multiPlayMatch[i].attBGM;
             multiPlayMatch[i].condition = o.multiPlayMatch[i].condition;
             multiPlayMatch[i].battleArea = o.multiPlayMatch[i].battleArea;
@@ -280,7 +280,7 @@ public class Wars_XMLMissionData
                 multiPlayMatch[i].capturePoint = new CAPTUREPOINTDATA[0];
             }
 
-            for (int k = 0; k < o.multiPlayMatch[i].capturePoint.Length; k++)
+            for (int k = 0; k < multiPlayMatch[i].capturePoint.Length; k++)
             {
                 multiPlayMatch[i].capturePoint[k] = new CAPTUREPOINTDATA();
 
@@ -306,7 +306,7 @@ public class Wars_XMLMissionData
 		}
 
 
-		for(int i=0; i < o.harbourPoints.Length; i++)
+		for(int i=0; i < harbourPoints.Length; i++)
 		{
 
 			harbourPoints[i] = new HarbourPoint();
@@ -492,7 +492,7 @@ public class Wars_XMLMissionData
         {
             missionData.multiPlayMatch[i] = new Wars_MissionData.MATCHDATA();
             missionData.multiPlayMatch[i].name = multiPlayMatch[i].name;
-            missionData.multiPlayMatch[i].battleArea = multiPlayMatch[i].battleArea;
+            missionData.multiPlayMatch[i].bgmUse = multiPlayMatch[i].bgmUse;
             missionData.multiPlayMatch[i].attBGM = multiPlayMatch[i].attBGM;
             missionData.multiPlayMatch[i].condition = multiPlayMatch[i].condition;
             missionData.multiPlayMatch[i].battleArea = multiPlayMatch[i].battleArea;
@@ -585,7 +585,7 @@ public class Wars_XMLMissionData
                 missionData.multiPlayMatch[i].capturePoint = new Wars_MissionData.CAPTUREPOINTDATA[0];
             }
 
-            for(int k = 0; k < multiPlayMatch[i].capturePoint.Length; k++)
+            for(int k = 0; k < missionData.multiPlayMatch[i].capturePoint.Length; k++)
             {
                 missionData.multiPlayMatch[i].capturePoint[k] = new Wars_MissionData.CAPTUREPOINTDATA();
 
