@@ -7,7 +7,7 @@ public class BattleTests : GameTest
 {
 	// From the menu (dock 0: the Clemson "Fletcher"), event 32 into BattleMap01, room 5, and the ships the server
 	// sends: the player's (view 1) at the origin, an enemy (view 2) 30 m ahead, broadside on.
-	void ToBattle(int match = 1, int displacement = 1052, int enemyBelt = 5, float wait = 4)
+	void ToBattle(int match = 1, int displacement = 1052, int enemyBelt = 5, float wait = 4, float reload = 4f)
 	{
 		ToMenu();
 		Host.Server(9, 5000, 20, 3, "Captain", 0);
@@ -16,7 +16,7 @@ public class BattleTests : GameTest
 		Host.Wait(5);
 		Ship(1, 0, "Captain", displacement, 5, 0f);
 		Ship(2, 1, "Enemy", 1007 + 9 * enemyBelt, enemyBelt, 30f);
-		GameServer.SendEvent(35, 0, 85f, 4f, 0.8f, 1.5f, 25f);
+		GameServer.SendEvent(35, 0, 85f, reload, 0.8f, 1.5f, 25f);
 		Host.Wait(wait);
 	}
 
@@ -44,6 +44,15 @@ public class BattleTests : GameTest
 		Assert.Equal(new[] { 0, 1 }, GameServer.Received.Where(o => o.Code == 92).Select(o => (int)o.Parameters[2]));
 		Assert.Contains("1200 / 1200", Host.VisibleTexts());
 		Assert.Contains("4\"/50 Mk 9  100", Host.VisibleTexts());
+	}
+
+	// The server's gun data (event 35) may give a gun a reload of half a second: it is fitted and fires.
+	[Fact]
+	public void AGunReloadingInHalfASecondIsFittedAndFires()
+	{
+		ToBattle(reload: 0.5f);
+		Host.Key(KeyCode.Space);
+		Assert.Equal(1, Ops(109));
 	}
 
 	[Theory]

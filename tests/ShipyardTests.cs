@@ -64,6 +64,17 @@ public class ShipyardTests : GameTest
 		Assert.Equal(firstSlot, Menu.slot[0].slotName.text);
 	}
 
+	// The editor keeps a gun set's six slot types when the Inspector gives it more (OnValidate).
+	[Fact]
+	public void AGunSetGivenMoreThanSixSlotTypesKeepsItsSix()
+	{
+		Wars_ObjectData clemson = Resources.Load<Wars_ObjectData>("Data/Ships/US_DD_Clemson");
+		bool[] types = clemson.gunSets[0].availableType;
+		clemson.gunSets[0].availableType = types.Append(true).ToArray();
+		StandIn.Validate(clemson);
+		Assert.Equal(types, clemson.gunSets[0].availableType);
+	}
+
 	[Theory]
 	[InlineData(1450, "$1450", 1052, 1, 9)]
 	[InlineData(1480, "$1480", 1053, 1, 9, 47)]

@@ -95,6 +95,32 @@ public class ToolTests : GameTest
 		Assert.Equal(texts, new[] { lan.sentence, lan.shipName, lan.npcName, lan.npcShip });
 	});
 
+	// A sentence may run over several lines of the file, the last one too.
+	[Fact]
+	public void LanguageTextImportKeepsALastSentenceOfSeveralLines() => InTemp(() =>
+	{
+		StandIn.Start("LanguageText");
+		Wars_LanguageData lan = GameObject.Find("Dialogue_EN").GetComponent<Wars_LanguageData>();
+		lan.sentence = lan.sentence.Append("Two\nlines").ToArray();
+		string[] shipName = lan.shipName;
+		lan.exportText = true;
+		StandIn.Validate(lan);
+		lan.exportText = false;
+		lan.importText = true;
+		Assert.Equal("Dialogue_EN import completed", Logged(() => StandIn.Validate(lan))[^1]);
+		Assert.Equal("Two\nlines", lan.sentence[^1]);
+		Assert.Equal(shipName, lan.shipName);
+	});
+
+	// A text names a sentence by its whole number: LanUse1 is not the start of LanUse12.
+	[Fact]
+	public void LanguageTextTakesEachSentenceNumberWhole()
+	{
+		StandIn.Start("LanguageText");
+		Wars_LanguageData lan = GameObject.Find("Dialogue_EN").GetComponent<Wars_LanguageData>();
+		Assert.Equal(lan.sentence[1] + " " + lan.sentence[12], lan.StringToLanguage("LanUse1 LanUse12"));
+	}
+
 	[Theory]
 	[InlineData(562, "Custom 67", "CUSTOM")]
 	[InlineData(0, "Would you like to play the tutorial first?", "EN")]

@@ -148,6 +148,7 @@ public class Wars_DataExporterFull : MonoBehaviour {
                 wars_XMLDataContainerFull = Wars_XMLDataContainerFull.Load("missionDataFull.xml");
                 wars_XMLDataContainerFull.GetMissionData(this.missionDataN);
                 Debug.Log("MissionData Loaded");
+                this.loadAtInspector = false;
             }
         }
     }
@@ -242,7 +243,7 @@ public class Wars_XMLDataContainerFull {
 
     public void GetObjectData(Wars_ObjectData[] n) {
         if(this.objectDatas != null) {
-            for(int i = 0; i < n.Length; i++) {
+            for(int i = 0; i < n.Length && i < this.objectDatas.Length; i++) {
                 this.objectDatas[i].UnloadFromXML(n[i]);
             }
         }
@@ -261,7 +262,7 @@ public class Wars_XMLDataContainerFull {
 
     public void GetGunData(Wars_GlobalGunData[] n) {
         if(this.gunDatas != null) {
-            for(int i = 0; i < n.Length; i++) {
+            for(int i = 0; i < n.Length && i < this.gunDatas.Length; i++) {
                 this.gunDatas[i].UnloadFromXML(n[i]);
             }
         }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Text.RegularExpressions;
 
 public class Wars_LanguageData : MonoBehaviour 
 {
@@ -241,7 +242,7 @@ public class Wars_LanguageData : MonoBehaviour
 				}
 			}
 			repLanC++;
-			repByLanTemp = repByLanTemp.Replace("LanUse" + repLanCString , sentence[int.Parse(repLanCString)]).Replace(@"\n","\n");
+			repByLanTemp = Regex.Replace(repByLanTemp , "LanUse" + Regex.Escape(repLanCString) + @"(?!\d)" , m => sentence[int.Parse(repLanCString)]).Replace(@"\n","\n");
 		}
 		
 		repLanC = 0;
@@ -261,7 +262,7 @@ public class Wars_LanguageData : MonoBehaviour
 				}
 			}
 			repLanC++;
-			repByLanTemp = repByLanTemp.Replace("UseNPCN" + repLanCString , npcName[int.Parse(repLanCString)]).Replace(@"\n","\n");
+			repByLanTemp = Regex.Replace(repByLanTemp , "UseNPCN" + Regex.Escape(repLanCString) + @"(?!\d)" , m => npcName[int.Parse(repLanCString)]).Replace(@"\n","\n");
 		}
 		
 		repLanC = 0;
@@ -281,7 +282,7 @@ public class Wars_LanguageData : MonoBehaviour
 				}
 			}
 			repLanC++;
-			repByLanTemp = repByLanTemp.Replace("UseShipN" + repLanCString , npcShip[int.Parse(repLanCString)]).Replace(@"\n","\n");
+			repByLanTemp = Regex.Replace(repByLanTemp , "UseShipN" + Regex.Escape(repLanCString) + @"(?!\d)" , m => npcShip[int.Parse(repLanCString)]).Replace(@"\n","\n");
 		}
 		
 		repLanC = 0;
@@ -301,7 +302,7 @@ public class Wars_LanguageData : MonoBehaviour
 				}
 			}
 			repLanC++;
-			repByLanTemp = repByLanTemp.Replace("UShipClass" + repLanCString , shipName[int.Parse(repLanCString)]).Replace(@"\n","\n");
+			repByLanTemp = Regex.Replace(repByLanTemp , "UShipClass" + Regex.Escape(repLanCString) + @"(?!\d)" , m => shipName[int.Parse(repLanCString)]).Replace(@"\n","\n");
 		}
 		return repByLanTemp;
 
@@ -462,7 +463,13 @@ public class Wars_LanguageData : MonoBehaviour
 						}
 					}
 				}
-				sr.ReadLine();
+				// the last sentence's own lines run up to the blank line before the next header
+				string lastLine = sr.ReadLine();
+				while(sr.Peek() >= 0 && sr.Peek() != '=')
+				{
+					sentence[sentence.Length-1] = sentence[sentence.Length-1] + "\n" + lastLine;
+					lastLine = sr.ReadLine();
+				}
 				
 				Debug.Log("read sentence completed");
 

@@ -178,7 +178,7 @@ public class Wars_LocalGunData : MonoBehaviour
 		this.mother  = mother;
 		reloadTime = gunData.maxReload;
 
-		int totalShell = this.data.firePosition.Length * Mathf.CeilToInt (gunData.bFlyTime / Mathf.Abs (gunData.maxReload - 0.5f));
+		int totalShell = this.data.firePosition.Length * Mathf.CeilToInt (Mathf.Clamp (gunData.bFlyTime / Mathf.Abs (gunData.maxReload - 0.5f), 0, gunData.magazine));
 		totalShell += this.data.firePosition.Length; 
 		if (totalShell > gunData.magazine)
 			totalShell = gunData.magazine + this.data.firePosition.Length;

@@ -107,7 +107,7 @@ public class Wars_ObjectData : MonoBehaviour
 					
 					gunSets[i].availableType = new bool[6];
 					
-					for(int j=0; j<cachePath.Length; j++)
+					for(int j=0; j<cachePath.Length && j<6; j++)
 					{
 						gunSets[i].availableType[j] = cachePath[j];
 					}
@@ -238,14 +238,14 @@ public class Wars_ObjectData : MonoBehaviour
 				shipData[0].nation = 0;
 			}
 			
-			if (shipData[0].camMaxDis < shipData[0].camMinDis)
-			{
-				shipData[0].camMaxDis = shipData[0].camMinDis;
-			}
-			
 			if(shipData[0].camMinDis<0)
 			{
 				shipData[0].camMinDis = 0;
+			}
+			
+			if (shipData[0].camMaxDis < shipData[0].camMinDis)
+			{
+				shipData[0].camMaxDis = shipData[0].camMinDis;
 			}
 			
 			if(shipData[0].centerHeightMenu<0)
@@ -300,7 +300,7 @@ public class Wars_ObjectData : MonoBehaviour
 		
 		if(shipData!=null)
 		{
-	        if (shipData.Length > 1)
+	        if (shipData.Length > 0)
 			{
 	            if (shipData[0].type == ShipValues.HULLClASSIFICATION.SS)
 				{
