@@ -106,10 +106,21 @@ public class BattleTests : GameTest
 		Host.Server(55, 300, 300, 300, 300, 300, 300, 300, 300, 300, 800, 2, 1, 0);
 		Assert.Contains("800 / 1200", Host.VisibleTexts());
 		Host.Server(56, 1);
+		Assert.NotNull(GameObject.Find("Captain").GetComponent<Wars_ShipManager>().meParticle); // her magazine blows up
 		Host.Wait(5);
 		int shots = Ops(109);
 		Host.Key(KeyCode.Space);
 		Assert.Equal(shots, Ops(109));
+	}
+
+	// A shell fired from close by reaches the enemy in its first moments, before it takes collisions, and hits her once.
+	[Fact]
+	public void AShotFromCloseByHitsOnce()
+	{
+		ToBattle();
+		Host.Server(57, 0, 0, 0, 0f, 1.5f, 25f, 0f, 0f, 1f, 4, 0.5f, 0.5f, 0.5f, 1);
+		Host.Wait(1);
+		Assert.Equal(1, Ops(106));
 	}
 
 	// An AP shell bounces off the belt when the shot's bounce value is over 1 - ((belt / 8 - gun inch) * 1.5 + 10 *

@@ -145,6 +145,36 @@ public class TitleTests : GameTest
 		Assert.True(StandIn.QuitRequested);
 	}
 
+	// A button of the scene's list, after its click buttons, lights under the pointer, shows its press and comes back
+	// up when let go, as a click button does.
+	[Fact]
+	public void AListButtonLightsUnderThePointerAndComesBackUpWhenLetGo()
+	{
+		Wars_MenuButtons listed = null;
+		StandIn.SceneLoaded += name =>
+		{
+			if (name != "TitleWars") return;
+			listed = new GameObject("Listed").AddComponent<Wars_MenuButtons>();
+			listed.guiTexture.pixelInset = new Rect(1800, 1000, 40, 30);
+			listed.overTexture = listed.clickTexture = true;
+			listed.guiTexture.texture = listed.normal = new Texture();
+			listed.mover = new Texture();
+			listed.mclick = new Texture();
+			Host.Controller.buttonList.Add(listed);
+		};
+		ToTitle();
+		Vector3 at = new Vector3(1820, 1015, 0);
+		StandIn.MouseMove(at);
+		Host.Step();
+		Assert.Same(listed.mover, listed.guiTexture.texture);
+		StandIn.MouseDown(at);
+		Host.Step();
+		Assert.Same(listed.mclick, listed.guiTexture.texture);
+		StandIn.MouseUp(at);
+		Host.Step();
+		Assert.Same(listed.normal, listed.guiTexture.texture);
+	}
+
 	// Only a system in Chinese shows the forum link at the title; the English language object stays stored.
 	[Fact]
 	public void ForumLinkOnAChineseSystem()

@@ -51,6 +51,7 @@ public class Wars_BulletsControl : MonoBehaviour {
 
 		shootDirection = direction;
 		hitWater = false;
+		underWater = false;
 		shooting = true;
 		hitted = false;
 		bounce = false;
@@ -269,7 +270,7 @@ public class Wars_BulletsControl : MonoBehaviour {
 			ray.direction = -lastPos.normalized;
 			if(Physics.Raycast(ray , out hitInfo , lastPos.magnitude , -1 - (1 << 8)))
 			{
-				CollisionToTarget(hitInfo.collider.transform , hitInfo.point , lastPos - m_rigi.position);
+				CollisionToTarget(hitInfo.collider.transform , hitInfo.point , lastPos);
 			}
 		}
 		lastPos = m_rigi.position;
@@ -414,7 +415,7 @@ public class Wars_BulletsControl : MonoBehaviour {
 				if(targetObject != null && !targetObject.sunk)
 					shooter.transform.root.GetComponent<Wars_ShipLocalValue>().controller.BulletHitShip(deckID , hitID , damageToUp , hitLeft , shooter.transform.root.GetComponent<Wars_ShipLocalValue>() , targetObject, shooter.gunNum, bulletType, bounceOff);
 		}
-		if(!bounce && ignoreTime == 0)
+		if(!bounce && (ignoreTime == 0 || !hitted))
 		{
 			if(useData.pathType == 0){
 				Vector3 cP = contactPos;

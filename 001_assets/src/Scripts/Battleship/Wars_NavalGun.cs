@@ -569,7 +569,7 @@ public class Wars_NavalGun : MonoBehaviour
 					recoilValue[recoilUse] * (gunL.reloadTime / 2f) / 0.15f *
 						(gunG.recoilForce / 10f) * Vector3.forward;
 			else
-				gunL.data.gunRecoiler[recoilUse].localPosition = recoilPos[recoilUse] + (1 - (recoilValue[recoilUse] - 0.2f) / 0.8f) * (gunG.recoilForce / 10f) * Vector3.forward;
+				gunL.data.gunRecoiler[recoilUse].localPosition = recoilPos[recoilUse] + (1 - (recoilValue[recoilUse] - 0.15f / (gunL.reloadTime / 2f)) / (1 - 0.15f / (gunL.reloadTime / 2f))) * (gunG.recoilForce / 10f) * Vector3.forward;
 
 			if (recoilValue[recoilUse] >= 1)
 			{

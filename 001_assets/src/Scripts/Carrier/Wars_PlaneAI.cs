@@ -34,7 +34,7 @@ public class Wars_PlaneAI : MonoBehaviour
 					target.y += m_Target.position.y > plane.transform.position.y ? 3 : -3;
 					
 					sss = plane.transform.InverseTransformPoint(m_Target.position);
-					target.x += sss.x > 0 ? -10 : 10;
+					target += plane.transform.right * (sss.x > 0 ? -10 : 10);
 				}
 
 			Vector3 localTarget = target - plane.transform.position;

@@ -208,8 +208,8 @@ public class Wars_SceneManage : MonoBehaviour
 			SetStageCondition(dialogue.condition, missionData.multiPlayMatch[dialogue.match].mapUse, missionData.multiPlayMatch[dialogue.match].origin[0], missionData.multiPlayMatch[dialogue.match].origin[1]);
 			PlayerBattleSceneLoaded(dialogue.room, dialogue.number);
 
-			bgms[0].clip = Resources.Load<AudioClip>(path.bgmPath[UnityEngine.Random.Range(0, missionData.multiPlayMatch[dialogue.match].bgmUse.Length)]);
-			bgms[1].clip = Resources.Load<AudioClip>(path.bgmPath[UnityEngine.Random.Range(0, missionData.multiPlayMatch[dialogue.match].attBGM.Length)]);
+			bgms[0].clip = Resources.Load<AudioClip>(path.bgmPath[missionData.multiPlayMatch[dialogue.match].bgmUse[UnityEngine.Random.Range(0, missionData.multiPlayMatch[dialogue.match].bgmUse.Length)]]);
+			bgms[1].clip = Resources.Load<AudioClip>(path.bgmPath[missionData.multiPlayMatch[dialogue.match].attBGM[UnityEngine.Random.Range(0, missionData.multiPlayMatch[dialogue.match].attBGM.Length)]]);
 
 			cp = new GameObject[missionData.multiPlayMatch[dialogue.match].capturePoint.Length];
 			for (int i = 0; i < cp.Length; i++){
@@ -373,6 +373,7 @@ public class Wars_SceneManage : MonoBehaviour
 	///執行序：經過改進後，所有船隻關於炮塔之邏輯均使用此執行情況下進行
 	public void ThreadUpdate(System.Object i){
 		frameThread++;
+		lock (playerObj)
 		foreach(Wars_ShipLocalValue targetShip in playerObj.Values){
 			if (targetShip.ready){
 				for (int thisGun = 0; thisGun < targetShip.gunMounted.Length; thisGun++){
@@ -578,7 +579,7 @@ public class Wars_SceneManage : MonoBehaviour
 		addCom2Data.tagName									= tagName;
 		addCom2Data.viewID									= viewID;
 
-		playerObj.Add(viewID, addCom2Data);
+		lock (playerObj) playerObj.Add(viewID, addCom2Data);
 
 		if (addCom2Data.gameObject.name == dialogue.playerName){
 			player			= addCom2Data;
@@ -796,6 +797,7 @@ public class Wars_SceneManage : MonoBehaviour
 		catch{
 			Debug.Log(bufferShip.shipData.objectNum.ToString());
 			Debug.Log(playerObj.Count.ToString() + "   " + bufferShip.roomPos.ToString() + "   " + bufferShip.gunMounted.Length.ToString() + "   " + buffer.sets.ToString() + "   " + buffer.gun.ToString());
+			return true;
 		}
 		return false;
 	}
@@ -967,10 +969,11 @@ public class Wars_SceneManage : MonoBehaviour
 		}
 
 		//作廢目標鎖定
-		if (!playerObj.ContainsKey(sunkShip.lockedTarget)){return;}
-		Wars_ShipLocalValue targetShip					= playerObj[sunkShip.lockedTarget];
-		sunkShip.lockedTarget							= -1;
-		GetComponent<Wars_ShipControls>().CheckForCommanderLock(targetShip);
+		if (playerObj.ContainsKey(sunkShip.lockedTarget)){
+			Wars_ShipLocalValue targetShip					= playerObj[sunkShip.lockedTarget];
+			sunkShip.lockedTarget							= -1;
+			GetComponent<Wars_ShipControls>().CheckForCommanderLock(targetShip);
+		}
 
 		if (killed){
 			//設定爆炸/飄浮特效

@@ -33,9 +33,10 @@ public class PhotonService : IPhotonPeerListener
             {
                 if (PhotonGlobal.NeedBgThread >= 5)
                 {
-                    if (peer != null)
+                    PhotonPeer outgoing = peer;
+                    if (outgoing != null)
                     {
-                        peer.SendOutgoingCommands();
+                        outgoing.SendOutgoingCommands();
                     }
                 }
                 PhotonGlobal.NeedBgThread++;

@@ -131,7 +131,7 @@ public class Wars_SceneElements : MonoBehaviour
 				if(buttonList[i].overTexture)
 				{
 					overNum++;
-					clickOverButton.Add(i);
+					clickOverButton.Add(clickButton.Length+i);
 				}
 			}
 		}
@@ -143,10 +143,13 @@ public class Wars_SceneElements : MonoBehaviour
 			{
 				if(i<meBoOverButton.Count)
 				{
-					overButton[i] = messBoxBut[i];
-				}else
+					overButton[i] = messBoxBut[meBoOverButton[i]];
+				}else if(clickOverButton[i-meBoOverButton.Count] < clickButton.Length)
 				{
 					overButton[i] = clickButton[clickOverButton[i-meBoOverButton.Count]];
+				}else
+				{
+					overButton[i] = buttonList[clickOverButton[i-meBoOverButton.Count]-clickButton.Length];
 				}
 			}
 		}
@@ -294,7 +297,7 @@ public class Wars_SceneElements : MonoBehaviour
 		
 		int hitButtonType = 0;
 		float buttonDepth = -1000;
-		int hitButton = 0;
+		int hitButton = -1;
 		if(messBoxBg != null && messBoxBg.gameObject.activeSelf)
 		{
 			for(int i=0;i<messBoxBut.Length;i++)
@@ -430,7 +433,7 @@ public class Wars_SceneElements : MonoBehaviour
 
 	protected void MousePositionCheck(int mouseID, Vector3 pos)
 	{
-		if(pos != lastPos[useMousePos?mouseID:Input.GetTouch(mouseID).fingerId])
+		if(pos != lastPos[mouseID])
 		{
 			if(!useMousePos)
 			{
@@ -446,7 +449,7 @@ public class Wars_SceneElements : MonoBehaviour
 			{
 				MouseOverCheck(mouseID, false);
 			}
-			lastPos[useMousePos ? mouseID : Input.GetTouch(mouseID).fingerId] = pos;
+			lastPos[mouseID] = pos;
 			}else if(!useMousePos)
 		{
 			if(Input.GetTouch(mouseID).phase == TouchPhase.Ended)
@@ -461,7 +464,7 @@ public class Wars_SceneElements : MonoBehaviour
 		Vector3 mousePos = useMousePos ? Input.mousePosition : new Vector3(Input.GetTouch(mouseID).position.x, Input.GetTouch(mouseID).position.y,0);
 		if(mousePos != lastPos[mouseID])
 		{
-			lastPos[useMousePos ? mouseID : Input.GetTouch(mouseID).fingerId] = mousePos;
+			lastPos[mouseID] = mousePos;
 		}
 	}
 		
