@@ -244,6 +244,63 @@ public class SocialTests : GameTest
 		Assert.Equal(0, Ops(87));
 	}
 
+	// Harbour 0 held by the player's fleet (event 94), its info (event 95) shows only the holder's score.
+	[Fact]
+	public void HarbourHeldByThePlayersFleetShowsItsOwnScore()
+	{
+		InMenu();
+		InFleet();
+		Host.Server(94, 0, 5);
+		Host.Click(199);
+		Host.Click("FleetBoard", 1);
+		Host.Click("FleetBoard", 45);
+		Host.Server(95, 0, "Armada", "ARM", 120, 80, 0);
+		Assert.True(Shows("120") && !Shows("120   (ARM : 80)"));
+	}
+
+	// A level 1 fleet holds 30 members.
+	[Fact]
+	public void FullFleetStillRemovesAKickedMember()
+	{
+		InMenu();
+		InFleet();
+		for (int i = 2; i < 30; i++) Host.Server(91, 40 + i, 7 + i, "Sailor" + i, 1000, 0, true, -1);
+		Host.Click(199);
+		Assert.True(Shows("30 / 30"));
+		Host.Server(91, 41, 8, "Bob", 1000, -1, true, -1);
+		Assert.True(Shows("29 / 30"));
+	}
+
+	[Fact]
+	public void LeavingAFleetKeepsTheHarbourMapForTheNextFleet()
+	{
+		InMenu();
+		InFleet();
+		Host.Server(91, 40, 7, "Captain", 1000, -1, true, -1);
+		Host.Server(90, 6, 1, "Navy", "NAV", 0, 1000, 1, 0, true);
+		Host.Server(91, 40, 7, "Captain", 1000, 2, true, -1);
+		Host.Wait(2);
+		Host.Click(199);
+		Host.Click("FleetBoard", 1);
+		Host.Click("FleetBoard", 45);
+		Assert.True(Shows("Move here"));
+	}
+
+	// A chat board whose channels but All are closed (-1).
+	[Fact]
+	public void ChatTabKeepsTheChannelWhenNoOtherIsOpen()
+	{
+		InMenu();
+		PlayerPrefs.SetInt("chatRuleAgreement", 1);
+		Menu.chatBoard.buttonChannel = new[] { 0, -1, -1, -1 };
+		Host.Click(185);
+		Host.Key(KeyCode.Tab);
+		Host.Key(KeyCode.Return);
+		Host.Type("hello");
+		Host.Key(KeyCode.Return);
+		Assert.Equal(new object[] { 0, 10, "hello", 7 }, Sent(63));
+	}
+
 	[Fact]
 	public void ChatRulesAreAgreedThenMessagesGoOutOnChannelsComeInAndTheChatCloses()
 	{

@@ -260,10 +260,12 @@ public class Wars_FleetBoard : Wars_SceneElements {
 				// because there is no other fleets memeber in fleet list, the player information will not been get from the packet
 				for(int i=0; i<dialogue.fleetMemberList.Count; i++){
 					if(dialogue.fleetMemberList[i].pName.Equals(dialogue.playerName)){
-						textUse[i].color = playerNameColor;
-						textUse[i].color = playerNameColor;
-						textUse[i].color = playerNameColor;
-						textUse[i].color = playerNameColor;
+						if(i/10 == currentMemberListPage){
+							textUse[13 + i%10*5].color = playerNameColor;
+							textUse[14 + i%10*5].color = playerNameColor;
+							textUse[15 + i%10*5].color = playerNameColor;
+							textUse[16 + i%10*5].color = playerNameColor;
+						}
 						dialogue.fleet.playerFound = true;
 						Debug.Log ("Get Player");
 						break;
@@ -735,8 +737,8 @@ public class Wars_FleetBoard : Wars_SceneElements {
 		if(fLevel != -1){
 			dialogue.fleet.fLevel = fLevel;
 		}
-		if(fExp != -1 && fLevel < 20){
-			dialogue.fleet.fExp = (int)((float)fExp / (float)paths.fleetLevel[fLevel+1] * 100f);
+		if(fExp != -1 && dialogue.fleet.fLevel < 20){
+			dialogue.fleet.fExp = (int)((float)fExp / (float)paths.fleetLevel[dialogue.fleet.fLevel+1] * 100f);
 		}
 		dialogue.fleet.fPublic = fPublic;
 
@@ -799,7 +801,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 					}
 					if(dialogue.squad.playerFleetReferenceSQ[i].pMoveTime == 0){
 						Rect oldRect = shipMemberIcon[i].pixelInset;
-						oldRect.position = harbourPoints[dialogue.squad.playerFleetReferenceSQ[i].pLocation].harbourPointBase.pixelInset.position + shipIconOffset;
+						oldRect.position = harbourPoints[dialogue.squad.playerFleetReferenceSQ[i].pLocation].harbourPointBase.pixelInset.position + shipMemberIconOffset;
 						shipMemberIcon[i].pixelInset = oldRect;
 					}
 				}
@@ -1332,7 +1334,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 	}
 
 	public void MoveToHarbour(int pID, int targetHarbour, int timeLeft){
-		if(dialogue.fleetMemberList != null){
+		if(dialogue.fleetMemberList != null && dialogue.fleetMemberList.Exists(m => m.pID == pID)){
 			int index = 0;
 			for(int i=0; i<dialogue.fleetMemberList.Count; i++){
 				if(dialogue.fleetMemberList[i].pID == pID){
@@ -1346,7 +1348,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 	}
 
 	public void AddMember(int pID, int pNum, string pName, int pLoginTime, int pRole, bool online, int pLocation){
-		if(dialogue.fleetMemberList.Count  < dialogue.fleetMemberList.Capacity){
+		if(dialogue.fleetMemberList.Count  < dialogue.fleetMemberList.Capacity || dialogue.fleetMemberList.Exists(m => m.pID == pID)){
 			Wars_LanguageData.FLEETMEMBER temp = new Wars_LanguageData.FLEETMEMBER();
 			for(int i=0; i<dialogue.fleetMemberList.Count; i++){
 				if(dialogue.fleetMemberList[i].pID == pID){
@@ -1369,7 +1371,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 					}
 					else{
 						if(pID == dialogue.fleet.player.pID || dialogue.fleetMemberList[i].pRole == (int)Role.Admiral){
-							dialogue.fleet = new Wars_LanguageData.FLEET();
+							dialogue.fleet = new Wars_LanguageData.FLEET(){ harbours = dialogue.fleet.harbours, moveTimeRequired = dialogue.fleet.moveTimeRequired };
 							dialogue.fleetMemberList.Clear();
 						}
 						else{
@@ -1408,7 +1410,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 		UpdateHarbourDetailWindow(harbourPoints[ID]);
 	}
 	public void AddHarbour(int ID, string fleetOccupied, string fleetOccupiedTag){
-		dialogue.fleet.harbours[ID].fleetID = ID;
+		dialogue.fleet.harbours[ID].ID = ID;
 		dialogue.fleet.harbours[ID].fleetOccupied = fleetOccupied;
 		if(!fleetOccupiedTag.Equals(string.Empty)){
 			dialogue.fleet.harbours[ID].fleetOccupiedTag = fleetOccupiedTag;
@@ -1419,7 +1421,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 	}
 
 	public void AddHarbour(int ID, string fleetOccupied, string fleetOccupiedTag, int winScore, int lastScore, int battleStatus){
-		dialogue.fleet.harbours[ID].fleetID = ID;
+		dialogue.fleet.harbours[ID].ID = ID;
 		dialogue.fleet.harbours[ID].fleetOccupied = fleetOccupied;
 		if(!fleetOccupiedTag.Equals(string.Empty)){
 			dialogue.fleet.harbours[ID].fleetOccupiedTag = fleetOccupiedTag;
@@ -1485,11 +1487,11 @@ public class Wars_FleetBoard : Wars_SceneElements {
 	}
 	public string GenerateHarbourDateText(int time){
 		DateTime dateTemp = dialogue.epochStart.AddSeconds(time);
-		string returnDate = ((dateTemp.Hour<=12)?(dateTemp.Hour.ToString()):(dateTemp.Hour%12).ToString())+
+		string returnDate = ((dateTemp.Hour%12 == 0)?"12":(dateTemp.Hour%12).ToString())+
 								":"+
 							((dateTemp.Minute >= 10)?dateTemp.Minute.ToString():"0"+dateTemp.Minute.ToString()) +
 								" "+
-							((dateTemp.Hour<=12)?"am":"pm")
+							((dateTemp.Hour<12)?"am":"pm")
 								+"  , "+
 							dateTemp.Date.Month.ToString()+
 								" - "+

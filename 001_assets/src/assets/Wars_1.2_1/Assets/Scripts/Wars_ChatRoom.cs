@@ -418,7 +418,7 @@ public class Wars_ChatRoom : Wars_SceneElements
 	{
 		int temp = currentChannel;
 		//若沒有找到可用頻道則不取得頻道不正常
-		for (int i = 0; temp == currentChannel || buttonChannel[temp] == -1 || i > 30; i++)
+		for (int i = 0; (temp == currentChannel || buttonChannel[temp] == -1) && i < buttonChannel.Length; i++)
 		{
 			temp++;
 			//當超過最大的頻道時則重頭找
@@ -514,7 +514,7 @@ public class Wars_ChatRoom : Wars_SceneElements
 				textUse[5].text = chatText.Substring(0, i);
 			}
 
-			if (!name.Equals(string.Empty))
+			if (!chatText.Equals(content))
 			{
 				if (type == 0)
 				{
@@ -536,19 +536,19 @@ public class Wars_ChatRoom : Wars_SceneElements
 			{
 				if (type == 0)
 				{
-					chatMessageContent[0, 0] = content.Substring(0, i);
+					chatMessageContent[0, 0] = content.Substring(0, i - 1);
 				}
 
 				if (type > 0)
 				{
-					chatMessageContent[0, 0] = content.Substring(0, i);
-					chatMessageContent[type, 0] = content.Substring(0, i);
+					chatMessageContent[0, 0] = content.Substring(0, i - 1);
+					chatMessageContent[type, 0] = content.Substring(0, i - 1);
 				}
 				else if (type < 0
 						)
 				{
 					for (int j = 0; j < channelSize; j++)
-						chatMessageContent[j, 0] = content.Substring(0, i);
+						chatMessageContent[j, 0] = content.Substring(0, i - 1);
 				}
 			}
 
