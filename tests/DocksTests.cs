@@ -226,6 +226,22 @@ public class DocksTests : GameTest
 		Assert.True(Menu.docks[1].ship.activeSelf);
 	}
 
+	// Button 109 offers the first empty dock (dock 1) and sends the named ship for it, as the nation panel does.
+	[Fact]
+	public void ANewShipOfferedByButton109IsOrderedByName()
+	{
+		ToDocks();
+		Host.Click(109);
+		Assert.True(Box(57));
+		Host.Box(0);
+		Host.Type("Yukikaze");
+		Host.Box(0);
+		Assert.True(Box(24));
+		Assert.Equal(new object[] { "Yukikaze", 0, 1, 7 }, GameServer.Received.Single(o => o.Code == 31).Parameters.Values.ToArray());
+		Host.Server(15, 1, 4, "Yukikaze", 0, false, 1, 0, 1052, 0);
+		Assert.False(Menu.messBoxBg.gameObject.activeSelf);
+	}
+
 	[Theory]
 	[InlineData("", 21)]
 	[InlineData("Fletcher", 23)]

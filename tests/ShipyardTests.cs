@@ -296,6 +296,7 @@ public class ShipyardTests : GameTest
 		Host.Box(0);
 		Assert.Equal(new object[] { 0, 0, 1, true, 7 }, Sent(49));
 		Host.Server(20, 0, 0, 1);
+		Assert.True(Menu.battleWaiting.battleButton.gameObject.activeSelf);
 		Host.Click(30);
 		Assert.Contains(Sentence(486) + "12%", Host.VisibleTexts());
 	}

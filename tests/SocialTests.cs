@@ -87,6 +87,25 @@ public class SocialTests : GameTest
 		Assert.True(Shows("Not ready"));
 	}
 
+	// The battleships-only battle (button 200): the leader's New Mexico, ready with one 14" turret (18050 t), four
+	// members ready in battleships and the fifth, the last, ready in a destroyer.
+	[Fact]
+	public void TheBattleshipBattleRefusesASquadWhoseLastMemberSailsADestroyer()
+	{
+		ToMenu();
+		Host.Server(9, 5000, 300, 3, "Captain", 0);
+		Host.Server(15, 0, 2, "Idaho", 0, false, 3, 100, 18050, 0);
+		Host.Server(18, 0, 2, 0, 2, 1, 100, 0, 0);
+		Host.Wait(1);
+		Host.Click(22);
+		Host.Server(60, 12, "Wolves", 0, 3);
+		Host.Server(61, 0, "Captain", 2, false);
+		for (int pos = 1; pos <= 5; pos++) Host.Server(61, pos, "Mate" + pos, pos < 5 ? 2 : 0, true);
+		Clicks(103, 200);
+		Assert.True(Box(561));
+		Assert.Equal(0, Ops(13));
+	}
+
 	[Theory]
 	[InlineData(false, 174, "Wolves", 327)]
 	[InlineData(true, 174, "gm Wolves", 333)]

@@ -318,7 +318,9 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         }
 
         modPanel.mainGun.GetComponent<GUITexture>().texture = modPanel.mainGun.normal;
-        modPanel.subGun.GetComponent<GUITexture>().texture = modPanel.subGun.mclick;
+        modPanel.subGun.GetComponent<GUITexture>().texture = modPanel.subGun.normal;
+        modPanel.torpGun.GetComponent<GUITexture>().texture = modPanel.torpGun.normal;
+        modPanel.depthCharge.GetComponent<GUITexture>().texture = modPanel.depthCharge.normal;
 
         if(modPanel.advanced)
         {

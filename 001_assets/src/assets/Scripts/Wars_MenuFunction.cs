@@ -78,6 +78,8 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     ClearTopMessage();
                     ShowMessageBox(24, 1, true);
                     naming = false;
+                    PlayerRequestNewShip(nameEntered1, nationPanel.selectedNation, nullDock, dialogue.number);
+                    nameEntered1 = string.Empty;
                 }
                 else if (messageBuffer[0].message == 21 || messageBuffer[0].message == 55)
                 {
@@ -1239,6 +1241,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             }
             else if (button == 109)
             {
+                nullDock = -1;
                 for (int i = 0; i < docks.Length; i++)
                 {
                     if (docks[i].ship == null)
@@ -1353,10 +1356,10 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     {
                         for (int i = 0; i < dialogue.squad.playerReady.Length; i++)
                         {
-                            if (dialogue.squad.playerShipSQ[i] != -1)
+                            if (dialogue.squad.playerShipSQ[i + 1] != -1)
                             {
-                                if (shipData[dialogue.squad.playerShipSQ[i]].shipData[0].type != Wars_ObjectData.ShipValues.HULLClASSIFICATION.BB &&
-                                    shipData[dialogue.squad.playerShipSQ[i]].shipData[0].type != Wars_ObjectData.ShipValues.HULLClASSIFICATION.BC)
+                                if (shipData[dialogue.squad.playerShipSQ[i + 1]].shipData[0].type != Wars_ObjectData.ShipValues.HULLClASSIFICATION.BB &&
+                                    shipData[dialogue.squad.playerShipSQ[i + 1]].shipData[0].type != Wars_ObjectData.ShipValues.HULLClASSIFICATION.BC)
                                 {
                                     ShowMessageBox(561, 2, true);
                                     battleModeBoard.SetActive(false);

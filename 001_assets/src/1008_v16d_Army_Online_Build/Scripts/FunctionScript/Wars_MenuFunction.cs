@@ -316,7 +316,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 
         modPanel.mainIcon.texture = shipIcon[shipIconLoaded.IndexOf(docks[use].shipID)];
         modPanel.className.text = docks[use].data.shipData.objectName;
-        modPanel.shipLvl.text = "Lv" + docks[dockUse].level.ToString();
+        modPanel.shipLvl.text = "Lv" + docks[use].level.ToString();
         modPanel.displayShipName.text = docks[use].shipName;
         if (  docks[use].data.shipData.camoPath != null && docks[use].data.shipData.camoPath.Length > 0  ) {
             modPanel.camouflageTab.GetComponent<GUITexture>().color = new Color(  0.5f, 0.5f, 0.5f, 0.5f);

@@ -383,7 +383,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		else if (dockUse == dock)
 		{
 			if (headerSelectMod.activeSelf) { headerSelectMod.SetActive(false); }
-			if (!headerSelectNew.activeSelf) { headerSelectNew.SetActive(false); }
+			if (headerSelectNew.activeSelf) { headerSelectNew.SetActive(false); }
 			DisplayRepairTime();
 			if (!repairPanel.mainPanel.activeSelf)
 			{

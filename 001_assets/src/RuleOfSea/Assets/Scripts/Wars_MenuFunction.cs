@@ -144,7 +144,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerLoginAccountRequest, parameter, true);
+            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerLoginAccountRequest, parameter, true, 0, true);
 
         }catch(System.Exception ex){
                 throw ex;
@@ -162,7 +162,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerNewAccountRequest, parameter, true);
+            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerNewAccountRequest, parameter, true, 0, true);
 
         }catch(System.Exception ex){
             throw ex;

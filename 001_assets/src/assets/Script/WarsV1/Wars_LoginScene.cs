@@ -756,7 +756,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 		}
 		
 		int whiteSpace = 0;
-		var encoding = new System.Text.UTF8Encoding(true , true);
+		var encoding = new System.Text.UTF8Encoding(true , false);
 		char[] c = engnumonly.ToCharArray();
 		for(int i = 0 ; i < c.Length ; i ++)
 		{

@@ -30,9 +30,6 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 		}
 		ClearTopMessage();
 		ShowMessageBox(message, 2, true);
-		if(message==142){
-			ShowMessageBox(142, 2, true);
-		}
 	}
 	
 	void ServerMessageToPlayer(int message){
@@ -568,9 +565,9 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 			camouflageBoard.SetActive(false);
 
 			docks[dockUse].obj.SetActive(true);
+		}else{
+			battleWaiting.battleButton.gameObject.SetActive(false);
 		}
-
-		battleWaiting.battleButton.gameObject.SetActive(false);
 	}
 
 	void PlayerShipCamo(int dock, int ship, bool camo0, bool camo1, bool camo2, bool camo3, bool camo4, bool camo5, bool camo6, bool camo7){
@@ -769,7 +766,9 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 			fleetBoard.UpdateHarbourPageComponents();
 			fleetBoard.ChangeFleetPage();
 		}
-		fleetBoard.FleetBattleReadyUpdate();		
+		if(fleetBoard!=null){
+			fleetBoard.FleetBattleReadyUpdate();
+		}
 	}
 
 	public void CancelBattle(){
