@@ -30,6 +30,9 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 		}
 		ClearTopMessage();
 		ShowMessageBox(message, 2, true);
+		if(message==142){
+			ShowMessageBox(142, 2, true);
+		}
 	}
 	
 	void ServerMessageToPlayer(int message){
@@ -708,7 +711,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 
 	public void ServerHarbourMovementResponse(int pID, int harbour, int timeLeft){
 		Debug.Log("Server Harbour Movement Respond pID : " + pID + ", harbour : " + harbour + ", timeLeft : " + timeLeft);
-		if(dialogue.fleetMemberList!=null){
+		if(dialogue.fleetMemberList!=null && dialogue.fleetMemberList.Exists(m => m.pID == pID)){
 			int run = 0;
 			for(int a=0; a<dialogue.fleetMemberList.Count; a++){
 				if(dialogue.fleetMemberList[a].pID == pID){
