@@ -164,6 +164,10 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		{
 			this.playerShip.shipClass = this.dialogue.shipToTest;
 		}
+		if (this.playerShip.shipClass >= this.shipData.Length)
+		{
+			this.playerShip.shipClass = 0;
+		}
 		if (this.shipData[this.playerShip.shipClass] == null)
 		{
 			this.shipData[this.playerShip.shipClass] = Resources.Load<Wars_ObjectData>("Data/" + Wars_Values.GetGameModeString() + this.path.shipData[this.playerShip.shipClass]);
@@ -194,6 +198,10 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		}
 		for (int j = 0; j < this.otherShip.Length; j++)
 		{
+			if (this.otherShip[j].shipClass >= this.shipData.Length)
+			{
+				this.otherShip[j].shipClass = 0;
+			}
 			if (!this.dialogue.playerName.Equals(string.Empty))
 			{
 				if (this.shipData[this.otherShip[j].shipClass] == null)
@@ -256,6 +264,11 @@ public class Wars_TestShipsGuns : MonoBehaviour
 				wars_AIObject2.Initialize(this.otherObject[j], list2, this.missionData.multiPlayMatch[this.mission].origin[0] + 1000f, this.missionData.multiPlayMatch[this.mission].origin[1] + 1000f, this.dialogue);
 				this.playerObj.Add(this.otherObject[j]);
 			}
+			for (int k = 0; k < 3; k++)
+			{
+				this.otherObject[j].deck[k] = this.otherObject[j].deckArmor[k] * 60;
+				this.otherObject[j].beltLeft[k] = (this.otherObject[j].beltRight[k] = this.otherObject[j].beltArmor[k] * 60);
+			}
 		}
 		if (this.dialogue.playerName.Equals(string.Empty))
 		{
@@ -286,8 +299,7 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		if (this.canUseThread)
 		{
 			this.canUseThread = false;
-			this.warsThread = new Thread(new ThreadStart(this.ThreadUpdate));
-			this.warsThread.Start();
+			ThreadPool.QueueUserWorkItem(delegate { this.ThreadUpdate(); });
 		}
 		if (UnityEngine.Input.GetKeyDown(KeyCode.J))
 		{
@@ -417,7 +429,7 @@ public class Wars_TestShipsGuns : MonoBehaviour
 			else
 			{
 				this.CreateGunsSet(ship.guns[i].gunType, ship.guns[i].sets, pObject.gameObject);
-				num2 = ship.guns[i].sets;
+				num2 = ((ship.guns[i].sets < pObject.gunMounted.Length) ? ship.guns[i].sets : 0);
 			}
 			if (num2 != -1)
 			{
@@ -572,13 +584,13 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		wars_LocalGunData.InitialLocalGun(this.gunData[gun], base.transform);
 		Wars_LocalGunData wars_LocalGunData2 = wars_LocalGunData;
 		Wars_ShipLocalValue component = ship.GetComponent<Wars_ShipLocalValue>();
-		if (wars_LocalGunData.data.gunEar != null && !component.shipData.gunSets[sets].hasEar)
-		{
-			UnityEngine.Object.Destroy(wars_LocalGunData.data.gunEar.gameObject);
-		}
 		if (sets >= component.gunMounted.Length)
 		{
 			sets = 0;
+		}
+		if (wars_LocalGunData.data.gunEar != null && !component.shipData.gunSets[sets].hasEar)
+		{
+			UnityEngine.Object.Destroy(wars_LocalGunData.data.gunEar.gameObject);
 		}
 		component.ApplyGunToObject(wars_LocalGunData2, sets);
 		wars_LocalGunData2.bullets[0] = this.gunData[gun].defaultBulletCount[0] * this.gunData[gun].bind;

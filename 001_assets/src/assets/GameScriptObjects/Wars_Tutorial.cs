@@ -273,7 +273,7 @@ public class Wars_Tutorial : Wars_SceneElements {
 				
 				
 				CreateGunsSet(ship.guns[i].gunType,ship.guns[i].sets,pObject.gameObject);
-				gunSet = ship.guns[i].sets;
+				gunSet = ship.guns[i].sets < pObject.gunMounted.Length ? ship.guns[i].sets : 0;
 			}
 			if(gunSet != -1){
 				
@@ -876,8 +876,7 @@ public class Wars_Tutorial : Wars_SceneElements {
 		
 		if(canUseThread){
 			canUseThread = false;
-			warsThread = new System.Threading.Thread(new System.Threading.ThreadStart (ThreadUpdate));
-			warsThread.Start ();
+			ThreadPool.QueueUserWorkItem(delegate { ThreadUpdate(); });
 		}
 	}
 	

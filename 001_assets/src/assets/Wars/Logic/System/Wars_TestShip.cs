@@ -124,8 +124,11 @@ public class Wars_TestShip : MonoBehaviour {
 		bulletMetals = new Wars_HitParticles[path.hitMetalData.Length];
 		bulletGround = new Wars_HitParticles[path.hitGroundData.Length];
 
+		if(playerShip.shipClass >= shipData.Length) {
+			playerShip.shipClass = 0;
+		}
 		if(shipData[playerShip.shipClass] == null) {
-			shipData[playerShip.shipClass] = (Resources.Load(path.shipData[playerShip.shipClass], typeof(GameObject)) as GameObject).GetComponent<Wars_ObjectData>();
+			shipData[playerShip.shipClass] = (Resources.Load("Data/" + Wars_Values.GetGameModeString() + path.shipData[playerShip.shipClass], typeof(GameObject)) as GameObject).GetComponent<Wars_ObjectData>();
 			shipData[playerShip.shipClass].objectName = dialogue.shipName[playerShip.shipClass];
 			shipData[playerShip.shipClass].objectNum = playerShip.shipClass;
 		}
@@ -157,13 +160,20 @@ public class Wars_TestShip : MonoBehaviour {
 		playerObject.GetComponent<Wars_ShipManager>().SetShipEnable(true, !dialogue.multi);
 
 		for(int i = 0; i < otherShip.Length; i++) {
+			if(otherShip[i].shipClass >= shipData.Length) {
+				otherShip[i].shipClass = 0;
+			}
 			if(shipData[otherShip[i].shipClass] == null) {
-				shipData[otherShip[i].shipClass] = (Resources.Load(path.shipData[otherShip[i].shipClass], typeof(GameObject)) as GameObject).GetComponent<Wars_ObjectData>();
+				shipData[otherShip[i].shipClass] = (Resources.Load("Data/" + Wars_Values.GetGameModeString() + path.shipData[otherShip[i].shipClass], typeof(GameObject)) as GameObject).GetComponent<Wars_ObjectData>();
 				shipData[otherShip[i].shipClass].objectName = dialogue.shipName[otherShip[i].shipClass];
 				shipData[otherShip[i].shipClass].objectNum = otherShip[i].shipClass;
 			}
 			otherObject.Add(CreatePlayerWarship(otherShip[i].shipClass, 1, false, Random.Range(0, shipData[otherShip[i].shipClass].camoPath.Length + 1)).GetComponent<Wars_ShipLocalValue>());
 			DeployElements(otherObject[i], otherShip[i]);
+			for(int k = 0; k < 3; k++) {
+				otherObject[i].deck[k] = otherObject[i].deckArmor[k] * 60;
+				otherObject[i].beltLeft[k] = otherObject[i].beltRight[k] = otherObject[i].beltArmor[k] * 60;
+			}
 			otherObject[i].GetComponent<Wars_ShipManager>().SetShipEnable(true, !dialogue.multi);
 			
 			playerControl.ControlAddShip(otherObject[i]);
@@ -198,8 +208,7 @@ public class Wars_TestShip : MonoBehaviour {
 	void Update () {
 		if(canUseThread) {
 			canUseThread = false;
-			warsThread = new Thread(ThreadUpdate);
-			warsThread.Start();
+			ThreadPool.QueueUserWorkItem(delegate { ThreadUpdate(); });
 		}
 		
 		if(Input.GetKeyDown(KeyCode.J)) {
@@ -279,7 +288,7 @@ public class Wars_TestShip : MonoBehaviour {
 				}
 			} else {
 				CreateGunsSet(ship.guns[i].gunType, ship.guns[i].sets, pObject.gameObject);
-				ind_ = ship.guns[i].sets;
+				ind_ = ship.guns[i].sets < pObject.gunMounted.Length ? ship.guns[i].sets : 0;
 			}
 			
 			if(ind_ != -1) {
@@ -296,7 +305,7 @@ public class Wars_TestShip : MonoBehaviour {
 		}
 
 		if(shipData[ship] == null) {
-			shipData[ship] = (Resources.Load(path.shipData[ship], typeof(GameObject)) as GameObject).GetComponent<Wars_ObjectData>();
+			shipData[ship] = (Resources.Load("Data/" + Wars_Values.GetGameModeString() + path.shipData[ship], typeof(GameObject)) as GameObject).GetComponent<Wars_ObjectData>();
 			shipData[ship].objectName = dialogue.shipName[ship];
 			shipData[ship].objectNum = ship;
 		}
@@ -410,10 +419,12 @@ public class Wars_TestShip : MonoBehaviour {
 		
 		//Add Fire Particles
 		for(soundPos = 0; soundPos < gunValue.data.firePosition.Length; soundPos++) {
-			gunValue.data.gunFire[soundPos] = (Instantiate(Resources.Load<GameObject>(path.gunFire[gunData[gun].particleUse])) as GameObject).GetComponent<ParticleSystem>();
-			gunValue.data.gunFire[soundPos].transform.parent = this.transform;
-			gunValue.data.gunFire[soundPos].transform.localPosition = Vector3.zero;
-			gunValue.data.gunFire[soundPos].transform.localEulerAngles = Vector3.zero;
+			if(gunData[gun].particleUse >= 0 && gunData[gun].particleUse < path.gunFire.Length) {
+				gunValue.data.gunFire[soundPos] = (Instantiate(Resources.Load<GameObject>(path.gunFire[gunData[gun].particleUse])) as GameObject).GetComponent<ParticleSystem>();
+				gunValue.data.gunFire[soundPos].transform.parent = this.transform;
+				gunValue.data.gunFire[soundPos].transform.localPosition = Vector3.zero;
+				gunValue.data.gunFire[soundPos].transform.localEulerAngles = Vector3.zero;
+			}
 			
 			gunValue.data.fireSound[soundPos] = (Instantiate(Resources.Load<GameObject>(path.soundEffect[gunData[gun].soundUse])) as GameObject).GetComponent<AudioSource>();
 			gunValue.data.fireSound[soundPos].transform.parent = gunValue.data.firePosition[soundPos].parent;
@@ -429,13 +440,13 @@ public class Wars_TestShip : MonoBehaviour {
 		Wars_LocalGunData gunObj = gunValue;
 		Wars_ShipLocalValue sObj = ship.GetComponent<Wars_ShipLocalValue>();
 		
+		if(sets >= sObj.gunMounted.Length) {
+			sets = 0;
+		}
 		if(gunValue.data.gunEar != null) {
 			if(!sObj.shipData.gunSets[sets].hasEar) {
 				Destroy(gunValue.data.gunEar.gameObject);
 			}
-		}
-		if(sets >= sObj.gunMounted.Length) {
-			sets = 0;
 		}
 		sObj.ApplyGunToObject(gunObj, sets);
 		
