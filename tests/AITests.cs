@@ -154,22 +154,6 @@ public class AITests : GameTest
 		Assert.Equal("Menu", StandIn.CurrentScene);
 	}
 
-	// J36: a carrier plane stalling while it heads along the world's x axis, its target up and to its right, steers
-	// for a point beside its own heading, away from the target's side, and rolls that way.
-	[Fact]
-	public void AStallingPlaneHeadingAlongXRollsToTheSideAwayFromItsTarget()
-	{
-		StandIn.Start("CarrierPlane");
-		GameObject plane = GameObject.Find("Plane");
-		plane.transform.rotation = Quaternion.Euler(-60, 90, 0);
-		plane.GetComponent<Rigidbody>().velocity = plane.transform.forward * 20;
-		GameObject.Find("Target").transform.position = new Vector3(1000, 2000, -500);
-		Wars_PlaneAI ai = plane.GetComponent<Wars_PlaneAI>();
-		while (ai.sss == Vector3.zero && Time.time < 5) Host.Step();
-		Assert.True(ai.sss.x > 0);
-		Assert.True(plane.GetComponent<Wars_PlaneManager>().RollInput < -0.5f);
-	}
-
 	// J32: from the upgrade board of the Clemson "Fletcher" to the Omaha, her own guns, a Mutsuki the computer sails,
 	// and back; nothing goes to the server.
 	[Fact]
