@@ -12,6 +12,17 @@ public class ToolTests : GameTest
 		return (float)(Math.Acos(Vector3.Dot(plane.forward, to)) * 180 / Math.PI);
 	}
 
+	// The carrier plane scene, the plane climbing steeply and slowly on the heading given, and its target placed.
+	static GameObject StallingPlane(float heading, Vector3 target)
+	{
+		StandIn.Start("CarrierPlane");
+		GameObject plane = GameObject.Find("Plane");
+		plane.transform.rotation = Quaternion.Euler(-60, heading, 0);
+		plane.GetComponent<Rigidbody>().velocity = plane.transform.forward * 20;
+		GameObject.Find("Target").transform.position = target;
+		return plane;
+	}
+
 	[Fact]
 	public void TestScriptPostsTheOAuthFormAndLogsTheAnswer()
 	{
@@ -36,11 +47,7 @@ public class ToolTests : GameTest
 	[Fact]
 	public void StallingPlaneIsSteeredLevel()
 	{
-		StandIn.Start("CarrierPlane");
-		GameObject plane = GameObject.Find("Plane");
-		plane.transform.rotation = Quaternion.Euler(-60, 0, 0);
-		plane.GetComponent<Rigidbody>().velocity = plane.transform.forward * 20;
-		GameObject.Find("Target").transform.position = new Vector3(0, 2000, 1000);
+		GameObject plane = StallingPlane(0, new Vector3(0, 2000, 1000));
 		Wars_PlaneManager manager = plane.GetComponent<Wars_PlaneManager>();
 		Host.Step();
 		Assert.True(manager.PitchInput < 0);
@@ -55,11 +62,7 @@ public class ToolTests : GameTest
 	[Fact]
 	public void AStallingPlaneHeadingAlongXRollsToTheSideAwayFromItsTarget()
 	{
-		StandIn.Start("CarrierPlane");
-		GameObject plane = GameObject.Find("Plane");
-		plane.transform.rotation = Quaternion.Euler(-60, 90, 0);
-		plane.GetComponent<Rigidbody>().velocity = plane.transform.forward * 20;
-		GameObject.Find("Target").transform.position = new Vector3(1000, 2000, -500);
+		GameObject plane = StallingPlane(90, new Vector3(1000, 2000, -500));
 		Wars_PlaneAI ai = plane.GetComponent<Wars_PlaneAI>();
 		while (ai.sss == Vector3.zero && Time.time < 5) Host.Step();
 		Assert.True(ai.sss.x > 0);
