@@ -8,8 +8,8 @@ using UnityEngine;
 public class PhotonService : IPhotonPeerListener
 {
     #region "用這個thread把photon送出去的訊息"
-    private static bool SetThread = false;
-    private static System.Object encryptyKey = new System.Object();
+    private static bool threadStarted = false;
+    private static System.Object encryptingLock = new System.Object();
     private System.Threading.Thread photonBg;
 
     public PhotonService()
@@ -17,11 +17,11 @@ public class PhotonService : IPhotonPeerListener
         peer = null;
         serverConnected = false;
         debugMessage = string.Empty;
-        if (!SetThread)
+        if (!threadStarted)
         {
             photonBg = new System.Threading.Thread(new System.Threading.ThreadStart(PhotonBackgroundOutGoing));
             photonBg.Start();
-            SetThread = true;
+            threadStarted = true;
         }
     }
 
@@ -118,7 +118,7 @@ public class PhotonService : IPhotonPeerListener
                     {
                         serverConnected = true;
                         connecting = false;
-                        lock (encryptyKey)
+                        lock (encryptingLock)
                         {
                             encrypting = true;
                             peer.EstablishEncryption();
@@ -130,7 +130,7 @@ public class PhotonService : IPhotonPeerListener
 
                 case StatusCode.EncryptionEstablished:
                 {
-                    lock (encryptyKey)
+                    lock (encryptingLock)
                     {
                         if (isLoginDataRequested)
                         {
@@ -293,7 +293,7 @@ public class PhotonService : IPhotonPeerListener
     public delegate void ConnectionFailed(string statusCode);
     #endregion
     #region "Login類事件"
-    public delegate void LoginedChangeScene(string playerName, string access, int playerNum, int porgress, bool test);
+    public delegate void LoginedChangeScene(string playerName, string access, int playerNum, int progress, bool test);
     public delegate void PlayerNameUsed();
     public delegate void UpdateAndCheckTime(int serverTime);
     public delegate void LoginDataResquest(bool nextServer);
@@ -318,24 +318,24 @@ public class PhotonService : IPhotonPeerListener
     public delegate void RequestMultiPlayID();
     public delegate void PlayerCancelBattle();
     public delegate void PlayerStartBattle(int scene, int group, int match, int condition, bool reli);
-    public delegate void PlayerRoomUpdate(int room, int dd, int cl, int ca, int bc, int bb, int ss, bool babttleRate);
+    public delegate void PlayerRoomUpdate(int room, int dd, int cl, int ca, int bc, int bb, int ss, bool battleRate);
     public delegate void SetGunStatus(int gun, float shootForce, float reload, float sx, float sy, float rot);
     public delegate void ReceiveRandomTable(int num, float ran);
     #endregion
     #region "任務戰場房間事件"
     public delegate void RequestMissionData(int room, int pos);
-    public delegate void PlayerStartMission(int PlayerReceiveNationREXPdata, int missNum, int stages, int condition);
+    public delegate void PlayerStartMission(int nation, int missNum, int stages, int condition);
     public delegate void PlayerStageClearNext();
     public delegate void ServerMessageToPlayer(int message);
     #endregion
     #region "戰場端 訊息 事件"
     public delegate void CreatePlayerWarship(int ship, int displacement, int team, string playerName, int playerNum, int camoflage, int id, string tagName);
-    public delegate void ReceiveShipArmor(int playerNum, int deckF, int deckM, int deeckR, int beltF, int beltM, int beltR);
+    public delegate void ReceiveShipArmor(int playerNum, int deckF, int deckM, int deckR, int beltF, int beltM, int beltR);
     public delegate void ReceivePlayerPosition(int num, string name, string sqName, int level, float posX, float posY, float posZ, float rotY);
     public delegate void ReceiveGunsSet(int gun, int sets, int playerNum, int typeA, int bulletA, int typeB, int bulletB);
     public delegate void PlayerBattleStatusUpdate(int deckf, int deckm, int deckr, int blf, int blm, int blr, int brf, int brm, int brr, int hp, int s, int p, int t);
     public delegate void PlayerShipBattleSunk(int playerNum);
-    public delegate void PlayerFireWeapon(int ammoSetUsing, int barrelUse, int gunNum, float firePosX, float firePosY, float flirePosZ, float fireDirX, float fireDirY, float fireDirZ, int hitID, float numX, float numY, float numB, int viewID);
+    public delegate void PlayerFireWeapon(int ammoSetUsing, int barrelUse, int gunNum, float firePosX, float firePosY, float firePosZ, float fireDirX, float fireDirY, float fireDirZ, int hitID, float numX, float numY, float numB, int viewID);
     public delegate void PlayerShipSmoking(int playerNum);
     #endregion
     #region "船隻軍隊房間事件"
@@ -376,7 +376,7 @@ public class PhotonService : IPhotonPeerListener
     public delegate void ServerStatusBack(int fps, int ength, int loginK, int maxPlayer, int totalLogin, float redeemSIP, int addedShip,
                                      int spRoomPlayed, int mpRoomPlayed, int addedGun, int newReg, bool restart, bool maintenance,
                                      int missionLi, int pRoomPlaying, int roomLis, int mpRoomWaiting, int mpRoomPlaying, int mpPlayingPlayer,
-                                     int iCreated, int aiPlayin, float diff, float diffd, bool kickop, bool kickod, int opTimes, int odTimes, int jam, int ommandCalled);
+                                     int iCreated, int aiPlaying, float diff, float diffd, bool kickop, bool kickod, int opTimes, int odTimes, int jam, int commandCalled);
     public delegate void SendCapturePointData(int point, int team, int cp);
     #endregion
     #region "Mobile Wrap"
@@ -471,7 +471,7 @@ public class PhotonService : IPhotonPeerListener
                 case 1: //LoginData，若server請求則重新回傳登入資訊
                     {
                         Debug.Log("Login Received");
-                        lock (encryptyKey)
+                        lock (encryptingLock)
                         {
                             if (!serverConnected)
                             {
