@@ -253,10 +253,10 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         {
                             if(upBoard.dragID > 4)
                             {
-                                int missList = upBoard.dragID - 5;
-                                mission.currentDis -= docks[mission.selected[missList]].displacement;
-                                mission.selected[missList] = -1;
-                                if(missList == 0)
+                                int selectedSlot = upBoard.dragID - 5;
+                                mission.currentDis -= docks[mission.selected[selectedSlot]].displacement;
+                                mission.selected[selectedSlot] = -1;
+                                if(selectedSlot == 0)
                                 {
                                     DisplayMissionBoard(mission.nation, mission.missNum, string.Empty, string.Empty, -1, 0,
                                                                                                             mission.selectShip[1].slotName.text, mission.escortShip.text.Replace(dialogue.sentence[82] + "  ", string.Empty), mission.selectShip[1].number, mission.selectShip[1].slotLevel.text != string.Empty ? int.Parse(mission.selectShip[1].slotLevel.text.Replace("Lv ", string.Empty)) : 0, mission.currentDis);
@@ -380,7 +380,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 
         if(upBoard.upgradeDrag.gameObject.activeSelf == true)
         {            
-            upBoard.upgradeDrag.transform.position = new Vector3((float)Input.mousePosition.x / Screen.width + upBoard.mouseShift.x, (float)Input.mousePosition.y / Screen.height + upBoard.mouseShift.y, 
+            upBoard.upgradeDrag.transform.position = new Vector3(Input.mousePosition.x / Screen.width + upBoard.mouseShift.x, Input.mousePosition.y / Screen.height + upBoard.mouseShift.y, 
                                                                  upBoard.upgradeDrag.transform.position.z);
         }
 
