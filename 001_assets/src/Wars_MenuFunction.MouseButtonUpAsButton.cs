@@ -1210,10 +1210,10 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             }
             else if (button >= 106 && button <= 107)
             {
-                int oRTime = (pTime != 0) ? (int)((float)docks[dockUse].repairTime * 0.7f) : docks[dockUse].repairTime;
+                int repairTime = (pTime != 0) ? (int)((float)docks[dockUse].repairTime * 0.7f) : docks[dockUse].repairTime;
                 if (button == 106) //Normal Repair
                 {
-                    int repairCost = (oRTime / 60) <= 0 ? 150 : ((oRTime / 60) + 1) * 150;
+                    int repairCost = (repairTime / 60) <= 0 ? 150 : ((repairTime / 60) + 1) * 150;
 
                     if (repairCost > moneyN)
                     {
@@ -1221,20 +1221,20 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     }
                     else
                     {
-                        RepairWithNormal(dockUse, (oRTime / 60) <= 0 ? 150 : ((oRTime / 60) + 1) * 150, dialogue.number);
+                        RepairWithNormal(dockUse, (repairTime / 60) <= 0 ? 150 : ((repairTime / 60) + 1) * 150, dialogue.number);
                         ShowMessageBox(20, 1, true);
                     }
                 }
                 else if (button == 107)//Gold Repair
                 {
-                    int repairCost = (oRTime / 60 / 60) <= 0 ? 1 : ((oRTime / 60 / 60) + 1) * 1;
+                    int repairCost = (repairTime / 60 / 60) <= 0 ? 1 : ((repairTime / 60 / 60) + 1) * 1;
                     if (repairCost > moneyG)
                     {
                         ShowMessageBox(26, 2, true);
                     }
                     else
                     {
-                        RepairWithGold(dockUse, (oRTime / 60 / 60) <= 0 ? 1 : ((oRTime / 60 / 60) + 1) * 1, dialogue.number);
+                        RepairWithGold(dockUse, (repairTime / 60 / 60) <= 0 ? 1 : ((repairTime / 60 / 60) + 1) * 1, dialogue.number);
                         ShowMessageBox(20, 1, true);
                     }
                 }
@@ -1979,17 +1979,17 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             }
             else if (button == 196)
             {
-                int uRC = shipData[upBoard.nextIcon.number].requiredREXP;
+                int requiredREXP = shipData[upBoard.nextIcon.number].requiredREXP;
                 int cost = shipData[upBoard.nextIcon.number].shipData[0].cost;
                 if (upBoard.nextIcon.number == 68 && docks[dockUse].shipID == 139)
                 {
                     cost = 0;
-                    uRC = 0;
+                    requiredREXP = 0;
                 }
                 else if (upBoard.nextIcon.number == 139 && docks[dockUse].shipID == 68)
                 {
                     cost = 0;
-                    uRC = 0;
+                    requiredREXP = 0;
                 }
                 if (moneyN < cost)
                 {
@@ -2001,7 +2001,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     ShowMessageBox(156, 2, true);
                     return;
                 }
-                else if (dialogue.rEXP.nationREXP[shipData[upBoard.nextIcon.number].shipData[0].nation] < uRC)
+                else if (dialogue.rEXP.nationREXP[shipData[upBoard.nextIcon.number].shipData[0].nation] < requiredREXP)
                 {
                     ShowMessageBox(458, 2, true);
                     return;
