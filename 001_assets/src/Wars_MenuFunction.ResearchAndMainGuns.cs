@@ -47,14 +47,14 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
                 r_researchBoard.i_useREXP = 0;
             }
         } else {
-            int i =  1000;
-            if (r_researchBoard.i_useREXP + i > rEXP.nationREXP[r_researchBoard.i_useNation]) {
-                i =  rEXP.nationREXP[r_researchBoard.i_useNation] - r_researchBoard.i_useREXP;
+            int addREXP =  1000;
+            if (r_researchBoard.i_useREXP + addREXP > rEXP.nationREXP[r_researchBoard.i_useNation]) {
+                addREXP =  rEXP.nationREXP[r_researchBoard.i_useNation] - r_researchBoard.i_useREXP;
             }
-            if (docks[r_researchBoard.i_dockUse].exp + r_researchBoard.i_useREXP + i > paths.tonew[r_researchBoard.i_level + 1 ]) {
-                i =  paths.tonew[r_researchBoard.i_level + 1]  - docks[r_researchBoard.i_dockUse].exp - r_researchBoard.i_useREXP;
+            if (docks[r_researchBoard.i_dockUse].exp + r_researchBoard.i_useREXP + addREXP > paths.tonew[r_researchBoard.i_level + 1 ]) {
+                addREXP =  paths.tonew[r_researchBoard.i_level + 1]  - docks[r_researchBoard.i_dockUse].exp - r_researchBoard.i_useREXP;
             }
-            r_researchBoard.i_useREXP += i;
+            r_researchBoard.i_useREXP += addREXP;
         }
         r_researchBoard.t_rexp.text		= (rEXP.nationREXP[r_researchBoard.i_useNation] - r_researchBoard.i_useREXP).ToString();
         r_researchBoard.t_level.text	= (  "Lv " + r_researchBoard.i_level.ToString()  );
@@ -233,24 +233,24 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
         int minFly = 0;
         float velocity = 0;
         int timeStep = 0;
-        int x = 0;
+        int riseStepsLeft = 0;
 
-        if (gunData[gunID].gunType == 0 || gunData[gunID].gunType == 3) {
+        if (gunData[gunID].gunType == 0 || gunData[gunID].gunType == (int)GLOBALGUN_TYPE.TYPE_LARGE_DEPTH_CHARGE) {
 
-            minFly = (int)(Mathf.Sin(gunData[gunID].maxShootAngle * 0.017453292f) * gunData[gunID].shootForce / (Physics.gravity.y * gunData[gunID].bulletData[gunData[gunID].defaultBulletType[0]].droppingForce * Time.fixedDeltaTime * -1));//==== check minFly
+            minFly = (int)(Mathf.Sin(gunData[gunID].maxShootAngle * Mathf.Deg2Rad) * gunData[gunID].shootForce / (Physics.gravity.y * gunData[gunID].bulletData[gunData[gunID].defaultBulletType[0]].droppingForce * Time.fixedDeltaTime * -1));//==== check minFly
             velocity = Physics.gravity.y * gunData[gunID].bulletData[gunData[gunID].defaultBulletType[0]].droppingForce * Time.fixedDeltaTime * -1 * Time.fixedDeltaTime;
-            x = minFly;
+            riseStepsLeft = minFly;
 
             while (distance > 0) {
                 yAdjust += velocity;
-                x--;
-                if (x < 0) {
+                riseStepsLeft--;
+                if (riseStepsLeft < 0) {
                     distance -= yAdjust;
                     timeStep++;
                 }
             }
-            return (  minFly * 2 * gunData[gunID].shootForce * Time.fixedDeltaTime * Mathf.Cos(gunData[gunID].maxShootAngle * 0.017453292f) + timeStep * gunData[gunID].shootForce * Time.fixedDeltaTime * Mathf.Cos(gunData[gunID].maxShootAngle * 0.017453292f)  );
-        } else if (gunData[gunID].gunType == 1 || gunData[gunID].gunType == 4 || gunData[gunID].gunType == 5) {
+            return (  minFly * 2 * gunData[gunID].shootForce * Time.fixedDeltaTime * Mathf.Cos(gunData[gunID].maxShootAngle * Mathf.Deg2Rad) + timeStep * gunData[gunID].shootForce * Time.fixedDeltaTime * Mathf.Cos(gunData[gunID].maxShootAngle * Mathf.Deg2Rad)  );
+        } else if (gunData[gunID].gunType == (int)GLOBALGUN_TYPE.TYPE_SINGLE_TORPEDO || gunData[gunID].gunType == (int)GLOBALGUN_TYPE.TYPE_LARGE_SPREAD_TORPEDO || gunData[gunID].gunType == (int)GLOBALGUN_TYPE.TYPE_SMALL_SPREAD_TORPEDO) {
 
             return (gunData[gunID].bFlyTime * gunData[gunID].shootForce * 0.58f);
         }
@@ -362,9 +362,9 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
         modPanel.statusLevelBar.pixelInset  = new Rect( modPanel.statusLevelBar.pixelInset.x, modPanel.statusLevelBar.pixelInset.y, modPanel.levelBarValue * tempExp, modPanel.statusLevelBar.pixelInset.height );
         modPanel.statusLevel.text           = docks[dockUse].level.ToString();
         modPanel.statusLevelUp.text         = (  tempExp * 100).ToString( "F0" ) + "% " + dialogue.sentence[109];
-        float a = docks[dockUse].data.shipData.maxSpeed * (1 - docks[dockUse].data.shipData.shipData[0].fullLoadSpeed) + (1 - (float)( docks[dockUse].displacement - docks[dockUse].data.shipData.shipData[0].minDisplace) / (float)(docks[dockUse].data.shipData.shipData[0].maxDisplace - docks[dockUse].data.shipData.shipData[0].minDisplace)) * docks[dockUse].data.shipData.maxSpeed * docks[dockUse].data.shipData.shipData[0].fullLoadSpeed;
+        float speed = docks[dockUse].data.shipData.maxSpeed * (1 - docks[dockUse].data.shipData.shipData[0].fullLoadSpeed) + (1 - (float)( docks[dockUse].displacement - docks[dockUse].data.shipData.shipData[0].minDisplace) / (float)(docks[dockUse].data.shipData.shipData[0].maxDisplace - docks[dockUse].data.shipData.shipData[0].minDisplace)) * docks[dockUse].data.shipData.maxSpeed * docks[dockUse].data.shipData.shipData[0].fullLoadSpeed;
         modPanel.statusText.text            = dialogue.sentence[110] + "      " 
-            + a.ToString(a%1 != 0 ? "F1" : "F0") 
+            + speed.ToString(speed%1 != 0 ? "F1" : "F0") 
             + "    " + dialogue.sentence[115] + "\n"+
             dialogue.sentence[111] +"  :  " + docks[dockUse].shipSunk.ToString() + "\n"+
             dialogue.sentence[112] +"  :  " + docks[dockUse].win.ToString() + "\n"+
@@ -425,7 +425,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
     /// </summary>
     public void ModUpdateMainGunSets(int page) {
         if (modPanel.mainPanel.activeSelf == false) { return; }
-        int a = dockUse;
+        int nowShipUse = dockUse;
         if (modPanel.weaponTab.GetComponent<GUITexture>().texture != modPanel.weaponTab.mclick) {
             modPanel.statusTab.GetComponent<GUITexture>().texture 				= modPanel.statusTab.normal;
             modPanel.weaponTab.GetComponent<GUITexture>().texture			= modPanel.weaponTab.mclick;
@@ -447,13 +447,13 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
         modPanel.displaying = ShipModificationPanel.DISPLAYSET.WeaponMain;
         modPanel.displaceText.text = dialogue.sentence[96] + " : " + docks[dockUse].displacement.ToString() + " / " + docks[dockUse].data.shipData.shipData[0].maxDisplace.ToString();
         modPanel.weaponPage = page;
-        Wars_ShipLocalValue tempShip = docks[a].data;
-        modPanel.displacement = docks[a].displacement;
-        modPanel.displaceText.text						= dialogue.sentence[96] + " : " + (  modPanel.displacement.ToString() + " / " + docks[a].data.shipData.shipData[0].maxDisplace.ToString() );
+        Wars_ShipLocalValue tempShip = docks[nowShipUse].data;
+        modPanel.displacement = docks[nowShipUse].displacement;
+        modPanel.displaceText.text						= dialogue.sentence[96] + " : " + (  modPanel.displacement.ToString() + " / " + docks[nowShipUse].data.shipData.shipData[0].maxDisplace.ToString() );
 
-        int startPosition = ((page + 1) * 8 <= 24)?( (page + 1) * 8 ): 24;
-        for (int i = page * 8; i < startPosition; i++) {
-            if (i < docks[a].mainGuns) {
+        int topNumber = ((page + 1) * 8 <= 24)?( (page + 1) * 8 ): 24;
+        for (int i = page * 8; i < topNumber; i++) {
+            if (i < docks[nowShipUse].mainGuns) {
                 for (int j = 0; j < tempShip.shipData.gunSets.Length; j++) {
                     if ((tempShip.shipData.gunSets[j].mainGun == true) && docks[dockUse].gunNumber[j] == i) {
                         if (slot[i - page * 8].slotDisplay.activeSelf == false) {
