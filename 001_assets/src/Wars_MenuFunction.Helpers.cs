@@ -19,18 +19,18 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		upBoard.nextIcon.slotName.text = shipData[upgradeSlot[showSlot].number].objectName;
 		upBoard.nextIcon.number = upgradeSlot[showSlot].number;
 		int REXPVal = shipData[upBoard.nextIcon.number].requiredREXP;
-		int GoldVal = shipData[upBoard.nextIcon.number].shipData[0].cost;
+		int SilverVal = shipData[upBoard.nextIcon.number].shipData[0].cost;
 		if (upBoard.nextIcon.number == 68 && docks[dockUse].shipID == 139)
 		{
-			GoldVal = 0;
+			SilverVal = 0;
 			REXPVal = 0;
 		}
 		else if (upBoard.nextIcon.number == 139 && docks[dockUse].shipID == 68)
 		{
-			GoldVal = 0;
+			SilverVal = 0;
 			REXPVal = 0;
 		}
-		upBoard.requiredSilver.text = GoldVal.ToString();
+		upBoard.requiredSilver.text = SilverVal.ToString();
 		upBoard.requiredLevel.text = shipData[upBoard.nextIcon.number].shipData[0].requiredLevel.ToString();
 		upBoard.requiredREXP.text = REXPVal.ToString();
 		upBoard.currentREXP.text = "(      " + dialogue.rEXP.nationREXP[shipData[upBoard.nextIcon.number].shipData[0].nation].ToString() + ")";
@@ -40,7 +40,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		}
 		catch { }
 		bool OK = true;
-		if (moneyN < GoldVal)
+		if (moneyN < SilverVal)
 		{
 			upBoard.requiredSilver.color = upBoard.denineColor;
 			OK = false;
@@ -122,7 +122,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 				}
 			}
 		}
-		int listFind = 0;
+		int listedCount = 0;
 		while (GunToSelect.Count > 0)
 		{
 			int maxDMG = 0;
@@ -137,8 +137,8 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 			}
 			wpSelector.listedGun.Add(GunToSelect[maxIndex]);
 			GunToSelect.Remove(GunToSelect[maxIndex]);
-			listFind++;
-			if (listFind >= 1500)
+			listedCount++;
+			if (listedCount >= 1500)
 			{
 				GunToSelect.Clear();
 			}
@@ -260,14 +260,14 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		{
 			return 0;
 		}
-		int RemainingWeight = 0;
+		int GunWeight = 0;
 		for (int set = 0; set < docks[use].data.shipData.gunSets.Length; set++)
 		{
 			if (docks[use].data.gunMounted[set] != null)
 			{ //if gun exists
-				RemainingWeight += docks[use].data.gunMounted[set].gunData.weight;
-				RemainingWeight += (docks[use].data.gunMounted[set].bullets[0] / docks[use].data.gunMounted[set].gunData.bind) * docks[use].data.gunMounted[set].gunData.weightPerBind;
-				RemainingWeight += (docks[use].data.gunMounted[set].bullets[1] / docks[use].data.gunMounted[set].gunData.bind) * docks[use].data.gunMounted[set].gunData.weightPerBind;
+				GunWeight += docks[use].data.gunMounted[set].gunData.weight;
+				GunWeight += (docks[use].data.gunMounted[set].bullets[0] / docks[use].data.gunMounted[set].gunData.bind) * docks[use].data.gunMounted[set].gunData.weightPerBind;
+				GunWeight += (docks[use].data.gunMounted[set].bullets[1] / docks[use].data.gunMounted[set].gunData.bind) * docks[use].data.gunMounted[set].gunData.weightPerBind;
 			}
 		}
 		int ArmorWeight = 0;
@@ -277,7 +277,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 			ArmorWeight += docks[use].data.beltArmor[armor] * docks[use].data.shipData.shipData[0].armorWeightBelt;
 		}
 		int shipIndex = use - dialogue.shipListStart;
-		if (docks[use].data.shipData.shipData[0].minDisplace + RemainingWeight + ArmorWeight == docks[use].displacement)
+		if (docks[use].data.shipData.shipData[0].minDisplace + GunWeight + ArmorWeight == docks[use].displacement)
 		{
 			docks[use].ready = true;
 			if (shipIndex < 5 && shipIndex > -1)
@@ -301,7 +301,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 				shipList[shipIndex].slotDisplay.GetComponent<GUITexture>().color = new Color(0.1f, 0.1f, 0.1f);
 			}
 		}
-		return docks[use].data.shipData.shipData[0].minDisplace + RemainingWeight + ArmorWeight;
+		return docks[use].data.shipData.shipData[0].minDisplace + GunWeight + ArmorWeight;
 	}
 	private int CalculateArmorModCost(int use, bool deck)
 	{
@@ -309,39 +309,39 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		{
 			return 0;
 		}
-		int ArmorWeight = 0;
+		int ArmorChange = 0;
 		for (int armor = 0; armor < 3; armor++)
 		{
 			if (deck)
 			{
-				ArmorWeight += modPanel.deckArmor[armor] - docks[use].data.deckArmor[armor];
+				ArmorChange += modPanel.deckArmor[armor] - docks[use].data.deckArmor[armor];
 			}
 			else
 			{
-				ArmorWeight += modPanel.beltArmor[armor] - docks[use].data.beltArmor[armor];
+				ArmorChange += modPanel.beltArmor[armor] - docks[use].data.beltArmor[armor];
 			}
 		}
 		int finalPayment = 0;
 		if (deck)
 		{
-			if (ArmorWeight < 0)
+			if (ArmorChange < 0)
 			{
-				finalPayment = (ArmorWeight) * docks[use].data.shipData.shipData[0].armorSellDeck;
+				finalPayment = (ArmorChange) * docks[use].data.shipData.shipData[0].armorSellDeck;
 			}
 			else
 			{
-				finalPayment = (ArmorWeight) * docks[use].data.shipData.shipData[0].armorCostDeck;
+				finalPayment = (ArmorChange) * docks[use].data.shipData.shipData[0].armorCostDeck;
 			}
 		}
 		else
 		{
-			if (ArmorWeight < 0)
+			if (ArmorChange < 0)
 			{
-				finalPayment = (ArmorWeight) * docks[use].data.shipData.shipData[0].armorSellBelt;
+				finalPayment = (ArmorChange) * docks[use].data.shipData.shipData[0].armorSellBelt;
 			}
 			else
 			{
-				finalPayment = (ArmorWeight) * docks[use].data.shipData.shipData[0].armorCostBelt;
+				finalPayment = (ArmorChange) * docks[use].data.shipData.shipData[0].armorCostBelt;
 			}
 		}
 		return finalPayment;
@@ -428,12 +428,12 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		}
 		for (int i = 0; i < shipIcon.Count; i++)
 		{
-			bool unloadKick = false;
+			bool inUse = false;
 			for (int dock = 0; dock < docks.Length; dock++)
 			{
 				if (shipIconLoaded[i] == docks[dock].shipID)
 				{
-					unloadKick = true;
+					inUse = true;
 					break;
 				}
 			}
@@ -441,11 +441,11 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 			{
 				if (shipIconLoaded[i] == dialogue.squad.playerShipSQ[SQ])
 				{
-					unloadKick = true;
+					inUse = true;
 					break;
 				}
 			}
-			if (!unloadKick)
+			if (!inUse)
 			{
 				Texture unLoaded = shipIcon[i];
 				Resources.UnloadAsset(unLoaded);
@@ -458,16 +458,16 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 	}
 	private void UnloadUnusedShipIcon(int icon)
 	{
-		bool unloadKick = false;
+		bool inUse = false;
 		for (int dock = 0; dock < docks.Length; dock++)
 		{
 			if (shipIconLoaded[icon] == docks[dock].shipID)
 			{
-				unloadKick = true;
+				inUse = true;
 				break;
 			}
 		}
-		if (!unloadKick)
+		if (!inUse)
 		{
 			Texture unLoaded = shipIcon[icon];
 			Resources.UnloadAsset(unLoaded);
@@ -487,9 +487,9 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		}
 		return true;
 	}
-	private bool CheckSquadID(string nameInput)
+	private bool CheckSquadID(string idInput)
 	{
-		char[] charArray = nameInput.ToCharArray();
+		char[] charArray = idInput.ToCharArray();
 		for (int i = 0; i < charArray.Length; i++)
 		{
 			if (charArray[i] < '0' || charArray[i] > '9')
@@ -539,52 +539,52 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 			{
 				repairPanel.goldButton.gameObject.SetActive(true);
 			}
-			int drt = docks[dockUse].repairTime;
+			int repairTime = docks[dockUse].repairTime;
 			if (pTime != 0)
 			{
-				drt = (int)(((float)(docks[dockUse].repairTime)) * 0.7f);
+				repairTime = (int)(((float)(docks[dockUse].repairTime)) * 0.7f);
 			}
 			repairPanel.displayText.text = dialogue.sentence[37] + ((!docks[dockUse].repair) ? dialogue.sentence[39] : dialogue.sentence[38]) + "\n" +
-				dialogue.sentence[40] + ((drt / 86400) <= 0 ? string.Empty : (drt / 86400).ToString() + dialogue.sentence[41] + ((drt / 86400) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279]))) +
-				((drt / 3600) <= 0 ? string.Empty : ((drt % 86400) / 3600).ToString() + dialogue.sentence[42] + (((drt % 86400) / 3600) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279]))) +
-				((drt / 60) <= 0 ? string.Empty : ((drt % 3600) / 60).ToString() + dialogue.sentence[43] + (((drt % 3600) / 60) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279]))) +
-				(drt % 60).ToString() + dialogue.sentence[44] + ((drt % 60) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279])) + dialogue.sentence[45];
+				dialogue.sentence[40] + ((repairTime / 86400) <= 0 ? string.Empty : (repairTime / 86400).ToString() + dialogue.sentence[41] + ((repairTime / 86400) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279]))) +
+				((repairTime / 3600) <= 0 ? string.Empty : ((repairTime % 86400) / 3600).ToString() + dialogue.sentence[42] + (((repairTime % 86400) / 3600) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279]))) +
+				((repairTime / 60) <= 0 ? string.Empty : ((repairTime % 3600) / 60).ToString() + dialogue.sentence[43] + (((repairTime % 3600) / 60) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279]))) +
+				(repairTime % 60).ToString() + dialogue.sentence[44] + ((repairTime % 60) <= 1 ? "  " : ((dialogue.language != "EN") ? "  " : dialogue.sentence[279])) + dialogue.sentence[45];
 			if (docks[dockUse].repair)
 			{
-				if ((drt / 60) / 60 <= 0)
+				if ((repairTime / 60) / 60 <= 0)
 				{
 					repairPanel.goldText.text = "1";
 				}
 				else
 				{
-					repairPanel.goldText.text = (((drt / 60) / 60 + 1) * 1).ToString();
+					repairPanel.goldText.text = (((repairTime / 60) / 60 + 1) * 1).ToString();
 				}
-				if ((drt / 60) <= 0)
+				if ((repairTime / 60) <= 0)
 				{
 					repairPanel.normalText.text = "150";
 				}
 				else
 				{
-					repairPanel.normalText.text = (((drt / 60) + 1) * 150).ToString();
+					repairPanel.normalText.text = (((repairTime / 60) + 1) * 150).ToString();
 				}
 			}
 			else
 			{
-				if ((drt / 60) / 60 <= 0)
+				if ((repairTime / 60) / 60 <= 0)
 				{
 					repairPanel.goldText.text = "1";
 				}
 				else
 				{
-					repairPanel.goldText.text = (((drt / 60) / 60 + 1) * 1).ToString();
+					repairPanel.goldText.text = (((repairTime / 60) / 60 + 1) * 1).ToString();
 				}
-				if ((drt / 60) <= 0)
+				if ((repairTime / 60) <= 0)
 				{
 					repairPanel.normalText.text = "150";
 				}
 				else
 				{
-					repairPanel.normalText.text = (((drt / 60) + 1) * 150).ToString();
+					repairPanel.normalText.text = (((repairTime / 60) + 1) * 150).ToString();
 				}
 			}
 		}
