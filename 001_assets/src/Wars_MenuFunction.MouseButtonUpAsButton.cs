@@ -1269,7 +1269,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             }
             else if (button >= 112 && button <= 116)
             {
-                ShipClickFunction(button - 113);
+                ShopClickFunction(button - 113);
             }
             else if (button == 131)
             {

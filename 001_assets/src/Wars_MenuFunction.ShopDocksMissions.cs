@@ -256,7 +256,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
     }
 
     //Shop Shop Call Back function from Main Function Update
-    private void ShipClickFunction(int click)
+    private void ShopClickFunction(int click)
     {
         bool dockOpen = false;
         shop.shopClick = click;
