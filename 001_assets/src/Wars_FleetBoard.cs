@@ -384,7 +384,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 			}
 			else if(button == 4)
 			{
-				if(dialogue.fleet.player.pRole == 2){
+				if(dialogue.fleet.player.pRole == (int)Role.Admiral){
 					menuFunction.ShowMessageBox(440, 3, true);
 				}
 			}
@@ -445,8 +445,8 @@ public class Wars_FleetBoard : Wars_SceneElements {
 			}
 			else if(button == 17)
 			{
-				int exsisFleetID = -1;
-				if(int.TryParse(exsistingFleetID, out exsisFleetID)){
+				int fleetID = -1;
+				if(int.TryParse(exsistingFleetID, out fleetID)){
 					menuFunction.JoinFleet();
 				}
 				else{
@@ -719,9 +719,9 @@ public class Wars_FleetBoard : Wars_SceneElements {
 		}
 	}
 
-	public void UpdateFleetData(int fID, int num, string fName, string fTag, int fState, int fCreationDate, int fLevel, int fExp, bool fPublic){
+	public void UpdateFleetData(int fID, int fNumber, string fName, string fTag, int fState, int fCreationDate, int fLevel, int fExp, bool fPublic){
 		dialogue.fleet.fID = fID;
-		dialogue.fleet.fNumber = num;
+		dialogue.fleet.fNumber = fNumber;
 		if(!fName.Equals(string.Empty)){
 			dialogue.fleet.fName = fName;
 		}
@@ -969,11 +969,11 @@ public class Wars_FleetBoard : Wars_SceneElements {
 				else{
 					int remainTimeToWar = missionData.harbourPoints[currentHarbourSelected].startTime[battleIndex] - (currentTimeInWeek)+((missionData.harbourPoints[currentHarbourSelected].startTime[battleIndex] - (currentTimeInWeek)>=0)?0:604800);
 					
-					string text1 = (remainTimeToWar/86400 > 0 )? ((remainTimeToWar/86400).ToString()+dialogue.sentence[41]+((remainTimeToWar/86400<= 1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")) : string.Empty;
-					string text2 = (remainTimeToWar/3600 <= 0 ? string.Empty : ((remainTimeToWar%86400/3600).ToString()+dialogue.sentence[42]+((remainTimeToWar%86400/3600<= 1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")));
-					string text3 = (remainTimeToWar/60 <= 0 ? string.Empty : ((remainTimeToWar%3600/60).ToString()+dialogue.sentence[43]+((remainTimeToWar%3600/60<=1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")));
-					string text4 = (remainTimeToWar%60 <= 0 ? string.Empty : ((remainTimeToWar%60).ToString()+dialogue.sentence[44]+((remainTimeToWar%60<=1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")));
-					textUse[121].text += dialogue.sentence[522] + "\n" + text1 + text2 + text3 + text4;
+					string days = (remainTimeToWar/86400 > 0 )? ((remainTimeToWar/86400).ToString()+dialogue.sentence[41]+((remainTimeToWar/86400<= 1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")) : string.Empty;
+					string hours = (remainTimeToWar/3600 <= 0 ? string.Empty : ((remainTimeToWar%86400/3600).ToString()+dialogue.sentence[42]+((remainTimeToWar%86400/3600<= 1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")));
+					string minutes = (remainTimeToWar/60 <= 0 ? string.Empty : ((remainTimeToWar%3600/60).ToString()+dialogue.sentence[43]+((remainTimeToWar%3600/60<=1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")));
+					string seconds = (remainTimeToWar%60 <= 0 ? string.Empty : ((remainTimeToWar%60).ToString()+dialogue.sentence[44]+((remainTimeToWar%60<=1)?"  ":(dialogue.language == "EN")?dialogue.sentence[279]:"  ")));
+					textUse[121].text += dialogue.sentence[522] + "\n" + days + hours + minutes + seconds;
 				}
 			}
 		}
@@ -1202,16 +1202,16 @@ public class Wars_FleetBoard : Wars_SceneElements {
 				break;
 		}
 		switch(dialogue.fleet.player.pRole){
-		case 0:
+		case (int)Role.Seaman:
 			textUse[74].text = dialogue.sentence[411] +" "+ dialogue.sentence[408];
 			break;
-		case 1:
+		case (int)Role.Commander:
 			textUse[74].text = dialogue.sentence[411] +" "+ dialogue.sentence[407];
 			break;
-		case 2:
+		case (int)Role.Admiral:
 			textUse[74].text = dialogue.sentence[411] +" "+ dialogue.sentence[406];
 			break;
-		case -2:
+		case (int)Role.Pending:
 			textUse[74].text = dialogue.sentence[411] +" "+ dialogue.sentence[409];
 			break;
 		}
@@ -1263,16 +1263,16 @@ public class Wars_FleetBoard : Wars_SceneElements {
 				textUse[15 + i*5].text = GenerateDateText(dialogue.fleetMemberList[currentMemberListPage*10+i].pLoginTime);
 
 				switch(dialogue.fleetMemberList[currentMemberListPage*10+i].pRole){
-					case 0:
+					case (int)Role.Seaman:
 						textUse[16 + i*5].text = dialogue.sentence[408];
 						break;
-					case 1:
+					case (int)Role.Commander:
 						textUse[16 + i*5].text = dialogue.sentence[407];
 						break;
-					case 2:
+					case (int)Role.Admiral:
 						textUse[16 + i*5].text = dialogue.sentence[406];
 						break;
-					case -2:
+					case (int)Role.Pending:
 						textUse[16 + i*5].text = dialogue.sentence[409];
 						break;
 				}
@@ -1349,7 +1349,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 
 	public void AddMember(int pID, int pNum, string pName, int pLoginTime, int pRole, bool online, int pLocation){
 		if(dialogue.fleetMemberList.Count  < dialogue.fleetMemberList.Capacity || dialogue.fleetMemberList.Exists(m => m.pID == pID)){
-			Wars_LanguageData.FLEETMEMBER temp = new Wars_LanguageData.FLEETMEMBER();
+			Wars_LanguageData.FLEETMEMBER newMember = new Wars_LanguageData.FLEETMEMBER();
 			for(int i=0; i<dialogue.fleetMemberList.Count; i++){
 				if(dialogue.fleetMemberList[i].pID == pID){
 					if(pRole != -1){
@@ -1386,16 +1386,16 @@ public class Wars_FleetBoard : Wars_SceneElements {
 			}
 			
 			if(pRole != -1){
-				temp.pID = pID;
-				temp.pNum = pNum;
-				temp.pName = pName;
-				temp.pLoginTime = pLoginTime;
-				temp.pRole = pRole;
-				temp.online = online;
-				temp.pLocation = pLocation;
-				dialogue.fleetMemberList.Add(temp);
+				newMember.pID = pID;
+				newMember.pNum = pNum;
+				newMember.pName = pName;
+				newMember.pLoginTime = pLoginTime;
+				newMember.pRole = pRole;
+				newMember.online = online;
+				newMember.pLocation = pLocation;
+				dialogue.fleetMemberList.Add(newMember);
 				if(pName.Equals(dialogue.playerName)){
-					dialogue.fleet.player = temp;
+					dialogue.fleet.player = newMember;
 				}
 				SortMember(dialogue.fleet.playerListSortMode);
 				UpdateHarbourPageComponents();
