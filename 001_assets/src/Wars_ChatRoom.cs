@@ -416,19 +416,19 @@ public class Wars_ChatRoom : Wars_SceneElements
 	/// <returns></returns>
 	int GetNextChannel()
 	{
-		int temp = currentChannel;
+		int channel = currentChannel;
 		//若沒有找到可用頻道則不取得頻道不正常
-		for (int i = 0; (temp == currentChannel || buttonChannel[temp] == -1) && i < buttonChannel.Length; i++)
+		for (int i = 0; (channel == currentChannel || buttonChannel[channel] == -1) && i < buttonChannel.Length; i++)
 		{
-			temp++;
+			channel++;
 			//當超過最大的頻道時則重頭找
-			if (temp >= buttonChannel.Length)
+			if (channel >= buttonChannel.Length)
 			{
-				temp = 0;
+				channel = 0;
 			}
 		}
 		//取得的頻道不為當前頻道，又不等於-1(系統頻道)則回傳頻道
-		return temp;
+		return channel;
 	}
 
 	/// <summary>
