@@ -704,7 +704,7 @@ public class Wars_SceneElements : MonoBehaviour
 			sendData.Add ((byte)(3), text);
 			sendData.Add ((byte)(4), dialogue.number);
 			
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)63, sendData, true);
+			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonService.ClientEventCode.PlayerSendChatString, sendData, true);
 		} catch (Exception e) {
 			throw e;
 		}
@@ -716,7 +716,7 @@ public class Wars_SceneElements : MonoBehaviour
 			sendData.Add ((byte)(1), native);
 			sendData.Add ((byte)(2), playerNum);
 			
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)62, sendData, true);
+			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonService.ClientEventCode.PlayerLeaveChatRoom, sendData, true);
 		} catch (Exception e) {
 			throw e;
 		}
