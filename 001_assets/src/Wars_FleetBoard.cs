@@ -619,7 +619,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 		}
 	}
 
-	public static int SetMemberCountWithLevel(int lv){
+	public static int MemberCountWithLevel(int lv){
 		if(lv == 1){
 			return 30;
 		}
@@ -1159,7 +1159,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 		textUse[2].text = dialogue.fleet.fName;
 		textUse[3].text = (" [" + dialogue.fleet.fTag + "]");
 		textUse[5].text = dialogue.sentence[387] + " " + GenerateDateText(dialogue.fleet.fCreationDate);
-		dialogue.fleetMemberList.Capacity = SetMemberCountWithLevel(dialogue.fleet.fLevel);
+		dialogue.fleetMemberList.Capacity = MemberCountWithLevel(dialogue.fleet.fLevel);
 		textUse[8].text = dialogue.fleetMemberList.Count.ToString()+" / "+dialogue.fleetMemberList.Capacity;
 		if(dialogue.fleet.fPublic){
 			textUse[9].text = dialogue.sentence[391];
