@@ -53,7 +53,7 @@ public class Wars_ObjectData : MonoBehaviour
 	    	{
 				if(camoName==null || camoSilver==null || camoPrice==null || camoREXP==null || camoName.Length!=camoPath.Length || camoSilver.Length!=camoPath.Length || camoPrice.Length!=camoPath.Length || camoREXP.Length!=camoPath.Length)
 				{
-					string[] cachePath = camoName;
+					string[] cacheName = camoName;
 					
 					bool[] cacheSilver = camoSilver;
 					
@@ -73,9 +73,9 @@ public class Wars_ObjectData : MonoBehaviour
 					
 					for(int i=0; i<camoPath.Length; i++)
 					{
-						if(cachePath!=null && i<cachePath.Length)
+						if(cacheName!=null && i<cacheName.Length)
 						{
-							camoName[i] = cachePath[i];
+							camoName[i] = cacheName[i];
 						}
 						
 						if(cacheSilver!=null && i<cacheSilver.Length)
@@ -103,13 +103,13 @@ public class Wars_ObjectData : MonoBehaviour
 			{
 				if(gunSets[i].availableType.Length!=6)
 				{
-					bool[] cachePath = gunSets[i].availableType;
+					bool[] cacheType = gunSets[i].availableType;
 					
 					gunSets[i].availableType = new bool[6];
 					
-					for(int j=0; j<cachePath.Length && j<6; j++)
+					for(int j=0; j<cacheType.Length && j<6; j++)
 					{
-						gunSets[i].availableType[j] = cachePath[j];
+						gunSets[i].availableType[j] = cacheType[j];
 					}
 				}
 			}
