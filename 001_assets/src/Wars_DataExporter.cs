@@ -48,37 +48,37 @@ public class Wars_DataExporter : MonoBehaviour
 			if(exportDataPath){
 				Wars_XMLDataContainer loaded;
 				loaded = Wars_XMLDataContainer.Load("resourcePath.xml");
-				Wars_ResourcePath t1 = loaded.GetResourcePath();
-				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
-				loaded2.FillResourcePath(t1);
-				loaded2.Save("resourcePath2.xml");
+				Wars_ResourcePath loadedPath = loaded.GetResourcePath();
+				Wars_XMLDataContainer resaved = new Wars_XMLDataContainer();
+				resaved.FillResourcePath(loadedPath);
+				resaved.Save("resourcePath2.xml");
 				Debug.Log("Test for resourcePath Complete");
 			}
 			if(exportObjectData){
 				Wars_XMLDataContainer loaded;
 				loaded = Wars_XMLDataContainer.Load("objectData.xml");
-				Wars_ObjectData[] t2 = loaded.GetObjectData();
-				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
-				loaded2.FillObjectData(t2);
-				loaded2.Save("objectData2.xml");
+				Wars_ObjectData[] loadedObjects = loaded.GetObjectData();
+				Wars_XMLDataContainer resaved = new Wars_XMLDataContainer();
+				resaved.FillObjectData(loadedObjects);
+				resaved.Save("objectData2.xml");
 				Debug.Log("Test for objectData Complete");
 			}
 			if(exportGunData){
 				Wars_XMLDataContainer loaded;
 				loaded = Wars_XMLDataContainer.Load("gunData.xml");
-				Wars_GlobalGunData[] t3 = loaded.GetGunData();
-				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
-				loaded2.FillGunData(t3);
-				loaded2.Save("gunData2.xml");
+				Wars_GlobalGunData[] loadedGuns = loaded.GetGunData();
+				Wars_XMLDataContainer resaved = new Wars_XMLDataContainer();
+				resaved.FillGunData(loadedGuns);
+				resaved.Save("gunData2.xml");
 				Debug.Log("Test for gunData Complete");
 			}
 			if(exportMissionData){
 				Wars_XMLDataContainer loaded;
 				loaded = Wars_XMLDataContainer.Load("missionData.xml");
-				Wars_MissionData t4 = loaded.GetMissionData();
-				Wars_XMLDataContainer loaded2 = new Wars_XMLDataContainer();
-				loaded2.FillMissionData(t4);
-				loaded2.Save("missionData2.xml");
+				Wars_MissionData loadedMission = loaded.GetMissionData();
+				Wars_XMLDataContainer resaved = new Wars_XMLDataContainer();
+				resaved.FillMissionData(loadedMission);
+				resaved.Save("missionData2.xml");
 				Debug.Log("Test for missionData Complete");
 			}
 		}
