@@ -29,63 +29,63 @@ public class Wars_DataExporterFull : MonoBehaviour {
         this.missionData = Resources.Load<Wars_MissionData>("Logics/MissionData");
         if(this.exportDataPath) {
             Debug.Log("DataPath : Start Serializing...");
-            Wars_XMLDataContainerFull wars_XMLDataContainerFull = new Wars_XMLDataContainerFull();
-            wars_XMLDataContainerFull.FillResourcePath(this.path);
-            wars_XMLDataContainerFull.Save("resourcePathFull.xml");
+            Wars_XMLDataContainerFull xmlData = new Wars_XMLDataContainerFull();
+            xmlData.FillResourcePath(this.path);
+            xmlData.Save("resourcePathFull.xml");
             Debug.Log("DataPath : Serialization Complete");
         }
         if(this.exportObjectData) {
             Debug.Log("ObjectData : Start Serializing...");
-            Wars_XMLDataContainerFull wars_XMLDataContainerFull2 = new Wars_XMLDataContainerFull();
-            wars_XMLDataContainerFull2.FillObjectData(this.path);
-            wars_XMLDataContainerFull2.Save("objectDataFull.xml");
+            Wars_XMLDataContainerFull xmlData = new Wars_XMLDataContainerFull();
+            xmlData.FillObjectData(this.path);
+            xmlData.Save("objectDataFull.xml");
             Debug.Log("ObjectData : Serialization Complete");
         }
         if(this.exportGunData) {
             Debug.Log("GunData: Start Serializing...");
-            Wars_XMLDataContainerFull wars_XMLDataContainerFull3 = new Wars_XMLDataContainerFull();
-            wars_XMLDataContainerFull3.FillGunData(this.path);
-            wars_XMLDataContainerFull3.Save("gunDataFull.xml");
+            Wars_XMLDataContainerFull xmlData = new Wars_XMLDataContainerFull();
+            xmlData.FillGunData(this.path);
+            xmlData.Save("gunDataFull.xml");
             Debug.Log("GunData: Serialization Complete");
         }
         if(this.exportMissionData) {
             Debug.Log("MissionData: Start Serializing...");
-            Wars_XMLDataContainerFull wars_XMLDataContainerFull4 = new Wars_XMLDataContainerFull();
-            wars_XMLDataContainerFull4.FillMissionData(this.missionData);
-            wars_XMLDataContainerFull4.Save("missionDataFull.xml");
+            Wars_XMLDataContainerFull xmlData = new Wars_XMLDataContainerFull();
+            xmlData.FillMissionData(this.missionData);
+            xmlData.Save("missionDataFull.xml");
             Debug.Log("MissionData: Serialization Complete");
         }
         if(this.testForLoading) {
             if(this.exportDataPath) {
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull5 = Wars_XMLDataContainerFull.Load("resourcePathFull.xml");
-                Wars_ResourcePath resourcePath = wars_XMLDataContainerFull5.GetResourcePath();
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull6 = new Wars_XMLDataContainerFull();
-                wars_XMLDataContainerFull6.FillResourcePath(resourcePath);
-                wars_XMLDataContainerFull6.Save("resourcePathFull2.xml");
+                Wars_XMLDataContainerFull loaded = Wars_XMLDataContainerFull.Load("resourcePathFull.xml");
+                Wars_ResourcePath resourcePath = loaded.GetResourcePath();
+                Wars_XMLDataContainerFull resaved = new Wars_XMLDataContainerFull();
+                resaved.FillResourcePath(resourcePath);
+                resaved.Save("resourcePathFull2.xml");
                 Debug.Log("Test for resourcePath Complete");
             }
             if(this.exportObjectData) {
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull7 = Wars_XMLDataContainerFull.Load("objectDataFull.xml");
-                Wars_ObjectData[] objectData = wars_XMLDataContainerFull7.GetObjectData();
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull8 = new Wars_XMLDataContainerFull();
-                wars_XMLDataContainerFull8.FillObjectData(objectData);
-                wars_XMLDataContainerFull8.Save("objectDataFull2.xml");
+                Wars_XMLDataContainerFull loaded = Wars_XMLDataContainerFull.Load("objectDataFull.xml");
+                Wars_ObjectData[] objectData = loaded.GetObjectData();
+                Wars_XMLDataContainerFull resaved = new Wars_XMLDataContainerFull();
+                resaved.FillObjectData(objectData);
+                resaved.Save("objectDataFull2.xml");
                 Debug.Log("Test for objectData Complete");
             }
             if(this.exportGunData) {
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull9 = Wars_XMLDataContainerFull.Load("gunDataFull.xml");
-                Wars_GlobalGunData[] gunData = wars_XMLDataContainerFull9.GetGunData();
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull10 = new Wars_XMLDataContainerFull();
-                wars_XMLDataContainerFull10.FillGunData(gunData);
-                wars_XMLDataContainerFull10.Save("gunDataFull2.xml");
+                Wars_XMLDataContainerFull loaded = Wars_XMLDataContainerFull.Load("gunDataFull.xml");
+                Wars_GlobalGunData[] gunData = loaded.GetGunData();
+                Wars_XMLDataContainerFull resaved = new Wars_XMLDataContainerFull();
+                resaved.FillGunData(gunData);
+                resaved.Save("gunDataFull2.xml");
                 Debug.Log("Test for gunData Complete");
             }
             if(this.exportMissionData) {
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull11 = Wars_XMLDataContainerFull.Load("missionDataFull.xml");
-                Wars_MissionData missionData = wars_XMLDataContainerFull11.GetMissionData();
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull12 = new Wars_XMLDataContainerFull();
-                wars_XMLDataContainerFull12.FillMissionData(missionData);
-                wars_XMLDataContainerFull12.Save("missionDataFull2.xml");
+                Wars_XMLDataContainerFull loaded = Wars_XMLDataContainerFull.Load("missionDataFull.xml");
+                Wars_MissionData missionData = loaded.GetMissionData();
+                Wars_XMLDataContainerFull resaved = new Wars_XMLDataContainerFull();
+                resaved.FillMissionData(missionData);
+                resaved.Save("missionDataFull2.xml");
                 Debug.Log("Test for missionData Complete");
             }
         }
@@ -110,8 +110,8 @@ public class Wars_DataExporterFull : MonoBehaviour {
                 }
             }
             if(this.loadAtInspector) {
-                Wars_XMLDataContainerFull wars_XMLDataContainerFull = Wars_XMLDataContainerFull.Load("resourcePathFull.xml");
-                wars_XMLDataContainerFull.GetResourcePath(this.dataPathN);
+                Wars_XMLDataContainerFull xmlData = Wars_XMLDataContainerFull.Load("resourcePathFull.xml");
+                xmlData.GetResourcePath(this.dataPathN);
                 Debug.Log("ResourcePath Loaded");
                 this.shipDataN = new Wars_ObjectData[this.dataPathN.shipData.Length];
                 for(int i = 0; i < this.dataPathN.shipData.Length; i++) {
@@ -119,15 +119,15 @@ public class Wars_DataExporterFull : MonoBehaviour {
                         this.shipDataN[i] = Resources.Load<Wars_ObjectData>(this.dataPathN.shipData[i]);
                     }
                     if(this.shipDataN[i] == null) {
-                        string text = this.dataPathN.shipData[i].Remove(0, this.dataPathN.shipData[i].LastIndexOf("/") + 1);
-                        GameObject gameObject = new GameObject(text);
-                        gameObject.AddComponent<Wars_ObjectData>();
-                        this.shipDataN[i] = gameObject.GetComponent<Wars_ObjectData>();
-                        Debug.Log("Error on loading shipdata : " + i.ToString() + " , Name : " + text);
+                        string assetName = this.dataPathN.shipData[i].Remove(0, this.dataPathN.shipData[i].LastIndexOf("/") + 1);
+                        GameObject placeholder = new GameObject(assetName);
+                        placeholder.AddComponent<Wars_ObjectData>();
+                        this.shipDataN[i] = placeholder.GetComponent<Wars_ObjectData>();
+                        Debug.Log("Error on loading shipdata : " + i.ToString() + " , Name : " + assetName);
                     }
                 }
-                wars_XMLDataContainerFull = Wars_XMLDataContainerFull.Load("objectDataFull.xml");
-                wars_XMLDataContainerFull.GetObjectData(this.shipDataN);
+                xmlData = Wars_XMLDataContainerFull.Load("objectDataFull.xml");
+                xmlData.GetObjectData(this.shipDataN);
                 Debug.Log("ObjectData Loaded");
                 this.gunDataN = new Wars_GlobalGunData[this.dataPathN.gunData.Length];
                 for(int i = 0; i < this.dataPathN.gunData.Length; i++) {
@@ -135,18 +135,18 @@ public class Wars_DataExporterFull : MonoBehaviour {
                         this.gunDataN[i] = Resources.Load<Wars_GlobalGunData>(this.dataPathN.gunData[i]);
                     }
                     if(this.gunDataN[i] == null) {
-                        string text = this.dataPathN.gunData[i].Remove(0, this.dataPathN.gunData[i].LastIndexOf("/") + 1);
-                        GameObject gameObject = new GameObject(text);
-                        gameObject.AddComponent<Wars_GlobalGunData>();
-                        this.gunDataN[i] = gameObject.GetComponent<Wars_GlobalGunData>();
-                        Debug.Log("Error on loading gundata : " + i.ToString() + " , Name : " + text);
+                        string assetName = this.dataPathN.gunData[i].Remove(0, this.dataPathN.gunData[i].LastIndexOf("/") + 1);
+                        GameObject placeholder = new GameObject(assetName);
+                        placeholder.AddComponent<Wars_GlobalGunData>();
+                        this.gunDataN[i] = placeholder.GetComponent<Wars_GlobalGunData>();
+                        Debug.Log("Error on loading gundata : " + i.ToString() + " , Name : " + assetName);
                     }
                 }
-                wars_XMLDataContainerFull = Wars_XMLDataContainerFull.Load("gunDataFull.xml");
-                wars_XMLDataContainerFull.GetGunData(this.gunDataN);
+                xmlData = Wars_XMLDataContainerFull.Load("gunDataFull.xml");
+                xmlData.GetGunData(this.gunDataN);
                 Debug.Log("GunData Loaded");
-                wars_XMLDataContainerFull = Wars_XMLDataContainerFull.Load("missionDataFull.xml");
-                wars_XMLDataContainerFull.GetMissionData(this.missionDataN);
+                xmlData = Wars_XMLDataContainerFull.Load("missionDataFull.xml");
+                xmlData.GetMissionData(this.missionDataN);
                 Debug.Log("MissionData Loaded");
                 this.loadAtInspector = false;
             }
@@ -224,46 +224,46 @@ public class Wars_XMLDataContainerFull {
         return null;
     }
 
-    public void GetResourcePath(Wars_ResourcePath n) {
+    public void GetResourcePath(Wars_ResourcePath target) {
         if(this.resourcePath != null) {
-            this.resourcePath.UnloadFromXML(n);
+            this.resourcePath.UnloadFromXML(target);
         }
     }
 
     public Wars_ObjectData[] GetObjectData() {
         if(this.objectDatas != null) {
-            Wars_ObjectData[] array = new Wars_ObjectData[this.objectDatas.Length];
-            for(int i = 0; i < array.Length; i++) {
-                array[i] = this.objectDatas[i].UnloadFromXML();
+            Wars_ObjectData[] result = new Wars_ObjectData[this.objectDatas.Length];
+            for(int i = 0; i < result.Length; i++) {
+                result[i] = this.objectDatas[i].UnloadFromXML();
             }
-            return array;
+            return result;
         }
         return null;
     }
 
-    public void GetObjectData(Wars_ObjectData[] n) {
+    public void GetObjectData(Wars_ObjectData[] target) {
         if(this.objectDatas != null) {
-            for(int i = 0; i < n.Length && i < this.objectDatas.Length; i++) {
-                this.objectDatas[i].UnloadFromXML(n[i]);
+            for(int i = 0; i < target.Length && i < this.objectDatas.Length; i++) {
+                this.objectDatas[i].UnloadFromXML(target[i]);
             }
         }
     }
 
     public Wars_GlobalGunData[] GetGunData() {
         if(this.gunDatas != null) {
-            Wars_GlobalGunData[] array = new Wars_GlobalGunData[this.gunDatas.Length];
-            for(int i = 0; i < array.Length; i++) {
-                array[i] = this.gunDatas[i].UnloadFromXML();
+            Wars_GlobalGunData[] result = new Wars_GlobalGunData[this.gunDatas.Length];
+            for(int i = 0; i < result.Length; i++) {
+                result[i] = this.gunDatas[i].UnloadFromXML();
             }
-            return array;
+            return result;
         }
         return null;
     }
 
-    public void GetGunData(Wars_GlobalGunData[] n) {
+    public void GetGunData(Wars_GlobalGunData[] target) {
         if(this.gunDatas != null) {
-            for(int i = 0; i < n.Length && i < this.gunDatas.Length; i++) {
-                this.gunDatas[i].UnloadFromXML(n[i]);
+            for(int i = 0; i < target.Length && i < this.gunDatas.Length; i++) {
+                this.gunDatas[i].UnloadFromXML(target[i]);
             }
         }
     }
@@ -275,9 +275,9 @@ public class Wars_XMLDataContainerFull {
         return null;
     }
 
-    public void GetMissionData(Wars_MissionData n) {
+    public void GetMissionData(Wars_MissionData target) {
         if(this.missionData != null) {
-            this.missionData.UnloadFromXML(n);
+            this.missionData.UnloadFromXML(target);
         }
     }
 
@@ -384,81 +384,81 @@ public class Wars_XMLGlobalGunDataFull
     }
 
     public Wars_GlobalGunData UnloadFromXML() {
-        Wars_GlobalGunData wars_GlobalGunData = new GameObject().AddComponent<Wars_GlobalGunData>();
-        wars_GlobalGunData.gunName = this.gunName;
-        wars_GlobalGunData.gunID = this.gunID;
-        wars_GlobalGunData.gunType = this.gunType;
-        wars_GlobalGunData.nation = this.nation;
-        wars_GlobalGunData.objectPath = this.objectPath;
-        wars_GlobalGunData.iconPath = this.iconPath;
-        wars_GlobalGunData.rotateSpeed = this.rotateSpeed;
-        wars_GlobalGunData.shootForce = this.shootForce;
-        wars_GlobalGunData.maxShootAngle = this.maxShootAngle;
-        wars_GlobalGunData.bFlyTime = this.bFlyTime;
-        wars_GlobalGunData.recoilForce = this.recoilForce;
-        wars_GlobalGunData.damage = this.damage;
-        wars_GlobalGunData.gunInch = this.gunInch;
-        wars_GlobalGunData.armorPiercing = this.armorPiercing;
-        wars_GlobalGunData.space = this.space;
-        wars_GlobalGunData.level = this.level;
-        wars_GlobalGunData.weight = this.weight;
-        wars_GlobalGunData.cost = this.cost;
-        wars_GlobalGunData.sell = this.sell;
-        wars_GlobalGunData.magazine = this.magazine;
-        wars_GlobalGunData.barrelCount = this.barrelCount;
-        wars_GlobalGunData.minReload = this.minReload;
-        wars_GlobalGunData.maxReload = this.maxReload;
-        wars_GlobalGunData.spread = new Vector2(this.spreadX, this.spreadY);
-        wars_GlobalGunData.defaultBulletType = this.defaultBulletType;
-        wars_GlobalGunData.defaultBulletCount = this.defaultBulletCount;
-        wars_GlobalGunData.bind = this.bind;
-        wars_GlobalGunData.costPerBind = this.costPerBind;
-        wars_GlobalGunData.sellPerBind = this.sellPerBind;
-        wars_GlobalGunData.weightPerBind = this.weightPerBind;
-        wars_GlobalGunData.bulletUsed = this.bulletUsed;
-        wars_GlobalGunData.bulletDataID = this.bulletDataID;
-        wars_GlobalGunData.bulletModel = this.bulletModel;
-        wars_GlobalGunData.particleUse = this.particleUse;
-        wars_GlobalGunData.soundUse = this.soundUse;
-        return wars_GlobalGunData;
+        Wars_GlobalGunData newData = new GameObject().AddComponent<Wars_GlobalGunData>();
+        newData.gunName = this.gunName;
+        newData.gunID = this.gunID;
+        newData.gunType = this.gunType;
+        newData.nation = this.nation;
+        newData.objectPath = this.objectPath;
+        newData.iconPath = this.iconPath;
+        newData.rotateSpeed = this.rotateSpeed;
+        newData.shootForce = this.shootForce;
+        newData.maxShootAngle = this.maxShootAngle;
+        newData.bFlyTime = this.bFlyTime;
+        newData.recoilForce = this.recoilForce;
+        newData.damage = this.damage;
+        newData.gunInch = this.gunInch;
+        newData.armorPiercing = this.armorPiercing;
+        newData.space = this.space;
+        newData.level = this.level;
+        newData.weight = this.weight;
+        newData.cost = this.cost;
+        newData.sell = this.sell;
+        newData.magazine = this.magazine;
+        newData.barrelCount = this.barrelCount;
+        newData.minReload = this.minReload;
+        newData.maxReload = this.maxReload;
+        newData.spread = new Vector2(this.spreadX, this.spreadY);
+        newData.defaultBulletType = this.defaultBulletType;
+        newData.defaultBulletCount = this.defaultBulletCount;
+        newData.bind = this.bind;
+        newData.costPerBind = this.costPerBind;
+        newData.sellPerBind = this.sellPerBind;
+        newData.weightPerBind = this.weightPerBind;
+        newData.bulletUsed = this.bulletUsed;
+        newData.bulletDataID = this.bulletDataID;
+        newData.bulletModel = this.bulletModel;
+        newData.particleUse = this.particleUse;
+        newData.soundUse = this.soundUse;
+        return newData;
     }
 
-    public bool UnloadFromXML(Wars_GlobalGunData n) {
-        n.gunName = this.gunName;
-        n.gunID = this.gunID;
-        n.gunType = this.gunType;
-        n.nation = this.nation;
-        n.objectPath = this.objectPath;
-        n.iconPath = this.iconPath;
-        n.rotateSpeed = this.rotateSpeed;
-        n.shootForce = this.shootForce;
-        n.maxShootAngle = this.maxShootAngle;
-        n.bFlyTime = this.bFlyTime;
-        n.recoilForce = this.recoilForce;
-        n.damage = this.damage;
-        n.gunInch = this.gunInch;
-        n.armorPiercing = this.armorPiercing;
-        n.space = this.space;
-        n.level = this.level;
-        n.weight = this.weight;
-        n.cost = this.cost;
-        n.sell = this.sell;
-        n.magazine = this.magazine;
-        n.barrelCount = this.barrelCount;
-        n.minReload = this.minReload;
-        n.maxReload = this.maxReload;
-        n.spread = new Vector2(this.spreadX, this.spreadY);
-        n.defaultBulletType = this.defaultBulletType;
-        n.defaultBulletCount = this.defaultBulletCount;
-        n.bind = this.bind;
-        n.costPerBind = this.costPerBind;
-        n.sellPerBind = this.sellPerBind;
-        n.weightPerBind = this.weightPerBind;
-        n.bulletUsed = this.bulletUsed;
-        n.bulletDataID = this.bulletDataID;
-        n.bulletModel = this.bulletModel;
-        n.particleUse = this.particleUse;
-        n.soundUse = this.soundUse;
+    public bool UnloadFromXML(Wars_GlobalGunData target) {
+        target.gunName = this.gunName;
+        target.gunID = this.gunID;
+        target.gunType = this.gunType;
+        target.nation = this.nation;
+        target.objectPath = this.objectPath;
+        target.iconPath = this.iconPath;
+        target.rotateSpeed = this.rotateSpeed;
+        target.shootForce = this.shootForce;
+        target.maxShootAngle = this.maxShootAngle;
+        target.bFlyTime = this.bFlyTime;
+        target.recoilForce = this.recoilForce;
+        target.damage = this.damage;
+        target.gunInch = this.gunInch;
+        target.armorPiercing = this.armorPiercing;
+        target.space = this.space;
+        target.level = this.level;
+        target.weight = this.weight;
+        target.cost = this.cost;
+        target.sell = this.sell;
+        target.magazine = this.magazine;
+        target.barrelCount = this.barrelCount;
+        target.minReload = this.minReload;
+        target.maxReload = this.maxReload;
+        target.spread = new Vector2(this.spreadX, this.spreadY);
+        target.defaultBulletType = this.defaultBulletType;
+        target.defaultBulletCount = this.defaultBulletCount;
+        target.bind = this.bind;
+        target.costPerBind = this.costPerBind;
+        target.sellPerBind = this.sellPerBind;
+        target.weightPerBind = this.weightPerBind;
+        target.bulletUsed = this.bulletUsed;
+        target.bulletDataID = this.bulletDataID;
+        target.bulletModel = this.bulletModel;
+        target.particleUse = this.particleUse;
+        target.soundUse = this.soundUse;
         return true;
     }
 }
