@@ -258,29 +258,29 @@ public class Wars_XMLObjectDataFull {
 		return data;
 	}
 	
-	public bool UnloadFromXML(Wars_ObjectData n)
+	public bool UnloadFromXML(Wars_ObjectData target)
 	{
-		n.objectName = objectName;
-		n.objectNum = objectNum;
-		n.premium = premium;
-		n.objectIcon = objectIcon;
-		n.hitboxPath = hitboxPath;
-		n.transPath = transPath;
-		n.objectPath = objectPath;
-		n.camoPath = camoPath;
-		n.camoName = camoName;
-		n.camoSilver = camoSilver;
-		n.camoPrice = camoPrice;
-		n.camoREXP = camoREXP;
-		n.maxHp = maxHp;
-		n.maxSpeed = maxSpeed;
-		n.minSpeed = minSpeed;
-		n.battleRating = battleRating;
-		n.requiredLevel = requiredLevel;
-		n.requiredREXP = requiredREXP;
+		target.objectName = objectName;
+		target.objectNum = objectNum;
+		target.premium = premium;
+		target.objectIcon = objectIcon;
+		target.hitboxPath = hitboxPath;
+		target.transPath = transPath;
+		target.objectPath = objectPath;
+		target.camoPath = camoPath;
+		target.camoName = camoName;
+		target.camoSilver = camoSilver;
+		target.camoPrice = camoPrice;
+		target.camoREXP = camoREXP;
+		target.maxHp = maxHp;
+		target.maxSpeed = maxSpeed;
+		target.minSpeed = minSpeed;
+		target.battleRating = battleRating;
+		target.requiredLevel = requiredLevel;
+		target.requiredREXP = requiredREXP;
 		
-		n.shipData = new Wars_ObjectData.ShipValues[shipData != null ? shipData.Length : 0];
-		for(int i = 0; i < n.shipData.Length; i++)
+		target.shipData = new Wars_ObjectData.ShipValues[shipData != null ? shipData.Length : 0];
+		for(int i = 0; i < target.shipData.Length; i++)
 		{
 			ShipValues src = shipData[i];
 			Wars_ObjectData.ShipValues dst = new Wars_ObjectData.ShipValues();
@@ -320,11 +320,11 @@ public class Wars_XMLObjectDataFull {
 			dst.defaultArmorDeck = src.defaultArmorDeck;
 			dst.defaultArmorBelt = src.defaultArmorBelt;
 			dst.defaultGunMounted = src.defaultGunMounted;
-			n.shipData[i] = dst;
+			target.shipData[i] = dst;
 		}
 		
-		n.subData = new Wars_ObjectData.SubmarineValues[subData != null ? subData.Length : 0];
-		for(int i = 0; i < n.subData.Length; i++)
+		target.subData = new Wars_ObjectData.SubmarineValues[subData != null ? subData.Length : 0];
+		for(int i = 0; i < target.subData.Length; i++)
 		{
 			SubmarineValues src = subData[i];
 			Wars_ObjectData.SubmarineValues dst = new Wars_ObjectData.SubmarineValues();
@@ -338,11 +338,11 @@ public class Wars_XMLObjectDataFull {
 			dst.diveDuration = src.diveDuration;
 			dst.torpDepth = src.torpDepth;
 			dst.uwCamHeight = src.uwCamHeight;
-			n.subData[i] = dst;
+			target.subData[i] = dst;
 		}
 		
-		n.planeData = new Wars_ObjectData.PlaneValues[planeData != null ? planeData.Length : 0];
-		for(int i = 0; i < n.planeData.Length; i++)
+		target.planeData = new Wars_ObjectData.PlaneValues[planeData != null ? planeData.Length : 0];
+		for(int i = 0; i < target.planeData.Length; i++)
 		{
 			PlaneValues src = planeData[i];
 			Wars_ObjectData.PlaneValues dst = new Wars_ObjectData.PlaneValues();
@@ -356,11 +356,11 @@ public class Wars_XMLObjectDataFull {
 			dst.takeOffSpeed = src.takeOffSpeed;
 			dst.liftPower = src.liftPower;
 			dst.enginePowerChange = src.enginePowerChange;
-			n.planeData[i] = dst;
+			target.planeData[i] = dst;
 		}
 		
-		n.gunSets = new Wars_ObjectData.GunPos[gunSets != null ? gunSets.Length : 0];
-		for(int i = 0; i < n.gunSets.Length; i++)
+		target.gunSets = new Wars_ObjectData.GunPos[gunSets != null ? gunSets.Length : 0];
+		for(int i = 0; i < target.gunSets.Length; i++)
 		{
 			GunPos src = gunSets[i];
 			Wars_ObjectData.GunPos dst = new Wars_ObjectData.GunPos();
@@ -373,7 +373,7 @@ public class Wars_XMLObjectDataFull {
 			dst.mainGun = src.mainGun;
 			dst.hasEar = src.hasEar;
 			dst.availableType = src.availableType;
-			n.gunSets[i] = dst;
+			target.gunSets[i] = dst;
 		}
 		return true;
 	}

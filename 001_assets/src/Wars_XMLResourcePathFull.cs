@@ -73,27 +73,27 @@ public class Wars_XMLResourcePathFull{
 		return path;
 	}
 	
-	public bool UnloadFromXML(Wars_ResourcePath n)
+	public bool UnloadFromXML(Wars_ResourcePath target)
 	{
-		n.shipData = shipData;
-		n.gunData = gunData;
-		n.bulletData = bulletData;
-		n.sprayData = sprayData;
-		n.hitMetalData = hitMetalData;
-		n.hitGroundData = hitGroundData;
-		n.gunFire = gunFire;
-		n.soundEffect = soundEffect;
-		n.shipSteam = shipSteam;
-		n.bgmPath = bgmPath;
-		n.tonew = tonew;
-		n.fleetLevel = fleetLevel;
-		n.useAuto = useAuto;
-		n.newEXP = newEXP;
-		n.startLevel = startLevel;
-		n.endLevel = endLevel;
-		n.startExp = startExp;
-		n.newPercent = newPercent;
-		n.increasePercent = increasePercent;
+		target.shipData = shipData;
+		target.gunData = gunData;
+		target.bulletData = bulletData;
+		target.sprayData = sprayData;
+		target.hitMetalData = hitMetalData;
+		target.hitGroundData = hitGroundData;
+		target.gunFire = gunFire;
+		target.soundEffect = soundEffect;
+		target.shipSteam = shipSteam;
+		target.bgmPath = bgmPath;
+		target.tonew = tonew;
+		target.fleetLevel = fleetLevel;
+		target.useAuto = useAuto;
+		target.newEXP = newEXP;
+		target.startLevel = startLevel;
+		target.endLevel = endLevel;
+		target.startExp = startExp;
+		target.newPercent = newPercent;
+		target.increasePercent = increasePercent;
 		return true;
 	}
 }
