@@ -225,105 +225,105 @@ public class Wars_XMLMissionDataFull
 	}
 	
 	public Wars_MissionData UnloadFromXML(){
-		Wars_MissionData o = new GameObject().AddComponent<Wars_MissionData>();
+		Wars_MissionData missionData = new GameObject().AddComponent<Wars_MissionData>();
 		if (nationMission!=null) {
-			o.nationMission = new Wars_MissionData.NATIONMISSION[nationMission.Length];
+			missionData.nationMission = new Wars_MissionData.NATIONMISSION[nationMission.Length];
 		} else {
-			o.nationMission = new Wars_MissionData.NATIONMISSION[0];
+			missionData.nationMission = new Wars_MissionData.NATIONMISSION[0];
 		}
 		
-		for (int nationmis=0; nationmis<o.nationMission.Length; nationmis++) {
-			o.nationMission[nationmis] = new Wars_MissionData.NATIONMISSION();
-			o.nationMission[nationmis].name = nationMission[nationmis].name;
+		for (int nationmis=0; nationmis<missionData.nationMission.Length; nationmis++) {
+			missionData.nationMission[nationmis] = new Wars_MissionData.NATIONMISSION();
+			missionData.nationMission[nationmis].name = nationMission[nationmis].name;
 	
 			if (nationMission[nationmis].missions!=null) {
-				o.nationMission[nationmis].missions = new Wars_MissionData.MISSIONDATA[nationMission[nationmis].missions.Length];
+				missionData.nationMission[nationmis].missions = new Wars_MissionData.MISSIONDATA[nationMission[nationmis].missions.Length];
 			} else {
-				o.nationMission[nationmis].missions = new Wars_MissionData.MISSIONDATA[0];
+				missionData.nationMission[nationmis].missions = new Wars_MissionData.MISSIONDATA[0];
 			}
 			
-			for (int mission=0; mission<o.nationMission[nationmis].missions.Length; mission++) {
-				o.nationMission[nationmis].missions[mission] = new Wars_MissionData.MISSIONDATA();
-				o.nationMission[nationmis].missions[mission].name = nationMission[nationmis].missions[mission].name;
-				o.nationMission[nationmis].missions[mission].nationAllow = nationMission[nationmis].missions[mission].nationAllow;
-				o.nationMission[nationmis].missions[mission].missionName = nationMission[nationmis].missions[mission].missionName;
-				o.nationMission[nationmis].missions[mission].discription = nationMission[nationmis].missions[mission].discription;
-				o.nationMission[nationmis].missions[mission].maxTonAllow = nationMission[nationmis].missions[mission].maxTonAllow;
-				o.nationMission[nationmis].missions[mission].missionTime = nationMission[nationmis].missions[mission].missionTime;
-				o.nationMission[nationmis].missions[mission].mapTexturePath = nationMission[nationmis].missions[mission].mapTexturePath;
+			for (int mission=0; mission<missionData.nationMission[nationmis].missions.Length; mission++) {
+				missionData.nationMission[nationmis].missions[mission] = new Wars_MissionData.MISSIONDATA();
+				missionData.nationMission[nationmis].missions[mission].name = nationMission[nationmis].missions[mission].name;
+				missionData.nationMission[nationmis].missions[mission].nationAllow = nationMission[nationmis].missions[mission].nationAllow;
+				missionData.nationMission[nationmis].missions[mission].missionName = nationMission[nationmis].missions[mission].missionName;
+				missionData.nationMission[nationmis].missions[mission].discription = nationMission[nationmis].missions[mission].discription;
+				missionData.nationMission[nationmis].missions[mission].maxTonAllow = nationMission[nationmis].missions[mission].maxTonAllow;
+				missionData.nationMission[nationmis].missions[mission].missionTime = nationMission[nationmis].missions[mission].missionTime;
+				missionData.nationMission[nationmis].missions[mission].mapTexturePath = nationMission[nationmis].missions[mission].mapTexturePath;
 				
 				if (nationMission[nationmis].missions[mission].stages!=null) {
-					o.nationMission[nationmis].missions[mission].stages = new Wars_MissionData.MISSIONSTAGE[nationMission[nationmis].missions[mission].stages.Length];
+					missionData.nationMission[nationmis].missions[mission].stages = new Wars_MissionData.MISSIONSTAGE[nationMission[nationmis].missions[mission].stages.Length];
 				} else {
-					o.nationMission[nationmis].missions[mission].stages = new Wars_MissionData.MISSIONSTAGE[0];
+					missionData.nationMission[nationmis].missions[mission].stages = new Wars_MissionData.MISSIONSTAGE[0];
 				}
 				
-				for (int stage=0; stage<o.nationMission[nationmis].missions[mission].stages.Length; stage++) {
-					o.nationMission[nationmis].missions[mission].stages[stage] = new Wars_MissionData.MISSIONSTAGE();
-					o.nationMission[nationmis].missions[mission].stages[stage].name = nationMission[nationmis].missions[mission].stages[stage].name;
-					o.nationMission[nationmis].missions[mission].stages[stage].mapUse = nationMission[nationmis].missions[mission].stages[stage].mapUse;
-					o.nationMission[nationmis].missions[mission].stages[stage].bgmUse = nationMission[nationmis].missions[mission].stages[stage].bgmUse;
-					o.nationMission[nationmis].missions[mission].stages[stage].attBGM = nationMission[nationmis].missions[mission].stages[stage].attBGM;
-					o.nationMission[nationmis].missions[mission].stages[stage].battleArea = nationMission[nationmis].missions[mission].stages[stage].battleArea;
-					o.nationMission[nationmis].missions[mission].stages[stage].origin = nationMission[nationmis].missions[mission].stages[stage].origin;
-					o.nationMission[nationmis].missions[mission].stages[stage].condition = nationMission[nationmis].missions[mission].stages[stage].condition;
-					o.nationMission[nationmis].missions[mission].stages[stage].nextStage = nationMission[nationmis].missions[mission].stages[stage].nextStage;
+				for (int stage=0; stage<missionData.nationMission[nationmis].missions[mission].stages.Length; stage++) {
+					missionData.nationMission[nationmis].missions[mission].stages[stage] = new Wars_MissionData.MISSIONSTAGE();
+					missionData.nationMission[nationmis].missions[mission].stages[stage].name = nationMission[nationmis].missions[mission].stages[stage].name;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].mapUse = nationMission[nationmis].missions[mission].stages[stage].mapUse;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].bgmUse = nationMission[nationmis].missions[mission].stages[stage].bgmUse;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].attBGM = nationMission[nationmis].missions[mission].stages[stage].attBGM;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].battleArea = nationMission[nationmis].missions[mission].stages[stage].battleArea;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].origin = nationMission[nationmis].missions[mission].stages[stage].origin;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].condition = nationMission[nationmis].missions[mission].stages[stage].condition;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].nextStage = nationMission[nationmis].missions[mission].stages[stage].nextStage;
 						
 					
 					if (nationMission[nationmis].missions[mission].stages[stage].friendly!=null) {
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly = new Wars_MissionData.MISSIONSHIP[nationMission[nationmis].missions[mission].stages[stage].friendly.Length];
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly = new Wars_MissionData.MISSIONSHIP[nationMission[nationmis].missions[mission].stages[stage].friendly.Length];
 					} else {
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly = new Wars_MissionData.MISSIONSHIP[0];
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly = new Wars_MissionData.MISSIONSHIP[0];
 					}
 					
-					for (int ship=0; ship<o.nationMission[nationmis].missions[mission].stages[stage].friendly.Length; ship++) {	
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship] = new Wars_MissionData.MISSIONSHIP();	
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].shipClass = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].shipClass;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].useDefault = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].useDefault;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].guns = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].guns;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].rate = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].rate;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].spwanPosUse = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].spwanPosUse;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiLevel = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiLevel;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiName = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiName;
-						o.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiShipName = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiShipName;
+					for (int ship=0; ship<missionData.nationMission[nationmis].missions[mission].stages[stage].friendly.Length; ship++) {	
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship] = new Wars_MissionData.MISSIONSHIP();	
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].shipClass = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].shipClass;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].useDefault = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].useDefault;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].guns = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].guns;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].rate = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].rate;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].spwanPosUse = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].spwanPosUse;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiLevel = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiLevel;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiName = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiName;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiShipName = nationMission[nationmis].missions[mission].stages[stage].friendly[ship].aiShipName;
 					}
 		
 		
 					if (nationMission[nationmis].missions[mission].stages[stage].enemy!=null) {
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy = new Wars_MissionData.MISSIONSHIP[nationMission[nationmis].missions[mission].stages[stage].enemy.Length];
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy = new Wars_MissionData.MISSIONSHIP[nationMission[nationmis].missions[mission].stages[stage].enemy.Length];
 					} else {
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy = new Wars_MissionData.MISSIONSHIP[0];
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy = new Wars_MissionData.MISSIONSHIP[0];
 					}
 		
-					for (int ship=0; ship<o.nationMission[nationmis].missions[mission].stages[stage].enemy.Length; ship++) {
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship] = new Wars_MissionData.MISSIONSHIP();
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].shipClass = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].shipClass;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].useDefault = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].useDefault;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].guns = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].guns;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].rate = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].rate;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].spwanPosUse = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].spwanPosUse;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiLevel = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiLevel;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiName = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiName;
-						o.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiShipName = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiShipName;
+					for (int ship=0; ship<missionData.nationMission[nationmis].missions[mission].stages[stage].enemy.Length; ship++) {
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship] = new Wars_MissionData.MISSIONSHIP();
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].shipClass = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].shipClass;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].useDefault = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].useDefault;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].guns = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].guns;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].rate = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].rate;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].spwanPosUse = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].spwanPosUse;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiLevel = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiLevel;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiName = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiName;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiShipName = nationMission[nationmis].missions[mission].stages[stage].enemy[ship].aiShipName;
 					}
 	
 					if (nationMission[nationmis].missions[mission].stages[stage].helper!=null) {
-						o.nationMission[nationmis].missions[mission].stages[stage].helper = new Wars_MissionData.MISSIONSHIP();
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.shipClass = nationMission[nationmis].missions[mission].stages[stage].helper.shipClass;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.useDefault = nationMission[nationmis].missions[mission].stages[stage].helper.useDefault;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.guns = nationMission[nationmis].missions[mission].stages[stage].helper.guns;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.rate = nationMission[nationmis].missions[mission].stages[stage].helper.rate;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.spwanPosUse = nationMission[nationmis].missions[mission].stages[stage].helper.spwanPosUse;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.aiLevel = nationMission[nationmis].missions[mission].stages[stage].helper.aiLevel;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.aiName = nationMission[nationmis].missions[mission].stages[stage].helper.aiName;
-						o.nationMission[nationmis].missions[mission].stages[stage].helper.aiShipName = nationMission[nationmis].missions[mission].stages[stage].helper.aiShipName;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper = new Wars_MissionData.MISSIONSHIP();
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.shipClass = nationMission[nationmis].missions[mission].stages[stage].helper.shipClass;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.useDefault = nationMission[nationmis].missions[mission].stages[stage].helper.useDefault;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.guns = nationMission[nationmis].missions[mission].stages[stage].helper.guns;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.rate = nationMission[nationmis].missions[mission].stages[stage].helper.rate;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.spwanPosUse = nationMission[nationmis].missions[mission].stages[stage].helper.spwanPosUse;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.aiLevel = nationMission[nationmis].missions[mission].stages[stage].helper.aiLevel;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.aiName = nationMission[nationmis].missions[mission].stages[stage].helper.aiName;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].helper.aiShipName = nationMission[nationmis].missions[mission].stages[stage].helper.aiShipName;
 					}
 	
 	
 	
-					o.nationMission[nationmis].missions[mission].stages[stage].spwanPos = new Transform[nationMission[nationmis].missions[mission].stages[stage].spawnPosX.Length];
+					missionData.nationMission[nationmis].missions[mission].stages[stage].spwanPos = new Transform[nationMission[nationmis].missions[mission].stages[stage].spawnPosX.Length];
 						
-					for (int spawn=0; spawn<o.nationMission[nationmis].missions[mission].stages[stage].spwanPos.Length; spawn++) {
+					for (int spawn=0; spawn<missionData.nationMission[nationmis].missions[mission].stages[stage].spwanPos.Length; spawn++) {
 						Vector3 setPos = Vector3.zero;
 						Vector3 setEuler = Vector3.zero;
 						setPos.x = nationMission[nationmis].missions[mission].stages[stage].spawnPosX[spawn];
@@ -332,18 +332,18 @@ public class Wars_XMLMissionDataFull
 						setEuler.x = nationMission[nationmis].missions[mission].stages[stage].spawnPosEulerX[spawn];
 						setEuler.y = nationMission[nationmis].missions[mission].stages[stage].spawnPosEulerY[spawn];
 						setEuler.z = nationMission[nationmis].missions[mission].stages[stage].spawnPosEulerZ[spawn];
-						o.nationMission[nationmis].missions[mission].stages[stage].spwanPos[spawn] = new GameObject().transform;
-						o.nationMission[nationmis].missions[mission].stages[stage].spwanPos[spawn].position = setPos;
-						o.nationMission[nationmis].missions[mission].stages[stage].spwanPos[spawn].eulerAngles = setEuler;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].spwanPos[spawn] = new GameObject().transform;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].spwanPos[spawn].position = setPos;
+						missionData.nationMission[nationmis].missions[mission].stages[stage].spwanPos[spawn].eulerAngles = setEuler;
 							
 					}
 					
-					o.nationMission[nationmis].missions[mission].stages[stage].enemyPos = nationMission[nationmis].missions[mission].stages[stage].enemyPos;
-					o.nationMission[nationmis].missions[mission].stages[stage].sunkAll = nationMission[nationmis].missions[mission].stages[stage].sunkAll;
-					o.nationMission[nationmis].missions[mission].stages[stage].requireSunk = nationMission[nationmis].missions[mission].stages[stage].requireSunk;
-					o.nationMission[nationmis].missions[mission].stages[stage].requireTime = nationMission[nationmis].missions[mission].stages[stage].requireTime;
-					o.nationMission[nationmis].missions[mission].stages[stage].requireHP = nationMission[nationmis].missions[mission].stages[stage].requireHP;
-					o.nationMission[nationmis].missions[mission].stages[stage].rate = nationMission[nationmis].missions[mission].stages[stage].rate;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].enemyPos = nationMission[nationmis].missions[mission].stages[stage].enemyPos;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].sunkAll = nationMission[nationmis].missions[mission].stages[stage].sunkAll;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].requireSunk = nationMission[nationmis].missions[mission].stages[stage].requireSunk;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].requireTime = nationMission[nationmis].missions[mission].stages[stage].requireTime;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].requireHP = nationMission[nationmis].missions[mission].stages[stage].requireHP;
+					missionData.nationMission[nationmis].missions[mission].stages[stage].rate = nationMission[nationmis].missions[mission].stages[stage].rate;
 				}
 		
 		
@@ -351,47 +351,47 @@ public class Wars_XMLMissionDataFull
 		}
 
 		if (conditions!=null) {
-			o.conditions = new Wars_MissionData.STAGECONDITIONS[conditions.Length];
+			missionData.conditions = new Wars_MissionData.STAGECONDITIONS[conditions.Length];
 		} else {
-			o.conditions = new Wars_MissionData.STAGECONDITIONS[0];
+			missionData.conditions = new Wars_MissionData.STAGECONDITIONS[0];
 		}
-		for (int count=0; count<o.conditions.Length; count++) {
-			o.conditions[count] = new Wars_MissionData.STAGECONDITIONS();
-			o.conditions[count].nearFog = conditions[count].nearFog;
-			o.conditions[count].farFog = conditions[count].farFog;
-			o.conditions[count].fogColor = new Color(conditions[count].fogColorR, conditions[count].fogColorG, conditions[count].fogColorB, conditions[count].fogColorA);
-			o.conditions[count].areaColor = new Color(conditions[count].areaColorR, conditions[count].areaColorG, conditions[count].areaColorB, conditions[count].areaColorA);
-			o.conditions[count].sprayColor = new Color(conditions[count].sprayColorR, conditions[count].sprayColorG, conditions[count].sprayColorB, conditions[count].sprayColorA);
-			o.conditions[count].seaLight = conditions[count].seaLight;
-			o.conditions[count].skyBoxUse = conditions[count].skyBoxUse;
-			o.conditions[count].ambientIntensity = conditions[count].ambientIntensity;
-			o.conditions[count].uwFlog = new Color(conditions[count].uwFlogR, conditions[count].uwFlogG, conditions[count].uwFlogB, conditions[count].uwFlogA);
-			o.conditions[count].uwColor = new Color(conditions[count].uwColorR, conditions[count].uwColorG, conditions[count].uwColorB, conditions[count].uwColorA);
-			o.conditions[count].uwNearFog = conditions[count].uwNearFog;
-			o.conditions[count].uwFarFog = conditions[count].uwFarFog;
-			o.conditions[count].uwAmbientIntensity = conditions[count].uwAmbientIntensity;
+		for (int count=0; count<missionData.conditions.Length; count++) {
+			missionData.conditions[count] = new Wars_MissionData.STAGECONDITIONS();
+			missionData.conditions[count].nearFog = conditions[count].nearFog;
+			missionData.conditions[count].farFog = conditions[count].farFog;
+			missionData.conditions[count].fogColor = new Color(conditions[count].fogColorR, conditions[count].fogColorG, conditions[count].fogColorB, conditions[count].fogColorA);
+			missionData.conditions[count].areaColor = new Color(conditions[count].areaColorR, conditions[count].areaColorG, conditions[count].areaColorB, conditions[count].areaColorA);
+			missionData.conditions[count].sprayColor = new Color(conditions[count].sprayColorR, conditions[count].sprayColorG, conditions[count].sprayColorB, conditions[count].sprayColorA);
+			missionData.conditions[count].seaLight = conditions[count].seaLight;
+			missionData.conditions[count].skyBoxUse = conditions[count].skyBoxUse;
+			missionData.conditions[count].ambientIntensity = conditions[count].ambientIntensity;
+			missionData.conditions[count].uwFlog = new Color(conditions[count].uwFlogR, conditions[count].uwFlogG, conditions[count].uwFlogB, conditions[count].uwFlogA);
+			missionData.conditions[count].uwColor = new Color(conditions[count].uwColorR, conditions[count].uwColorG, conditions[count].uwColorB, conditions[count].uwColorA);
+			missionData.conditions[count].uwNearFog = conditions[count].uwNearFog;
+			missionData.conditions[count].uwFarFog = conditions[count].uwFarFog;
+			missionData.conditions[count].uwAmbientIntensity = conditions[count].uwAmbientIntensity;
 		}
 		
-		o.mapObjects = mapObjects;
+		missionData.mapObjects = mapObjects;
 		
 		
 		if (multiPlayMatch!=null) {
-			o.multiPlayMatch = new Wars_MissionData.MATCHDATA[multiPlayMatch.Length];
+			missionData.multiPlayMatch = new Wars_MissionData.MATCHDATA[multiPlayMatch.Length];
 		} else {
-			o.multiPlayMatch = new Wars_MissionData.MATCHDATA[0];
+			missionData.multiPlayMatch = new Wars_MissionData.MATCHDATA[0];
 		}
-		for (int count=0; count<o.multiPlayMatch.Length; count++) {
-			o.multiPlayMatch[count] = new Wars_MissionData.MATCHDATA();
-			o.multiPlayMatch[count].name = multiPlayMatch[count].name;
-			o.multiPlayMatch[count].bgmUse = multiPlayMatch[count].bgmUse;
-			o.multiPlayMatch[count].attBGM = multiPlayMatch[count].attBGM;
-			o.multiPlayMatch[count].condition = multiPlayMatch[count].condition;
-			o.multiPlayMatch[count].battleArea = multiPlayMatch[count].battleArea;
-			o.multiPlayMatch[count].origin = multiPlayMatch[count].origin;
+		for (int count=0; count<missionData.multiPlayMatch.Length; count++) {
+			missionData.multiPlayMatch[count] = new Wars_MissionData.MATCHDATA();
+			missionData.multiPlayMatch[count].name = multiPlayMatch[count].name;
+			missionData.multiPlayMatch[count].bgmUse = multiPlayMatch[count].bgmUse;
+			missionData.multiPlayMatch[count].attBGM = multiPlayMatch[count].attBGM;
+			missionData.multiPlayMatch[count].condition = multiPlayMatch[count].condition;
+			missionData.multiPlayMatch[count].battleArea = multiPlayMatch[count].battleArea;
+			missionData.multiPlayMatch[count].origin = multiPlayMatch[count].origin;
 
 			
-			o.multiPlayMatch[count].spwanPosA = new Transform[multiPlayMatch[count].spawnPosAX.Length];
-			for (int i=0; i<o.multiPlayMatch[count].spwanPosA.Length; i++) {
+			missionData.multiPlayMatch[count].spwanPosA = new Transform[multiPlayMatch[count].spawnPosAX.Length];
+			for (int i=0; i<missionData.multiPlayMatch[count].spwanPosA.Length; i++) {
 				Vector3 setPos = Vector3.zero;
 				Vector3 setEuler = Vector3.zero;
 				setPos.x = multiPlayMatch[count].spawnPosAX[i];
@@ -400,13 +400,13 @@ public class Wars_XMLMissionDataFull
 				setEuler.x = multiPlayMatch[count].spawnPosAEulerX[i];
 				setEuler.y = multiPlayMatch[count].spawnPosAEulerY[i];
 				setEuler.z = multiPlayMatch[count].spawnPosAEulerZ[i];
-				o.multiPlayMatch[count].spwanPosA[i]=new GameObject().transform;
-				o.multiPlayMatch[count].spwanPosA[i].position = setPos;
-				o.multiPlayMatch[count].spwanPosA[i].eulerAngles = setEuler;
+				missionData.multiPlayMatch[count].spwanPosA[i]=new GameObject().transform;
+				missionData.multiPlayMatch[count].spwanPosA[i].position = setPos;
+				missionData.multiPlayMatch[count].spwanPosA[i].eulerAngles = setEuler;
 			}
 
-			o.multiPlayMatch[count].spwanPosB = new Transform[multiPlayMatch[count].spawnPosBX.Length];
-			for (int i=0; i<o.multiPlayMatch[count].spwanPosB.Length; i++) {
+			missionData.multiPlayMatch[count].spwanPosB = new Transform[multiPlayMatch[count].spawnPosBX.Length];
+			for (int i=0; i<missionData.multiPlayMatch[count].spwanPosB.Length; i++) {
 				Vector3 setPos = Vector3.zero;
 				Vector3 setEuler = Vector3.zero;
 				setPos.x = multiPlayMatch[count].spawnPosBX[i];
@@ -415,13 +415,13 @@ public class Wars_XMLMissionDataFull
 				setEuler.x = multiPlayMatch[count].spawnPosBEulerX[i];
 				setEuler.y = multiPlayMatch[count].spawnPosBEulerY[i];
 				setEuler.z = multiPlayMatch[count].spawnPosBEulerZ[i];
-				o.multiPlayMatch[count].spwanPosB[i]=new GameObject().transform;
-				o.multiPlayMatch[count].spwanPosB[i].position = setPos;
-				o.multiPlayMatch[count].spwanPosB[i].eulerAngles = setEuler;
+				missionData.multiPlayMatch[count].spwanPosB[i]=new GameObject().transform;
+				missionData.multiPlayMatch[count].spwanPosB[i].position = setPos;
+				missionData.multiPlayMatch[count].spwanPosB[i].eulerAngles = setEuler;
 			}
-			o.multiPlayMatch[count].mapUse = multiPlayMatch[count].mapUse;
+			missionData.multiPlayMatch[count].mapUse = multiPlayMatch[count].mapUse;
 		}
-		return o;
+		return missionData;
 
 
 
