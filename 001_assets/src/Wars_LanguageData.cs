@@ -224,13 +224,13 @@ public class Wars_LanguageData : MonoBehaviour
 	{
 		string repByLanTemp = text;
 
-		int lan,repLanC = 0;
+		int markerEnd,repLanC = 0;
 		string repLanCString;
 		while(repByLanTemp.Contains("LanUse") && repLanC < 20)
 		{
-			lan = repByLanTemp.IndexOf("LanUse") + 5;
+			markerEnd = repByLanTemp.IndexOf("LanUse") + 5;
 			repLanCString = string.Empty;
-			for(int i=lan+1;i<repByLanTemp.Length;i++)
+			for(int i=markerEnd+1;i<repByLanTemp.Length;i++)
 			{
 				if(repByLanTemp[i].ToString() != " ")
 				{
@@ -248,9 +248,9 @@ public class Wars_LanguageData : MonoBehaviour
 		repLanC = 0;
 		while(repByLanTemp.Contains("UseNPCN") && repLanC < 20)
 		{
-			lan = repByLanTemp.IndexOf("UseNPCN") + 6;
+			markerEnd = repByLanTemp.IndexOf("UseNPCN") + 6;
 			repLanCString = string.Empty;
-			for(int i=lan+1;i<repByLanTemp.Length;i++)
+			for(int i=markerEnd+1;i<repByLanTemp.Length;i++)
 			{
 				if(repByLanTemp[i].ToString() != " ")
 				{
@@ -268,9 +268,9 @@ public class Wars_LanguageData : MonoBehaviour
 		repLanC = 0;
 		while(repByLanTemp.Contains("UseShipN") && repLanC < 20)
 		{
-			lan = repByLanTemp.IndexOf("UseShipN") + 7;
+			markerEnd = repByLanTemp.IndexOf("UseShipN") + 7;
 			repLanCString = string.Empty;
-			for(int i=lan+1;i<repByLanTemp.Length;i++)
+			for(int i=markerEnd+1;i<repByLanTemp.Length;i++)
 			{
 				if(repByLanTemp[i].ToString() != " ")
 				{
@@ -288,9 +288,9 @@ public class Wars_LanguageData : MonoBehaviour
 		repLanC = 0;
 		while(repByLanTemp.Contains("UShipClass") && repLanC < 20)
 		{
-			lan = repByLanTemp.IndexOf("UShipClass") + 9;
+			markerEnd = repByLanTemp.IndexOf("UShipClass") + 9;
 			repLanCString = string.Empty;
-			for(int i=lan+1;i<repByLanTemp.Length;i++)
+			for(int i=markerEnd+1;i<repByLanTemp.Length;i++)
 			{
 				if(repByLanTemp[i].ToString() != " ")
 				{
@@ -451,15 +451,15 @@ public class Wars_LanguageData : MonoBehaviour
 					bool isLineCon = false;
 					while(!isLineCon)
 					{
-						string process = sr.ReadLine();
-						if(process.IndexOf('#') == 0)
+						string line = sr.ReadLine();
+						if(line.IndexOf('#') == 0)
 						{
-							sentence[i] = process.Substring(7);
+							sentence[i] = line.Substring(7);
 							isLineCon = true;
 						}
 						else
 						{
-							sentence[i-1] = sentence[i-1] + "\n" + process;
+							sentence[i-1] = sentence[i-1] + "\n" + line;
 						}
 					}
 				}
