@@ -33,15 +33,15 @@ public class Wars_ApplyData : MonoBehaviour
 
 	public void ApplyObjects(Transform target)
 	{
-		Wars_ShipLocalValue ships = target.GetComponent<Wars_ShipLocalValue>(); 
-		ships.periscope = periscope;
-		ships.cwPropellers = cwPropellers;
-		ships.acPropellers = acPropellers;
-		ships.surfacePartS = surfacePartS;
-		ships.surfacePartE = surfacePartE;
-		ships.bowWaveS = bowWaveS;
-		ships.rudders = rudders;
-		ships.hydroplane = hydroplane;
+		Wars_ShipLocalValue shipValue = target.GetComponent<Wars_ShipLocalValue>(); 
+		shipValue.periscope = periscope;
+		shipValue.cwPropellers = cwPropellers;
+		shipValue.acPropellers = acPropellers;
+		shipValue.surfacePartS = surfacePartS;
+		shipValue.surfacePartE = surfacePartE;
+		shipValue.bowWaveS = bowWaveS;
+		shipValue.rudders = rudders;
+		shipValue.hydroplane = hydroplane;
 
 		Destroy(this);
 	}
