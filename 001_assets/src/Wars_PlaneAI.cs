@@ -45,7 +45,7 @@ public class Wars_PlaneAI : MonoBehaviour
 			
 			dot = Vector3.Dot(plane.transform.up, Vector3.up);
 
-			var targetAngles = Vector3.Dot(plane.transform.right, localTarget);
+			var roll = Vector3.Dot(plane.transform.right, localTarget);
 			var pitch = Vector3.Dot(plane.transform.up, localTarget) * -1f;
 
 			if(plane.transform.position.y <= 20 && dot <= 0.1f)
@@ -57,12 +57,12 @@ public class Wars_PlaneAI : MonoBehaviour
 					autolevel = false;
 				}
 
-			if (Mathf.Abs(targetAngles) < 0.1f || autolevel)
+			if (Mathf.Abs(roll) < 0.1f || autolevel)
 			{
-				targetAngles = Vector3.Dot(plane.transform.right, Vector3.up);
+				roll = Vector3.Dot(plane.transform.right, Vector3.up);
 			}
 			
-			plane.RollInput = targetAngles * 2;
+			plane.RollInput = roll * 2;
 			plane.PitchInput = pitch ;
 		}
 	}

@@ -98,7 +98,7 @@ public class Wars_TestScript : MonoBehaviour
         System.Random r = new System.Random();
         float mantissa = (float)((r.NextDouble() * 2.0) - 1.0);
         float exponent = Mathf.Pow(2.0f, r.Next(-126, 128));
-        return (float)(mantissa * exponent);
+        return mantissa * exponent;
     }
 	
 	public float Distance2D(float x1, float y1, float x2, float y2)
