@@ -108,10 +108,10 @@ public class Wars_TestShip : MonoBehaviour {
 		//Load model setting
 		missionData = Resources.Load<Wars_MissionData>("Logics/MissionData");
 
-		int randomNum = Random.Range(0, missionData.nationMission.Length);
+		int randomNation = Random.Range(0, missionData.nationMission.Length);
 		int randomMission = Random.Range(0, missionData.multiPlayMatch.Length);
 
-		dialogue.nation = randomNum;
+		dialogue.nation = randomNation;
 		dialogue.mission = randomMission;
 		dialogue.match = randomMission;
 		dialogue.condition = condition; 
@@ -280,21 +280,21 @@ public class Wars_TestShip : MonoBehaviour {
 		pObject.deck[0] = pObject.deck[1] = pObject.deck[2] = 1;
 
 		for(int i = 0; i < setLength; i++) {
-			int ind_ = -1;
+			int mountIndex = -1;
 			if(useDefaultData) {
 				if(pObject.shipData.shipData[0].defaultGunMounted[i] >= 0 && pObject.shipData.shipData[0].defaultGunMounted[i] < gunData.Length) {
 					CreateGunsSet(pObject.shipData.shipData[0].defaultGunMounted[i], i, pObject.gameObject);				
-					ind_ = i;
+					mountIndex = i;
 				}
 			} else {
 				CreateGunsSet(ship.guns[i].gunType, ship.guns[i].sets, pObject.gameObject);
-				ind_ = ship.guns[i].sets < pObject.gunMounted.Length ? ship.guns[i].sets : 0;
+				mountIndex = ship.guns[i].sets < pObject.gunMounted.Length ? ship.guns[i].sets : 0;
 			}
 			
-			if(ind_ != -1) {
-				pObject.displacement += pObject.gunMounted[ind_].gunData.weight + (pObject.gunMounted[ind_].bullets[0] / pObject.gunMounted[ind_].gunData.bind * pObject.gunMounted[ind_].gunData.weightPerBind) + (pObject.gunMounted[ind_].bullets[1] / pObject.gunMounted[ind_].gunData.bind * pObject.gunMounted[ind_].gunData.weightPerBind);
-				pObject.gunMounted[ind_].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, ind_);
-				pObject.gunMounted[ind_].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
+			if(mountIndex != -1) {
+				pObject.displacement += pObject.gunMounted[mountIndex].gunData.weight + (pObject.gunMounted[mountIndex].bullets[0] / pObject.gunMounted[mountIndex].gunData.bind * pObject.gunMounted[mountIndex].gunData.weightPerBind) + (pObject.gunMounted[mountIndex].bullets[1] / pObject.gunMounted[mountIndex].gunData.bind * pObject.gunMounted[mountIndex].gunData.weightPerBind);
+				pObject.gunMounted[mountIndex].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, mountIndex);
+				pObject.gunMounted[mountIndex].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
 			}
 		}
 	}
@@ -414,7 +414,7 @@ public class Wars_TestShip : MonoBehaviour {
 		
 		gunValue.data.gunFire = new ParticleSystem[gunValue.data.firePosition.Length];
 		gunValue.data.fireSound = new AudioSource[gunValue.data.firePosition.Length];
-		GameObject fireSound;
+		GameObject oldFirePosition;
 		int soundPos = 0;
 		
 		//Add Fire Particles
@@ -431,13 +431,12 @@ public class Wars_TestShip : MonoBehaviour {
 			gunValue.data.fireSound[soundPos].transform.localPosition = gunValue.data.firePosition[soundPos].localPosition;
 			gunValue.data.fireSound[soundPos].transform.localEulerAngles = gunValue.data.firePosition[soundPos].localEulerAngles;
 			
-			fireSound = gunValue.data.firePosition[soundPos].gameObject;
+			oldFirePosition = gunValue.data.firePosition[soundPos].gameObject;
 			gunValue.data.firePosition[soundPos] = gunValue.data.fireSound[soundPos].transform;
-			Destroy(fireSound);
+			Destroy(oldFirePosition);
 		}
 		gunValue.InitialLocalGun(gunData[gun], this.transform);
 		
-		Wars_LocalGunData gunObj = gunValue;
 		Wars_ShipLocalValue sObj = ship.GetComponent<Wars_ShipLocalValue>();
 		
 		if(sets >= sObj.gunMounted.Length) {
@@ -448,12 +447,12 @@ public class Wars_TestShip : MonoBehaviour {
 				Destroy(gunValue.data.gunEar.gameObject);
 			}
 		}
-		sObj.ApplyGunToObject(gunObj, sets);
+		sObj.ApplyGunToObject(gunValue, sets);
 		
-		gunObj.bullets[0] = (gunData[gun].defaultBulletCount[0] * gunData[gun].bind);
-		gunObj.bullets[1] = (gunData[gun].defaultBulletCount[1] * gunData[gun].bind);
-		gunObj.bulletType[0] = gunData[gun].defaultBulletType[0];
-		gunObj.bulletType[1] = gunData[gun].defaultBulletType[1];
+		gunValue.bullets[0] = (gunData[gun].defaultBulletCount[0] * gunData[gun].bind);
+		gunValue.bullets[1] = (gunData[gun].defaultBulletCount[1] * gunData[gun].bind);
+		gunValue.bulletType[0] = gunData[gun].defaultBulletType[0];
+		gunValue.bulletType[1] = gunData[gun].defaultBulletType[1];
 		
 		gunValue.transform.parent = sObj.gunPos[sets];
 		gunValue.transform.localPosition = Vector3.zero;
