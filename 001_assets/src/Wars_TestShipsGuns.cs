@@ -45,7 +45,7 @@ public class Wars_TestShipsGuns : MonoBehaviour
 	private float fpsTimer;
 	private int fps;
 	private int frame;
-	private static int sta;
+	private static int startToggle;
 
 	private void OnValidate()
 	{
@@ -117,25 +117,25 @@ public class Wars_TestShipsGuns : MonoBehaviour
 			this.dialogue = GameObject.FindWithTag("Dialogue").GetComponent<Wars_LanguageData>();
 		}
 		this.missionData = Resources.Load<Wars_MissionData>("Logics/MissionData");
-		int nationMission = UnityEngine.Random.Range(0, this.missionData.nationMission.Length);
+		int randomNation = UnityEngine.Random.Range(0, this.missionData.nationMission.Length);
 		if (this.mission == -1)
 		{
 			this.mission = UnityEngine.Random.Range(0, this.missionData.multiPlayMatch.Length);
 		}
-		if (Wars_TestShipsGuns.sta == 0)
+		if (Wars_TestShipsGuns.startToggle == 0)
 		{
-			Wars_TestShipsGuns.sta = 1;
+			Wars_TestShipsGuns.startToggle = 1;
 		}
 		else
 		{
-			Wars_TestShipsGuns.sta = 0;
+			Wars_TestShipsGuns.startToggle = 0;
 			this.mission = 1;
 		}
 		if (!this.dialogue.playerName.Equals(string.Empty))
 		{
 			this.mission = 0;
 		}
-		this.dialogue.nation = nationMission;
+		this.dialogue.nation = randomNation;
 		this.dialogue.mission = this.mission;
 		this.dialogue.match = this.mission;
 		this.dialogue.condition = this.condition;
@@ -146,8 +146,8 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		else
 		{
 			RenderSettings.fogColor = this.missionData.conditions[0].fogColor;
-			RenderSettings.fogStartDistance = (float)this.missionData.conditions[0].nearFog;
-			RenderSettings.fogEndDistance = (float)this.missionData.conditions[0].farFog;
+			RenderSettings.fogStartDistance = this.missionData.conditions[0].nearFog;
+			RenderSettings.fogEndDistance = this.missionData.conditions[0].farFog;
 			RenderSettings.ambientLight = this.missionData.conditions[0].areaColor;
 			for (int i = 0; i < this.sprayColors.Length; i++)
 			{
@@ -174,10 +174,9 @@ public class Wars_TestShipsGuns : MonoBehaviour
 			this.shipData[this.playerShip.shipClass].objectName = this.dialogue.shipName[this.playerShip.shipClass];
 			this.shipData[this.playerShip.shipClass].objectNum = this.playerShip.shipClass;
 		}
-		Wars_ShipLocalValue component = this.CreatePlayerWarship(this.playerShip.shipClass, 0, true, UnityEngine.Random.Range(0, this.shipData[this.playerShip.shipClass].camoPath.Length + 1)).GetComponent<Wars_ShipLocalValue>();
-		this.playerObject = component;
+		this.playerObject = this.CreatePlayerWarship(this.playerShip.shipClass, 0, true, UnityEngine.Random.Range(0, this.shipData[this.playerShip.shipClass].camoPath.Length + 1)).GetComponent<Wars_ShipLocalValue>();
 		this.DeployElements(this.playerObject, this.playerShip);
-		this.playerObject.GetComponent<Rigidbody>().mass = (float)this.playerObject.displacement;
+		this.playerObject.GetComponent<Rigidbody>().mass = this.playerObject.displacement;
 		this.playerObject.hp = this.playerObject.shipData.maxHp;
 		this.playerObject.deck[0] = this.playerObject.deckArmor[0] * 60;
 		this.playerObject.deck[1] = this.playerObject.deckArmor[1] * 60;
@@ -221,15 +220,15 @@ public class Wars_TestShipsGuns : MonoBehaviour
 				this.DeployElements(this.otherObject[j], this.otherShip[j]);
 				this.otherObject[j].GetComponent<Wars_ShipManager>().SetShipEnable(true, !this.dialogue.multi);
 				this.playerControl.ControlAddShip(this.otherObject[j]);
-				this.otherObject[j].GetComponent<Rigidbody>().mass = (float)this.otherObject[j].displacement;
-				GameObject gameObject = new GameObject("AIObject");
-				gameObject.transform.parent = this.otherObject[j].transform;
-				gameObject.transform.localPosition = Vector3.zero;
-				Wars_AIObject wars_AIObject = gameObject.AddComponent<Wars_AIObject>();
-				System.Collections.Generic.List<Wars_ShipLocalValue> list = new System.Collections.Generic.List<Wars_ShipLocalValue>(0);
-				list.Add(this.playerObject);
-				wars_AIObject.aiLevel = -3;
-				wars_AIObject.Initialize(this.otherObject[j], list, this.missionData.multiPlayMatch[this.mission].origin[0] + 1000f, this.missionData.multiPlayMatch[this.mission].origin[1] + 1000f, this.dialogue);
+				this.otherObject[j].GetComponent<Rigidbody>().mass = this.otherObject[j].displacement;
+				GameObject go = new GameObject("AIObject");
+				go.transform.parent = this.otherObject[j].transform;
+				go.transform.localPosition = Vector3.zero;
+				Wars_AIObject ai = go.AddComponent<Wars_AIObject>();
+				System.Collections.Generic.List<Wars_ShipLocalValue> playerList = new System.Collections.Generic.List<Wars_ShipLocalValue>(0);
+				playerList.Add(this.playerObject);
+				ai.aiLevel = -3;
+				ai.Initialize(this.otherObject[j], playerList, this.missionData.multiPlayMatch[this.mission].origin[0] + 1000f, this.missionData.multiPlayMatch[this.mission].origin[1] + 1000f, this.dialogue);
 				this.playerObj.Add(this.otherObject[j]);
 				this.otherObject[j].transform.position = new Vector3(40f, 0f, 150f);
 				this.otherObject[j].transform.eulerAngles = new Vector3(0f, -70f, 0f);
@@ -253,15 +252,15 @@ public class Wars_TestShipsGuns : MonoBehaviour
 				}
 				this.otherObject[j].GetComponent<Wars_ShipManager>().SetShipEnable(true, !this.dialogue.multi);
 				this.playerControl.ControlAddShip(this.otherObject[j]);
-				this.otherObject[j].GetComponent<Rigidbody>().mass = (float)this.otherObject[j].displacement;
-				GameObject gameObject2 = new GameObject("AIObject");
-				gameObject2.transform.parent = this.otherObject[j].transform;
-				gameObject2.transform.localPosition = Vector3.zero;
-				Wars_AIObject wars_AIObject2 = gameObject2.AddComponent<Wars_AIObject>();
-				System.Collections.Generic.List<Wars_ShipLocalValue> list2 = new System.Collections.Generic.List<Wars_ShipLocalValue>(0);
-				list2.Add(this.playerObject);
-				wars_AIObject2.aiLevel = this.ailevel;
-				wars_AIObject2.Initialize(this.otherObject[j], list2, this.missionData.multiPlayMatch[this.mission].origin[0] + 1000f, this.missionData.multiPlayMatch[this.mission].origin[1] + 1000f, this.dialogue);
+				this.otherObject[j].GetComponent<Rigidbody>().mass = this.otherObject[j].displacement;
+				GameObject go = new GameObject("AIObject");
+				go.transform.parent = this.otherObject[j].transform;
+				go.transform.localPosition = Vector3.zero;
+				Wars_AIObject ai = go.AddComponent<Wars_AIObject>();
+				System.Collections.Generic.List<Wars_ShipLocalValue> playerList = new System.Collections.Generic.List<Wars_ShipLocalValue>(0);
+				playerList.Add(this.playerObject);
+				ai.aiLevel = this.ailevel;
+				ai.Initialize(this.otherObject[j], playerList, this.missionData.multiPlayMatch[this.mission].origin[0] + 1000f, this.missionData.multiPlayMatch[this.mission].origin[1] + 1000f, this.dialogue);
 				this.playerObj.Add(this.otherObject[j]);
 			}
 			for (int k = 0; k < 3; k++)
@@ -377,8 +376,8 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		this.sea.DetachChildren();
 		this.seaRenderer = this.sea.GetComponent<Renderer>();
 		RenderSettings.fogColor = this.missionData.conditions[conNum].fogColor;
-		RenderSettings.fogStartDistance = (float)this.missionData.conditions[conNum].nearFog;
-		RenderSettings.fogEndDistance = (float)this.missionData.conditions[conNum].farFog;
+		RenderSettings.fogStartDistance = this.missionData.conditions[conNum].nearFog;
+		RenderSettings.fogEndDistance = this.missionData.conditions[conNum].farFog;
 		RenderSettings.ambientLight = this.missionData.conditions[conNum].areaColor;
 		for (int i = 0; i < this.sprayColors.Length; i++)
 		{
@@ -390,7 +389,7 @@ public class Wars_TestShipsGuns : MonoBehaviour
 
 	private void DeployElements(Wars_ShipLocalValue pObject, Wars_TestShipsGuns.TestShipData ship)
 	{
-		int num = (!this.useDefaultData) ? ship.guns.Length : pObject.shipData.shipData[0].defaultGunMounted.Length;
+		int setLength = (!this.useDefaultData) ? ship.guns.Length : pObject.shipData.shipData[0].defaultGunMounted.Length;
 		pObject.hp = pObject.shipData.maxHp;
 		if (this.gameMode == 1)
 		{
@@ -415,27 +414,27 @@ public class Wars_TestShipsGuns : MonoBehaviour
 		pObject.beltLeft[0] = (pObject.beltLeft[1] = (pObject.beltLeft[2] = 1f));
 		pObject.beltRight[0] = (pObject.beltRight[1] = (pObject.beltRight[2] = 1f));
 		pObject.deck[0] = (pObject.deck[1] = (pObject.deck[2] = 1f));
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < setLength; i++)
 		{
-			int num2 = -1;
+			int mountIndex = -1;
 			if (this.useDefaultData)
 			{
 				if (pObject.shipData.shipData[0].defaultGunMounted[i] >= 0 && pObject.shipData.shipData[0].defaultGunMounted[i] < this.gunData.Length)
 				{
 					this.CreateGunsSet(pObject.shipData.shipData[0].defaultGunMounted[i], i, pObject.gameObject);
-					num2 = i;
+					mountIndex = i;
 				}
 			}
 			else
 			{
 				this.CreateGunsSet(ship.guns[i].gunType, ship.guns[i].sets, pObject.gameObject);
-				num2 = ((ship.guns[i].sets < pObject.gunMounted.Length) ? ship.guns[i].sets : 0);
+				mountIndex = ((ship.guns[i].sets < pObject.gunMounted.Length) ? ship.guns[i].sets : 0);
 			}
-			if (num2 != -1)
+			if (mountIndex != -1)
 			{
-				pObject.displacement += pObject.gunMounted[num2].gunData.weight + pObject.gunMounted[num2].bullets[0] / pObject.gunMounted[num2].gunData.bind * pObject.gunMounted[num2].gunData.weightPerBind + pObject.gunMounted[num2].bullets[1] / pObject.gunMounted[num2].gunData.bind * pObject.gunMounted[num2].gunData.weightPerBind;
-				pObject.gunMounted[num2].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, num2);
-				pObject.gunMounted[num2].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
+				pObject.displacement += pObject.gunMounted[mountIndex].gunData.weight + pObject.gunMounted[mountIndex].bullets[0] / pObject.gunMounted[mountIndex].gunData.bind * pObject.gunMounted[mountIndex].gunData.weightPerBind + pObject.gunMounted[mountIndex].bullets[1] / pObject.gunMounted[mountIndex].gunData.bind * pObject.gunMounted[mountIndex].gunData.weightPerBind;
+				pObject.gunMounted[mountIndex].GetComponent<Wars_NavalGun>().ApplyDataToGun(pObject, mountIndex);
+				pObject.gunMounted[mountIndex].GetComponent<Wars_NavalGun>().SetGunEnabled(true);
 			}
 		}
 	}
@@ -452,8 +451,8 @@ public class Wars_TestShipsGuns : MonoBehaviour
 			this.shipData[ship].objectName = this.dialogue.shipName[ship];
 			this.shipData[ship].objectNum = ship;
 		}
-		GameObject gameObject = new GameObject(this.shipData[ship].objectName);
-		Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
+		GameObject warship = new GameObject(this.shipData[ship].objectName);
+		Rigidbody rigidbody = warship.AddComponent<Rigidbody>();
 		if (this.gameMode == 0)
 		{
 			rigidbody.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
@@ -464,52 +463,52 @@ public class Wars_TestShipsGuns : MonoBehaviour
 			rigidbody.constraints = RigidbodyConstraints.None;
 			rigidbody.angularDrag = (rigidbody.drag = 2f);
 		}
-		Wars_ShipLocalValue wars_ShipLocalValue = gameObject.AddComponent<Wars_ShipLocalValue>();
-		Wars_ShipManager wars_ShipManager = gameObject.AddComponent<Wars_ShipManager>();
-		wars_ShipLocalValue.ApplyLocalValue(this.shipData[ship], 0, team, base.transform);
-		gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Objects/Transform/" + this.shipData[ship].transPath, typeof(GameObject))) as GameObject);
-		gameObject.GetComponent<Wars_ApplyData>().ApplyDataToObject(wars_ShipLocalValue.transform);
-		wars_ShipManager.InitializeShip(wars_ShipLocalValue, rigidbody);
-		gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Objects/HitBox/" + this.shipData[ship].hitboxPath, typeof(GameObject))) as GameObject);
+		Wars_ShipLocalValue wObject = warship.AddComponent<Wars_ShipLocalValue>();
+		Wars_ShipManager wManager = warship.AddComponent<Wars_ShipManager>();
+		wObject.ApplyLocalValue(this.shipData[ship], 0, team, base.transform);
+		warship = (UnityEngine.Object.Instantiate(Resources.Load("Objects/Transform/" + this.shipData[ship].transPath, typeof(GameObject))) as GameObject);
+		warship.GetComponent<Wars_ApplyData>().ApplyDataToObject(wObject.transform);
+		wManager.InitializeShip(wObject, rigidbody);
+		warship = (UnityEngine.Object.Instantiate(Resources.Load("Objects/HitBox/" + this.shipData[ship].hitboxPath, typeof(GameObject))) as GameObject);
 		if (isPlayer)
 		{
-			gameObject.GetComponent<Collider>().enabled = false;
+			warship.GetComponent<Collider>().enabled = false;
 		}
-		wars_ShipLocalValue.clickBox = gameObject.GetComponent<Collider>();
-		gameObject.transform.parent = wars_ShipLocalValue.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		wObject.clickBox = warship.GetComponent<Collider>();
+		warship.transform.parent = wObject.transform;
+		warship.transform.localPosition = Vector3.zero;
+		warship.transform.localEulerAngles = Vector3.zero;
+		warship.transform.localScale = Vector3.one;
 
 		if (camo == 0)
 		{
-			gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Objects/Model/" + this.shipData[ship].objectPath, typeof(GameObject))) as GameObject);
+			warship = (UnityEngine.Object.Instantiate(Resources.Load("Objects/Model/" + this.shipData[ship].objectPath, typeof(GameObject))) as GameObject);
 		}
 		else
 		{
-			gameObject = (UnityEngine.Object.Instantiate(Resources.Load("Objects/Model/" + this.shipData[ship].camoPath[camo - 1], typeof(GameObject))) as GameObject);
+			warship = (UnityEngine.Object.Instantiate(Resources.Load("Objects/Model/" + this.shipData[ship].camoPath[camo - 1], typeof(GameObject))) as GameObject);
 		}
 
-		gameObject.transform.parent = wars_ShipLocalValue.transform;
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localEulerAngles = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
+		warship.transform.parent = wObject.transform;
+		warship.transform.localPosition = Vector3.zero;
+		warship.transform.localEulerAngles = Vector3.zero;
+		warship.transform.localScale = Vector3.one;
 
-		wars_ShipLocalValue.shipSteam = new Wars_ShipParticles[gameObject.GetComponent<Wars_ApplyData>().shipSteam.Length];
-		for (int i = 0; i < wars_ShipLocalValue.shipSteam.Length; i++)
+		wObject.shipSteam = new Wars_ShipParticles[warship.GetComponent<Wars_ApplyData>().shipSteam.Length];
+		for (int i = 0; i < wObject.shipSteam.Length; i++)
 		{
-			wars_ShipLocalValue.shipSteam[i] = (UnityEngine.Object.Instantiate(Resources.Load<GameObject>(this.path.shipSteam[this.shipData[ship].shipData[0].steamUse[i]])) as GameObject).GetComponent<Wars_ShipParticles>();
-			wars_ShipLocalValue.shipSteam[i].transform.parent = gameObject.GetComponent<Wars_ApplyData>().shipSteam[i].parent;
-			wars_ShipLocalValue.shipSteam[i].transform.localPosition = gameObject.GetComponent<Wars_ApplyData>().shipSteam[i].localPosition;
-			wars_ShipLocalValue.shipSteam[i].transform.localEulerAngles = gameObject.GetComponent<Wars_ApplyData>().shipSteam[i].localEulerAngles;
-			UnityEngine.Object.Destroy(gameObject.GetComponent<Wars_ApplyData>().shipSteam[i].gameObject);
+			wObject.shipSteam[i] = (UnityEngine.Object.Instantiate(Resources.Load<GameObject>(this.path.shipSteam[this.shipData[ship].shipData[0].steamUse[i]])) as GameObject).GetComponent<Wars_ShipParticles>();
+			wObject.shipSteam[i].transform.parent = warship.GetComponent<Wars_ApplyData>().shipSteam[i].parent;
+			wObject.shipSteam[i].transform.localPosition = warship.GetComponent<Wars_ApplyData>().shipSteam[i].localPosition;
+			wObject.shipSteam[i].transform.localEulerAngles = warship.GetComponent<Wars_ApplyData>().shipSteam[i].localEulerAngles;
+			UnityEngine.Object.Destroy(warship.GetComponent<Wars_ApplyData>().shipSteam[i].gameObject);
 		}
-		if (gameObject.GetComponent<Wars_ApplyData>() != null)
+		if (warship.GetComponent<Wars_ApplyData>() != null)
 		{
-			gameObject.GetComponent<Wars_ApplyData>().ApplyObjects(wars_ShipLocalValue.transform);
+			warship.GetComponent<Wars_ApplyData>().ApplyObjects(wObject.transform);
 		}
-		wars_ShipLocalValue.transform.position = new Vector3(this.missionData.multiPlayMatch[this.dialogue.mission].origin[0] + UnityEngine.Random.Range(this.dis * -1f, this.dis), 0f, this.missionData.multiPlayMatch[this.dialogue.mission].origin[1] + UnityEngine.Random.Range(this.dis * -1f, this.dis));
-		return wars_ShipLocalValue.gameObject;
+		wObject.transform.position = new Vector3(this.missionData.multiPlayMatch[this.dialogue.mission].origin[0] + UnityEngine.Random.Range(this.dis * -1f, this.dis), 0f, this.missionData.multiPlayMatch[this.dialogue.mission].origin[1] + UnityEngine.Random.Range(this.dis * -1f, this.dis));
+		return wObject.gameObject;
 	}
 
 	private void CreateGunsSet(int gun, int sets, GameObject ship)
@@ -531,23 +530,23 @@ public class Wars_TestShipsGuns : MonoBehaviour
 						this.bulletData[this.gunData[gun].bulletDataID[i]] = (Resources.Load(this.path.bulletData[this.gunData[gun].bulletDataID[i]], typeof(GameObject)) as GameObject).GetComponent<Wars_BulletData>();
 						if (this.bulletSpray[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[0]] == null)
 						{
-							GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(this.path.sprayData[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[0]], typeof(GameObject))) as GameObject;
-							gameObject.transform.parent = base.transform;
-							this.bulletSpray[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[0]] = gameObject.GetComponent<Wars_HitParticles>();
+							GameObject gObj = UnityEngine.Object.Instantiate(Resources.Load(this.path.sprayData[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[0]], typeof(GameObject))) as GameObject;
+							gObj.transform.parent = base.transform;
+							this.bulletSpray[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[0]] = gObj.GetComponent<Wars_HitParticles>();
 						}
 						this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticles[0] = this.bulletSpray[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[0]];
 						if (this.bulletMetals[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[1]] == null)
 						{
-							GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(this.path.hitMetalData[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[1]], typeof(GameObject))) as GameObject;
-							gameObject.transform.parent = base.transform;
-							this.bulletMetals[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[1]] = gameObject.GetComponent<Wars_HitParticles>();
+							GameObject gObj = UnityEngine.Object.Instantiate(Resources.Load(this.path.hitMetalData[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[1]], typeof(GameObject))) as GameObject;
+							gObj.transform.parent = base.transform;
+							this.bulletMetals[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[1]] = gObj.GetComponent<Wars_HitParticles>();
 						}
 						this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticles[1] = this.bulletMetals[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[1]];
 						if (this.bulletGround[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[2]] == null)
 						{
-							GameObject gameObject = UnityEngine.Object.Instantiate(Resources.Load(this.path.hitGroundData[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[2]], typeof(GameObject))) as GameObject;
-							gameObject.transform.parent = base.transform;
-							this.bulletGround[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[2]] = gameObject.GetComponent<Wars_HitParticles>();
+							GameObject gObj = UnityEngine.Object.Instantiate(Resources.Load(this.path.hitGroundData[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[2]], typeof(GameObject))) as GameObject;
+							gObj.transform.parent = base.transform;
+							this.bulletGround[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[2]] = gObj.GetComponent<Wars_HitParticles>();
 						}
 						this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticles[2] = this.bulletGround[this.bulletData[this.gunData[gun].bulletDataID[i]].hitParticlesID[2]];
 					}
@@ -555,51 +554,50 @@ public class Wars_TestShipsGuns : MonoBehaviour
 				}
 			}
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(Resources.Load(this.gunData[gun].objectPath, typeof(GameObject))) as GameObject;
-		gameObject2.name = this.gunData[gun].gunName;
-		Wars_LocalGunData wars_LocalGunData = gameObject2.AddComponent<Wars_LocalGunData>();
-		gameObject2.GetComponent<Wars_ApplyData>().ApplyGunData(wars_LocalGunData.transform);
-		wars_LocalGunData.gameObject.AddComponent<Wars_NavalGun>();
-		wars_LocalGunData.data.gunFire = new ParticleSystem[wars_LocalGunData.data.firePosition.Length];
-		wars_LocalGunData.data.fireSound = new AudioSource[wars_LocalGunData.data.firePosition.Length];
-		for (int i = 0; i < wars_LocalGunData.data.firePosition.Length; i++)
+		GameObject lGun = UnityEngine.Object.Instantiate(Resources.Load(this.gunData[gun].objectPath, typeof(GameObject))) as GameObject;
+		lGun.name = this.gunData[gun].gunName;
+		Wars_LocalGunData gunValue = lGun.AddComponent<Wars_LocalGunData>();
+		lGun.GetComponent<Wars_ApplyData>().ApplyGunData(gunValue.transform);
+		gunValue.gameObject.AddComponent<Wars_NavalGun>();
+		gunValue.data.gunFire = new ParticleSystem[gunValue.data.firePosition.Length];
+		gunValue.data.fireSound = new AudioSource[gunValue.data.firePosition.Length];
+		for (int i = 0; i < gunValue.data.firePosition.Length; i++)
 		{
 			if (this.gunData[gun].particleUse >= 0 && this.gunData[gun].particleUse < this.path.gunFire.Length)
 			{
-				wars_LocalGunData.data.gunFire[i] = (UnityEngine.Object.Instantiate(Resources.Load<GameObject>(this.path.gunFire[this.gunData[gun].particleUse])) as GameObject).GetComponent<ParticleSystem>();
-				wars_LocalGunData.data.gunFire[i].transform.parent = base.transform;
-				wars_LocalGunData.data.gunFire[i].transform.localPosition = Vector3.zero;
-				wars_LocalGunData.data.gunFire[i].transform.localEulerAngles = Vector3.zero;
+				gunValue.data.gunFire[i] = (UnityEngine.Object.Instantiate(Resources.Load<GameObject>(this.path.gunFire[this.gunData[gun].particleUse])) as GameObject).GetComponent<ParticleSystem>();
+				gunValue.data.gunFire[i].transform.parent = base.transform;
+				gunValue.data.gunFire[i].transform.localPosition = Vector3.zero;
+				gunValue.data.gunFire[i].transform.localEulerAngles = Vector3.zero;
 			}
 			if (this.gunData[gun].soundUse >= 0 && this.gunData[gun].soundUse < this.path.soundEffect.Length)
 			{
-				wars_LocalGunData.data.fireSound[i] = (UnityEngine.Object.Instantiate(Resources.Load<GameObject>(this.path.soundEffect[this.gunData[gun].soundUse])) as GameObject).GetComponent<AudioSource>();
-				Wars_Values.ResetTransformation(wars_LocalGunData.data.fireSound[i].transform, base.transform);
+				gunValue.data.fireSound[i] = (UnityEngine.Object.Instantiate(Resources.Load<GameObject>(this.path.soundEffect[this.gunData[gun].soundUse])) as GameObject).GetComponent<AudioSource>();
+				Wars_Values.ResetTransformation(gunValue.data.fireSound[i].transform, base.transform);
 			}
 			else
 			{
-				wars_LocalGunData.data.fireSound[i] = null;
+				gunValue.data.fireSound[i] = null;
 			}
 		}
-		wars_LocalGunData.InitialLocalGun(this.gunData[gun], base.transform);
-		Wars_LocalGunData wars_LocalGunData2 = wars_LocalGunData;
-		Wars_ShipLocalValue component = ship.GetComponent<Wars_ShipLocalValue>();
-		if (sets >= component.gunMounted.Length)
+		gunValue.InitialLocalGun(this.gunData[gun], base.transform);
+		Wars_ShipLocalValue sObj = ship.GetComponent<Wars_ShipLocalValue>();
+		if (sets >= sObj.gunMounted.Length)
 		{
 			sets = 0;
 		}
-		if (wars_LocalGunData.data.gunEar != null && !component.shipData.gunSets[sets].hasEar)
+		if (gunValue.data.gunEar != null && !sObj.shipData.gunSets[sets].hasEar)
 		{
-			UnityEngine.Object.Destroy(wars_LocalGunData.data.gunEar.gameObject);
+			UnityEngine.Object.Destroy(gunValue.data.gunEar.gameObject);
 		}
-		component.ApplyGunToObject(wars_LocalGunData2, sets);
-		wars_LocalGunData2.bullets[0] = this.gunData[gun].defaultBulletCount[0] * this.gunData[gun].bind;
-		wars_LocalGunData2.bullets[1] = this.gunData[gun].defaultBulletCount[1] * this.gunData[gun].bind;
-		wars_LocalGunData2.bulletType[0] = this.gunData[gun].defaultBulletType[0];
-		wars_LocalGunData2.bulletType[1] = this.gunData[gun].defaultBulletType[1];
-		wars_LocalGunData.transform.parent = component.gunPos[sets];
-		wars_LocalGunData.transform.localPosition = Vector3.zero;
-		wars_LocalGunData.transform.localEulerAngles = new Vector3(0f, (float)component.shipData.gunSets[sets].defaultAngle, 0f);
+		sObj.ApplyGunToObject(gunValue, sets);
+		gunValue.bullets[0] = this.gunData[gun].defaultBulletCount[0] * this.gunData[gun].bind;
+		gunValue.bullets[1] = this.gunData[gun].defaultBulletCount[1] * this.gunData[gun].bind;
+		gunValue.bulletType[0] = this.gunData[gun].defaultBulletType[0];
+		gunValue.bulletType[1] = this.gunData[gun].defaultBulletType[1];
+		gunValue.transform.parent = sObj.gunPos[sets];
+		gunValue.transform.localPosition = Vector3.zero;
+		gunValue.transform.localEulerAngles = new Vector3(0f, sObj.shipData.gunSets[sets].defaultAngle, 0f);
 	}
 
 	[Serializable]
