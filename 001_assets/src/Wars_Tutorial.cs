@@ -340,12 +340,12 @@ public class Wars_Tutorial : Wars_SceneElements {
 		}
 		
 		if(gunData[gun] == null){
-			gunData[gun] = (Wars_GlobalGunData)(Resources.Load(path.gunData[gun],typeof(GameObject)) as GameObject).GetComponent<Wars_GlobalGunData>();
+			gunData[gun] = (Resources.Load(path.gunData[gun],typeof(GameObject)) as GameObject).GetComponent<Wars_GlobalGunData>();
 			gunData[gun].gunID = gun;
 			for(int i=0;i < gunData[gun].bulletDataID.Length;i++){
 				if(gunData[gun].bulletUsed[i]){
 					if(bulletData[gunData[gun].bulletDataID[i]] == null){
-						bulletData[gunData[gun].bulletDataID[i]] = (Wars_BulletData)(Resources.Load(path.bulletData[gunData[gun].bulletDataID[i]],typeof(GameObject)) as GameObject).GetComponent<Wars_BulletData>();
+						bulletData[gunData[gun].bulletDataID[i]] = (Resources.Load(path.bulletData[gunData[gun].bulletDataID[i]],typeof(GameObject)) as GameObject).GetComponent<Wars_BulletData>();
 					
 						if(bulletSpray[bulletData[gunData[gun].bulletDataID[i]].hitParticlesID[0]] == null){
 							GameObject tempHitParticle = (GameObject)Instantiate(Resources.Load(path.sprayData[bulletData[gunData[gun].bulletDataID[i]].hitParticlesID[0]],typeof(GameObject)));
@@ -399,16 +399,15 @@ public class Wars_Tutorial : Wars_SceneElements {
 		}
 		
 		tempLocalData.InitialLocalGun(gunData[gun],transform);
-		Wars_LocalGunData tempGunGlobal = tempLocalData;
 		Wars_ShipLocalValue tempValue = ship.GetComponent<Wars_ShipLocalValue>();
 		if(sets >= tempValue.gunMounted.Length){
 			sets = 0;
 		}
-		tempValue.ApplyGunToObject(tempGunGlobal,sets);
-		tempGunGlobal.bullets[0] = gunData[gun].defaultBulletCount[0] * gunData[gun].bind;
-		tempGunGlobal.bullets[1] = gunData[gun].defaultBulletCount[1] * gunData[gun].bind;
-		tempGunGlobal.bulletType[0] = gunData[gun].defaultBulletType[0];
-		tempGunGlobal.bulletType[1] = gunData[gun].defaultBulletType[1];
+		tempValue.ApplyGunToObject(tempLocalData,sets);
+		tempLocalData.bullets[0] = gunData[gun].defaultBulletCount[0] * gunData[gun].bind;
+		tempLocalData.bullets[1] = gunData[gun].defaultBulletCount[1] * gunData[gun].bind;
+		tempLocalData.bulletType[0] = gunData[gun].defaultBulletType[0];
+		tempLocalData.bulletType[1] = gunData[gun].defaultBulletType[1];
 		
 		tempLocalData.transform.parent = tempValue.gunPos[sets];
 		tempLocalData.transform.localPosition = Vector3.zero;
@@ -526,8 +525,8 @@ public class Wars_Tutorial : Wars_SceneElements {
 			}else if(step == actions[5]){
 				finger.transform.position = new Vector3(0.5f,0.5f,20f);
 				Rect temp = finger.pixelInset;
-				Vector3 f2target = Camera.main.WorldToScreenPoint(otherObject[1].transform.position);
-				temp.x = f2target.x - Screen.width/2f - 75f * GUITextureSizeMultiplier;
+				Vector3 targetOnScreen = Camera.main.WorldToScreenPoint(otherObject[1].transform.position);
+				temp.x = targetOnScreen.x - Screen.width/2f - 75f * GUITextureSizeMultiplier;
 				temp.y = 500f + Mathf.Sin(Time.time * 8f) * 80f;
 				temp.y *= GUITextureSizeMultiplier;
 				if(Vector3.Dot(otherObject[1].transform.position - playerObject.transform.position,playerObject.transform.position - Camera.main.transform.position) < 0){
@@ -597,8 +596,8 @@ public class Wars_Tutorial : Wars_SceneElements {
 			}else if(step == actions[11]){
 				finger.transform.position = new Vector3(0.5f,0.5f,20f);
 				Rect temp = finger.pixelInset;
-				Vector3 f2target = Camera.main.WorldToScreenPoint(otherObject[2].transform.position);
-				temp.x = f2target.x - Screen.width/2f - 75f * GUITextureSizeMultiplier;
+				Vector3 targetOnScreen = Camera.main.WorldToScreenPoint(otherObject[2].transform.position);
+				temp.x = targetOnScreen.x - Screen.width/2f - 75f * GUITextureSizeMultiplier;
 				temp.y = 500f + Mathf.Sin(Time.time * 8f) * 80f;
 				temp.y *= GUITextureSizeMultiplier;
 				if(Vector3.Dot(otherObject[2].transform.position - playerObject.transform.position,playerObject.transform.position - Camera.main.transform.position) < 0){
@@ -1040,8 +1039,7 @@ public class Wars_Tutorial : Wars_SceneElements {
 	
 	void DisplayStepString(){
 		if(step < turString.shipData.Length){
-			string tempMessage = turString.shipData[step].Replace("\\n","\n");
-			turText.text = tempMessage;
+			turText.text = turString.shipData[step].Replace("\\n","\n");
 			if(step == actions[action]){
 				nextText.gameObject.SetActive(false);
 			}else if(!nextText.gameObject.activeSelf){
