@@ -88,28 +88,28 @@ public class Wars_LoginScene : Wars_SceneElements {
 	
 	void SetRandomCamRot()
 	{
-		int lastpos = camLastPos;
+		int setIndex = camLastPos;
 		
-		while(camLastPos == lastpos)
+		while(camLastPos == setIndex)
 		{
-			lastpos = UnityEngine.Random.Range(0 , camSet.Length);
+			setIndex = UnityEngine.Random.Range(0 , camSet.Length);
 		}
 		
-		camLastPos = lastpos;
+		camLastPos = setIndex;
 		
-		int numright = UnityEngine.Random.Range(0 , 2);
+		int rotateRight = UnityEngine.Random.Range(0 , 2);
 		
-		timeRot = UnityEngine.Random.Range(camSet[lastpos].timeUse.x , camSet[lastpos].timeUse.y);
-		camRotDir = numright  != 0 ? 1 :-1;
-		rotData = camSet[lastpos].SetCamPos(camTrans , numright == 0);
+		timeRot = UnityEngine.Random.Range(camSet[setIndex].timeUse.x , camSet[setIndex].timeUse.y);
+		camRotDir = rotateRight  != 0 ? 1 :-1;
+		rotData = camSet[setIndex].SetCamPos(camTrans , rotateRight == 0);
 		
-		Camera.main.transform.localPosition = new Vector3(0f , camSet[lastpos].camHeight , camSet[lastpos].camDis);
-		camX = numright != 0 ? camSet[lastpos].camRotX : camSet[lastpos].camRotXend;
-		Camera.main.transform.localEulerAngles = new Vector3(camSet[lastpos].camRotX , 0f , 0f);
+		Camera.main.transform.localPosition = new Vector3(0f , camSet[setIndex].camHeight , camSet[setIndex].camDis);
+		camX = rotateRight != 0 ? camSet[setIndex].camRotX : camSet[setIndex].camRotXend;
+		Camera.main.transform.localEulerAngles = new Vector3(camSet[setIndex].camRotX , 0f , 0f);
 		
-		if(camSet[lastpos].pos.Length > 1)
+		if(camSet[setIndex].pos.Length > 1)
 		{
-			posDis = Vector3.Distance(camSet[lastpos].pos[0].position , camSet[lastpos].pos[1].position);
+			posDis = Vector3.Distance(camSet[setIndex].pos[0].position , camSet[setIndex].pos[1].position);
 		}
 	}
 	
@@ -681,25 +681,25 @@ public class Wars_LoginScene : Wars_SceneElements {
 		return true;
 	}
 	
-	bool CheckEmail(string engnumonly)
+	bool CheckEmail(string email)
 	{
-		if(engnumonly.Length > 50)
+		if(email.Length > 50)
 		{
 			return false;
 		}
-		if(engnumonly.Length <= 5)
+		if(email.Length <= 5)
 		{
 			return false;
 		}
 		
-		char[] chars = engnumonly.ToCharArray();
+		char[] chars = email.ToCharArray();
 		int atPosition = -1;
 		
 		for(int i = 0 ; i < chars.Length ; i++)
 		{
-			int num = chars[i];
+			int code = chars[i];
 
-			if(num == 64)
+			if(code == 64)
 			{
 				if(atPosition < 0)
 				{
@@ -714,11 +714,11 @@ public class Wars_LoginScene : Wars_SceneElements {
 					return false;
 				}
 			}
-			else if(num == 27 || num == 22)
+			else if(code == 27 || code == 22)
 			{
 				return false;
 			}
-			if(num < 33 || num > 126)
+			if(code < 33 || code > 126)
 			{
 				return false;
 			}
@@ -732,71 +732,71 @@ public class Wars_LoginScene : Wars_SceneElements {
 		return true;
 	}
 	
-	public static bool CheckName(string engnumonly)
+	public static bool CheckName(string newName)
 	{
-		if(engnumonly.Length == 0)
+		if(newName.Length == 0)
 		{
 			return false;
 		}
-		else if(engnumonly.ToLower().Contains("uniques")
-		        || engnumonly.ToLower().Contains("unique")
-		        || engnumonly.ToLower().Contains("gm")
-		        || engnumonly.Contains("'")
-		        || engnumonly.ToLower().Contains("usenpcn")
-		        || engnumonly.ToLower().Contains("useshipn")
-		        || engnumonly.ToLower().Contains("ushipclass")
-		        || engnumonly.ToLower().Contains("uselan")
-		        || engnumonly.ToLower().Contains("fuck")
-		        || engnumonly.ToLower().Contains("fxxk")
-		        || engnumonly.ToLower().Contains("fuxk")
-		        || engnumonly.ToLower().Contains("fxck")
-		        || engnumonly.ToLower().Contains("isis"))
+		else if(newName.ToLower().Contains("uniques")
+		        || newName.ToLower().Contains("unique")
+		        || newName.ToLower().Contains("gm")
+		        || newName.Contains("'")
+		        || newName.ToLower().Contains("usenpcn")
+		        || newName.ToLower().Contains("useshipn")
+		        || newName.ToLower().Contains("ushipclass")
+		        || newName.ToLower().Contains("uselan")
+		        || newName.ToLower().Contains("fuck")
+		        || newName.ToLower().Contains("fxxk")
+		        || newName.ToLower().Contains("fuxk")
+		        || newName.ToLower().Contains("fxck")
+		        || newName.ToLower().Contains("isis"))
 		{
 			return false;
 		}
 		
 		int whiteSpace = 0;
 		var encoding = new System.Text.UTF8Encoding(true , false);
-		char[] c = engnumonly.ToCharArray();
-		for(int i = 0 ; i < c.Length ; i ++)
+		char[] chars = newName.ToCharArray();
+		for(int i = 0 ; i < chars.Length ; i ++)
 		{
-			int j = c[i];
-			if(char.GetUnicodeCategory(c[i]) == System.Globalization.UnicodeCategory.Surrogate)
+			int code = chars[i];
+			if(char.GetUnicodeCategory(chars[i]) == System.Globalization.UnicodeCategory.Surrogate)
 			{
-				if(i < engnumonly.Length - 2)
+				if(i < newName.Length - 2)
 				{
-					if(encoding.GetBytes(c[i].ToString()).Length + encoding.GetBytes(c[i + 1].ToString()).Length > 3)
+					if(encoding.GetBytes(chars[i].ToString()).Length + encoding.GetBytes(chars[i + 1].ToString()).Length > 3)
 					{
 						return false;
 					}
 				}
-				else if(i == engnumonly.Length - 1)
+				else if(i == newName.Length - 1)
 				{
-					if(char.IsLowSurrogate(c[i]))
+					if(char.IsLowSurrogate(chars[i]))
 					{
 						return false;
 					}
 				}
 				else
 				{
-					if(encoding.GetBytes(c[i].ToString()).Length > 3)
+					if(encoding.GetBytes(chars[i].ToString()).Length > 3)
 					{
 						return false;
 					}
 				}
 			}
-			else if(encoding.GetBytes(c[i].ToString()).Length > 3)
+			else if(encoding.GetBytes(chars[i].ToString()).Length > 3)
 			{
 				return false;
 			}
-			if((j >= 0 && j <= 31) ||
-			   (j >= 33 && j <= 47) ||
-			   (j >= 58 && j <= 64) ||
-			   (j >= 91 && j <= 96) ||
-			   (j >= 123 && j <= 127))
+			if((code >= 0 && code <= 31) ||
+			   (code >= 33 && code <= 47) ||
+			   (code >= 58 && code <= 64) ||
+			   (code >= 91 && code <= 96) ||
+			   (code >= 123 && code <= 127))
 				return false;
 			
-			if(j == 32?(++whiteSpace)>=engnumonly.Length:false)
+			if(code == 32?(++whiteSpace)>=newName.Length:false)
 			return false;
 		}
 		
@@ -833,18 +833,18 @@ public class Wars_LoginScene : Wars_SceneElements {
 		loginGUI.textField.fontSize = textFieldSize;
 	}
 	
-	bool change;
+	bool changingServer;
 	void DisconnectedFromServer(string statusCode)
 	{
-		if(connectionStage != 0 && !change)
+		if(connectionStage != 0 && !changingServer)
 		{
 			ClearTopMessage();
 			connectionStage = 0;
 			ShowMessageBox(47 , 2 , true);
 		}
-		else if(change)
+		else if(changingServer)
 		{
-			change = false;
+			changingServer = false;
 		}
 	}
 	
@@ -897,7 +897,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 			{
 				connectionStage = 3;
 			}
-			change = true;
+			changingServer = true;
 			PhotonGlobal.PS.Disconnect();
 			if(dialogue.conUse == 0)
 			{
@@ -920,7 +920,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 			}
 			else
 			{
-				change = true;
+				changingServer = true;
 				if(dialogue.conUse == 0)
 				{
 					dialogue.conUse = 1;
@@ -942,7 +942,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 			}
 			else
 			{
-				change = true;
+				changingServer = true;
 				if(dialogue.conUse == 0)
 				{
 					dialogue.conUse = 1;
@@ -982,15 +982,11 @@ public class Wars_LoginScene : Wars_SceneElements {
 	
 	void UpdateAndCheckTime(int serverTime)
 	{
-		DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-		DateTime epoch = dt;
-		epoch = epoch.AddSeconds((int)(DateTime.UtcNow - dt).TotalSeconds - serverTime);
+		DateTime unixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+		DateTime epoch = unixEpoch.AddSeconds((int)(DateTime.UtcNow - unixEpoch).TotalSeconds - serverTime);
 		dialogue.epochStart = epoch;
 		
-		DateTime dt2 = new DateTime(2015, 5, 18, 0, 0, 0, DateTimeKind.Utc);
-		
-		DateTime fleetwarStart = dt2.AddHours(-8);
-		DateTime fleetWarStart = fleetwarStart;
+		DateTime fleetWarStart = new DateTime(2015, 5, 18, 0, 0, 0, DateTimeKind.Utc).AddHours(-8);
 		fleetWarStart = fleetWarStart.AddSeconds((int)(DateTime.UtcNow - dialogue.epochStart).TotalSeconds - serverTime);
 		
 		Debug.Log(fleetWarStart);
@@ -1041,7 +1037,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 		regist.SetActive(false);
 	}
 	
-	private void LoginedChangeScene(string playerName , string login , int num , int playerProgress , bool testSub)
+	private void LoginedChangeScene(string playerName , string access , int playerNum , int playerProgress , bool testSub)
 	{
 		Debug.Log(testSub);
 		
@@ -1050,8 +1046,8 @@ public class Wars_LoginScene : Wars_SceneElements {
 			dialogue.playerName = playerName;
 			dialogue.playerProgress = playerProgress;
 			
-			dialogue.acesseToken = login;
-			dialogue.number = num;
+			dialogue.acesseToken = access;
+			dialogue.number = playerNum;
 			
 			dialogue.task = 1;
 			
@@ -1071,8 +1067,8 @@ public class Wars_LoginScene : Wars_SceneElements {
 			dialogue.playerName = playerName;
 			dialogue.playerProgress = playerProgress;
 			
-			dialogue.acesseToken = login;
-			dialogue.number = num;
+			dialogue.acesseToken = access;
+			dialogue.number = playerNum;
 			
 			dialogue.task = 1;
 			ClearTopMessage();
@@ -1084,8 +1080,8 @@ public class Wars_LoginScene : Wars_SceneElements {
 			dialogue.playerName = playerName;
 			dialogue.playerProgress = playerProgress;
 			
-			dialogue.acesseToken = login;
-			dialogue.number = num;
+			dialogue.acesseToken = access;
+			dialogue.number = playerNum;
 			
 			changeScene = true;
 			targetScene = "Menu";
@@ -1118,11 +1114,11 @@ public class Wars_LoginScene : Wars_SceneElements {
 		PhotonGlobal.PS.handleUpdateGameWithLink -= new PhotonService.UpdateGameWithLink(UpdateGameWithLink);
 	}
 	
-	private void LoginDataBack(string adsd , string dadad , string vCode)
+	private void LoginDataBack(string account , string pass , string vCode)
 	{
 		try
 		{
-			PhotonGlobal.PS.nflPeer.OpCustom(1 , new Dictionary<byte, object>{{1,adsd},{2,dadad},{3,vCode},{4,Wars_Values.platform}} , true , 0 , true);
+			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.LoginDataBack , new Dictionary<byte, object>{{1,account},{2,pass},{3,vCode},{4,Wars_Values.platform}} , true , 0 , true);
 		}
 		catch(Exception e)
 		{
@@ -1130,11 +1126,11 @@ public class Wars_LoginScene : Wars_SceneElements {
 		}
 	}
 	
-	private void NewRegister(string adsd , string dadad , string dsadad , string vCode)
+	private void NewRegister(string account , string pass , string inviterName , string vCode)
 	{
 		try
 		{
-			PhotonGlobal.PS.nflPeer.OpCustom(2 , new Dictionary<byte, object>{{1,adsd},{2,dadad},{3,dsadad},{4,vCode},{5,Wars_Values.platform}} , true , 0 , true);
+			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.NewRegister , new Dictionary<byte, object>{{1,account},{2,pass},{3,inviterName},{4,vCode},{5,Wars_Values.platform}} , true , 0 , true);
 		}
 		catch(Exception e)
 		{
