@@ -69,7 +69,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 	#endregion
 	
 	#region playerModifySquadMemberRequest (C:1103)
-	private void PlayerModifyFleetMemberRequest(int fID, int fNum, int pID, int pNum, string targetPlayerName, int pAction, int pRole, int fpNum, int num ){
+	private void PlayerModifyFleetMemberRequest(int fID, int fNum, int pID, int pNum, string targetPlayerName, int pAction, int pRole, int fpNum, int number ){
 		try{
 			Dictionary<byte, object> serverData = new Dictionary<byte, object>(){
 				{1, fID},
@@ -80,7 +80,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{6, pAction},
 				{7, pRole},
 				{8, fpNum},
-				{9, num}
+				{9, number}
 			};
 			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerModifyFleetMemberRequest, serverData, true);
 		}catch (System.Exception e){
@@ -157,12 +157,12 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 	#endregion
 	
 	#region playerBattleSceneReady (C:sp0902)
-	private void PlayerBattleSceneReady(int a, int b, int c){
+	private void PlayerBattleSceneReady(int room, int roomPos, int number){
 		try{
 			Dictionary<byte, object> serverData = new Dictionary<byte, object>(){
-				{1, a},
-				{2, b},
-				{3, c}
+				{1, room},
+				{2, roomPos},
+				{3, number}
 			};
 			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerBattleSceneReady, serverData, true);
 		}catch (System.Exception e){
@@ -200,15 +200,15 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 	#endregion
 
 	#region playerDataStatusBack (C:sp0905)
-	private void PlayerDataStatusBack(float a, float b, float c, float d, float e, int f){
+	private void PlayerDataStatusBack(float value1, float value2, float value3, float value4, float value5, int number){
 		try{
 			Dictionary<byte, object> serverData = new Dictionary<byte, object>(){
-				{1, a},
-				{2, b},
-				{3, c},
-				{4, d},
-				{5, e},
-				{6, f}
+				{1, value1},
+				{2, value2},
+				{3, value3},
+				{4, value4},
+				{5, value5},
+				{6, number}
 			};
 			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerDataStatusBack, serverData, true);
 		}catch (System.Exception ex){
