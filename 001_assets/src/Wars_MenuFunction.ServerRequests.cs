@@ -96,13 +96,13 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         PhotonGlobal.PS.handleEventStatus -= new PhotonService.EventStatus(EventStatus);
     }
 
-    void EventStatus(int t)
+    void EventStatus(int eventTimes)
     {
-        dialogue.eventTimes = t;
-        textUse[243].text = "Event Count : " + t.ToString();
+        dialogue.eventTimes = eventTimes;
+        textUse[243].text = "Event Count : " + eventTimes.ToString();
 
         //event success then trade ship unlock;
-        if (t >= 300)
+        if (eventTimes >= 300)
         {
             shipData[82].shipData[0].upgradeShip = new int[2];
             shipData[82].shipData[0].upgradeShip[0] = 107;
@@ -115,12 +115,12 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         }
     }
 
-    void PlayerResearchShip(int good,int goodd,int number)
+    void PlayerResearchShip(int dock,int rexp,int number)
     {
         try{
             var parameter = new Dictionary<byte, object>{
-                    { (byte)1, good },
-                    {(byte)2, goodd },
+                    { (byte)1, dock },
+                    {(byte)2, rexp },
                     {(byte)3, number}
 
                         };
@@ -168,11 +168,11 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             throw ex;
         }
     }
-    void CloseConnectionToServer(int num)
+    void CloseConnectionToServer(int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
-                    { (byte)1, num}
+                    { (byte)1, playerNum}
                         };
             
 
@@ -183,12 +183,12 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         }
         
     }
-    void ReconnectToServer(string pass, int num)
+    void ReconnectToServer(string pass, int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
                 { (byte)1, pass},
-                {(byte)2, num}
+                {(byte)2, playerNum}
                     };
             
 
@@ -276,14 +276,14 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         
     }
 
-    void PlayerSellGun(int dock, int ship, int sets ,int num)
+    void PlayerSellGun(int dock, int ship, int sets ,int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
                     { (byte)1, dock },
                     {(byte)2, ship},
                     {(byte)3, sets},
-                    {(byte)4, num}
+                    {(byte)4, playerNum}
                         };
             
 
@@ -312,14 +312,14 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         }
 
     }
-    void PlayerUpgradeShipRequest(int dockUse, int ships, int upBo, int dialog)
+    void PlayerUpgradeShipRequest(int dockUse, int ship, int nextShip, int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
                     { (byte)1, dockUse },
-                    {(byte)2, ships},
-                    {(byte)3, upBo},
-                    {(byte)4, dialog}
+                    {(byte)2, ship},
+                    {(byte)3, nextShip},
+                    {(byte)4, playerNum}
                         };
             
 
@@ -330,7 +330,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         }
 
     }
-    void PlayerModifyArmorDeck(int dock, int ship, int deckArmorF, int deckArmorM, int deckArmorR , int playerd)
+    void PlayerModifyArmorDeck(int dock, int ship, int deckArmorF, int deckArmorM, int deckArmorR , int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
@@ -339,7 +339,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     {(byte)3, deckArmorF},
                     {(byte)4, deckArmorM},
                     {(byte)5, deckArmorR},
-                    {(byte)6, playerd}
+                    {(byte)6, playerNum}
                         };
             
 
@@ -350,16 +350,16 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         }
         
     }
-    void PlayerModifyArmorBelt(int dock, int ship, int deckArmorF, int deckArmorM, int deckArmorR, int players)
+    void PlayerModifyArmorBelt(int dock, int ship, int beltArmorF, int beltArmorM, int beltArmorR, int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
                     { (byte)1, dock },
                     {(byte)2, ship},
-                    {(byte)3, deckArmorF},
-                    {(byte)4, deckArmorM},
-                    {(byte)5, deckArmorR},
-                    {(byte)6, players}
+                    {(byte)3, beltArmorF},
+                    {(byte)4, beltArmorM},
+                    {(byte)5, beltArmorR},
+                    {(byte)6, playerNum}
                         };
             
 
@@ -411,14 +411,14 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         
     }
 
-    void RequestBattleSlot(int dock, int platform, int num, int type)
+    void RequestBattleSlot(int dock, int platform, int playerNum, int type)
     {
         try{
             var parameter = new Dictionary<byte, object>{
                         { (byte)1, dock},
                         {(byte)2, platform},
                         {(byte)3, Wars_Values.version},
-                        {(byte)4, num},
+                        {(byte)4, playerNum},
                         {(byte)5, type}
                         };
             
@@ -430,11 +430,11 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             
     }
 
-    void CancelBattleSlot(int num)
+    void CancelBattleSlot(int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
-                { (byte)1, num}
+                { (byte)1, playerNum}
                     };
             
 
@@ -445,13 +445,13 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         
     }
 
-    void RepairWithNormal(int ckUse, int cost, int num)
+    void RepairWithNormal(int dock, int cost, int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
-                    { (byte)1, ckUse},
+                    { (byte)1, dock},
                     {(byte)2, cost},
-                    {(byte)3, num}
+                    {(byte)3, playerNum}
                         };
 			
 
@@ -462,13 +462,13 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         
     }
 
-    void RepairWithGold(int ckUse, int cost, int num)
+    void RepairWithGold(int dock, int cost, int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
-                    { (byte)1, ckUse},
+                    { (byte)1, dock},
                     {(byte)2, cost},
-                    {(byte)3, num}
+                    {(byte)3, playerNum}
                         };
 			
 
@@ -479,12 +479,12 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 
     }
 
-    void PlayerDockRepairFinish(int dock, int num)
+    void PlayerDockRepairFinish(int dock, int playerNum)
     {
         try{
             var parameter = new Dictionary<byte, object>{
                     { (byte)1, dock},
-                    {(byte)2, num}
+                    {(byte)2, playerNum}
                         };
 			
 
