@@ -33,13 +33,13 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 						if (shipData[docks[i + startWith].shipID].shipData[0].nation == missionData.nationMission[mission.nation].missions[mission.missNum].nationAllow[j]) { isAllowed = true; break; }
 					}
 					
-					bool Avalable = false;
+					bool isAvailable = false;
 					if (isAllowed && docks[i + startWith].displacement + mission.currentDis <= mission.maxDis && i + startWith != mission.selected[0] && i + startWith != mission.selected[1])
 					{
-						Avalable = true;
+						isAvailable = true;
 					}
 					
-					if (Avalable)
+					if (isAvailable)
 					{
 						//available & selectable
 						mission.shipSelectList[i].slotDisplay.GetComponent<GUITexture>().color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -404,12 +404,12 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		}
 		
 		rewardBoard = Instantiate(Resources.Load<GameObject>("Interface/COMMON/Main_Menu/Reward/MissionResult")) as GameObject;
-		Wars_ShipMaker song = rewardBoard.GetComponent<Wars_ShipMaker>();
+		Wars_ShipMaker result = rewardBoard.GetComponent<Wars_ShipMaker>();
 		
-		for (int i = 0; i < song.markers.Length; i++)
+		for (int i = 0; i < result.markers.Length; i++)
 		{
-			song.markers[i].fontSize = SetOnGUIResolution(song.markers[i].fontSize);
-			song.markers[i].pixelOffset = SetOnGUIResolution(song.markers[i].pixelOffset);
+			result.markers[i].fontSize = SetOnGUIResolution(result.markers[i].fontSize);
+			result.markers[i].pixelOffset = SetOnGUIResolution(result.markers[i].pixelOffset);
 		}
 		
 		float ratio = 1;
@@ -423,39 +423,39 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		}
 		
 		rewardBoard.GetComponent<GUITexture>().pixelInset = SetOnGUIResolution(rewardBoard.GetComponent<GUITexture>().pixelInset, false);
-		song.markers[0].text = docks[dialogue.reward[0].dock].shipName + "  (Level : " + docks[dialogue.reward[0].dock].level + ")";
-		song.markers[1].text = dialogue.reward[0].shipDes + ( (dialogue.reward[0].shipDes <= 1) ? "  " + dialogue.sentence[100] : "  " + dialogue.sentence[100] + ( (dialogue.language == "EN") ? "s" : "" ) );
-		song.markers[2].text = dialogue.reward[0].hits + ( (dialogue.reward[0].hits <= 1) ? "  " + dialogue.sentence[101] : "  " + dialogue.sentence[101] + ( (dialogue.language == "EN") ? "s" : "" ) );
-		song.markers[3].text = dialogue.reward[0].money.ToString();
-		song.markers[4].text = dialogue.reward[0].exp.ToString() + "  " + dialogue.sentence[102];
-		song.markers[5].text = ( (dialogue.reward[0].pmoney <= 0) ? "0" : "+" + dialogue.reward[0].pmoney.ToString());
-		song.markers[6].text = ( (dialogue.reward[0].pexp <= 0) ? "0" : "+" + dialogue.reward[0].pexp.ToString() + "  " + dialogue.sentence[102]);
-		song.markers[7].text = (ratio * 100f).ToString("F1") + "%";
-		song.markers[8].text = dialogue.sentence[240];
-		song.markers[9].text = dialogue.sentence[241];
-		song.markers[10].text = dialogue.sentence[242];
-		song.markers[11].text = dialogue.sentence[243];
-		song.markers[12].text = dialogue.sentence[244];
-		song.markers[13].text = dialogue.sentence[245];
-		song.markers[14].text = dialogue.sentence[246];
-		song.markers[15].text = dialogue.sentence[247];
-		song.markers[16].text = dialogue.sentence[248].Replace("\\n", "\n");
-		song.markers[17].text = "+" + dialogue.reward[0].rexp + " REXP";
+		result.markers[0].text = docks[dialogue.reward[0].dock].shipName + "  (Level : " + docks[dialogue.reward[0].dock].level + ")";
+		result.markers[1].text = dialogue.reward[0].shipDes + ( (dialogue.reward[0].shipDes <= 1) ? "  " + dialogue.sentence[100] : "  " + dialogue.sentence[100] + ( (dialogue.language == "EN") ? "s" : "" ) );
+		result.markers[2].text = dialogue.reward[0].hits + ( (dialogue.reward[0].hits <= 1) ? "  " + dialogue.sentence[101] : "  " + dialogue.sentence[101] + ( (dialogue.language == "EN") ? "s" : "" ) );
+		result.markers[3].text = dialogue.reward[0].money.ToString();
+		result.markers[4].text = dialogue.reward[0].exp.ToString() + "  " + dialogue.sentence[102];
+		result.markers[5].text = ( (dialogue.reward[0].pmoney <= 0) ? "0" : "+" + dialogue.reward[0].pmoney.ToString());
+		result.markers[6].text = ( (dialogue.reward[0].pexp <= 0) ? "0" : "+" + dialogue.reward[0].pexp.ToString() + "  " + dialogue.sentence[102]);
+		result.markers[7].text = (ratio * 100f).ToString("F1") + "%";
+		result.markers[8].text = dialogue.sentence[240];
+		result.markers[9].text = dialogue.sentence[241];
+		result.markers[10].text = dialogue.sentence[242];
+		result.markers[11].text = dialogue.sentence[243];
+		result.markers[12].text = dialogue.sentence[244];
+		result.markers[13].text = dialogue.sentence[245];
+		result.markers[14].text = dialogue.sentence[246];
+		result.markers[15].text = dialogue.sentence[247];
+		result.markers[16].text = dialogue.sentence[248].Replace("\\n", "\n");
+		result.markers[17].text = "+" + dialogue.reward[0].rexp + " REXP";
 		
 		if (pTime == 0)
 		{
-			song.markers[15].gameObject.SetActive(false);
-			song.markers[16].gameObject.SetActive(true);
+			result.markers[15].gameObject.SetActive(false);
+			result.markers[16].gameObject.SetActive(true);
 		}
 		else
 		{
-			song.markers[15].gameObject.SetActive(true);
-			song.markers[16].gameObject.SetActive(false);
+			result.markers[15].gameObject.SetActive(true);
+			result.markers[16].gameObject.SetActive(false);
 		}
 		
 		clickButton[108].gameObject.SetActive(true);
 		
-		Transform barIn = song.transform.Find("Levelvalue");
+		Transform barIn = result.transform.Find("Levelvalue");
 		barIn.GetComponent<GUITexture>().pixelInset = SetOnGUIResolution(barIn.GetComponent<GUITexture>().pixelInset, false);
 		barIn.GetComponent<GUITexture>().pixelInset = new Rect(barIn.GetComponent<GUITexture>().pixelInset.x, barIn.GetComponent<GUITexture>().pixelInset.y, ratio * 261 * scaleRatios, barIn.GetComponent<GUITexture>().pixelInset.height);
 		
@@ -650,10 +650,10 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		battleWaiting.totalPlayer = 0;
 	}
 	
-	private void PlayerStartBattle(int room, int ch, int match, int condition, bool reliable)
+	private void PlayerStartBattle(int room, int group, int match, int condition, bool reliable)
 	{
 		dialogue.room = room;
-		dialogue.group = ch;
+		dialogue.group = group;
 		dialogue.match = match;
 		dialogue.condition = condition;
 		dialogue.multi = true;
