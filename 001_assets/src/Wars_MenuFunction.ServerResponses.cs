@@ -3,8 +3,8 @@ using System;
 
 public partial class Wars_MenuFunction : Wars_SceneElements {
 
-	void UpdatePlayerProgress(int pro){
-		dialogue.playerProgress = pro;
+	void UpdatePlayerProgress(int progress){
+		dialogue.playerProgress = progress;
 		if(dialogue.playerProgress == 0){
 			headerSelect.SetActive(false);
 			nationPanel.dockUse = 0;
@@ -410,42 +410,42 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 
 	int GetBattleRating(int ship){
 		if(shipData[ship].shipData[0].type == Wars_ObjectData.ShipValues.HULLClASSIFICATION.DD){
-			return((int)shipData[ship].shipData[0].requiredLevel + 2);
+			return(shipData[ship].shipData[0].requiredLevel + 2);
 		}else if(shipData[ship].shipData[0].type == Wars_ObjectData.ShipValues.HULLClASSIFICATION.CL){
-			return((int)shipData[ship].shipData[0].requiredLevel + 3);
+			return(shipData[ship].shipData[0].requiredLevel + 3);
 		}else if(shipData[ship].shipData[0].type == Wars_ObjectData.ShipValues.HULLClASSIFICATION.CA){
-			return((int)shipData[ship].shipData[0].requiredLevel + 5);
+			return(shipData[ship].shipData[0].requiredLevel + 5);
 		}else if(shipData[ship].shipData[0].type == Wars_ObjectData.ShipValues.HULLClASSIFICATION.BC){
 			if(shipData[ship].shipData[0].requiredLevel < 35){
-				return((int)shipData[ship].shipData[0].requiredLevel + 7);
+				return(shipData[ship].shipData[0].requiredLevel + 7);
 			}else if(shipData[ship].shipData[0].requiredLevel < 45){
-				return((int)shipData[ship].shipData[0].requiredLevel + 12);
+				return(shipData[ship].shipData[0].requiredLevel + 12);
 			}else if(shipData[ship].shipData[0].requiredLevel < 55){
-				return((int)shipData[ship].shipData[0].requiredLevel + 23);
+				return(shipData[ship].shipData[0].requiredLevel + 23);
 			}else{
-				return((int)shipData[ship].shipData[0].requiredLevel + 35);
+				return(shipData[ship].shipData[0].requiredLevel + 35);
 			}
 		}else if(shipData[ship].shipData[0].type == Wars_ObjectData.ShipValues.HULLClASSIFICATION.BB){
 			if(shipData[ship].shipData[0].requiredLevel < 20){
-				return((int)shipData[ship].shipData[0].requiredLevel + 4);
+				return(shipData[ship].shipData[0].requiredLevel + 4);
 			}else if(shipData[ship].shipData[0].requiredLevel < 25){
-				return((int)shipData[ship].shipData[0].requiredLevel + 6);
+				return(shipData[ship].shipData[0].requiredLevel + 6);
 			}else if(shipData[ship].shipData[0].requiredLevel < 35){
-				return((int)shipData[ship].shipData[0].requiredLevel + 10);
+				return(shipData[ship].shipData[0].requiredLevel + 10);
 			}else if(shipData[ship].shipData[0].requiredLevel < 45){
-				return((int)shipData[ship].shipData[0].requiredLevel + 15);
+				return(shipData[ship].shipData[0].requiredLevel + 15);
 			}else if(shipData[ship].shipData[0].requiredLevel < 55){
-				return((int)shipData[ship].shipData[0].requiredLevel + 25);
+				return(shipData[ship].shipData[0].requiredLevel + 25);
 			}else{
-				return((int)shipData[ship].shipData[0].requiredLevel + 40);
+				return(shipData[ship].shipData[0].requiredLevel + 40);
 			}
 		}else if(shipData[ship].shipData[0].type == Wars_ObjectData.ShipValues.HULLClASSIFICATION.SS){
 			if(shipData[ship].shipData[0].requiredLevel < 20){
-				return((int)shipData[ship].shipData[0].requiredLevel + 2);
+				return(shipData[ship].shipData[0].requiredLevel + 2);
 			}else if(shipData[ship].shipData[0].requiredLevel < 30){
-				return((int)shipData[ship].shipData[0].requiredLevel + 5);
+				return(shipData[ship].shipData[0].requiredLevel + 5);
 			}else{
-				return((int)shipData[ship].shipData[0].requiredLevel + 30);
+				return(shipData[ship].shipData[0].requiredLevel + 30);
 			}
 		}
 		//else
@@ -662,7 +662,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 		}
 	}
 	
-	public void GetFleetData(int fID, int num, string fName, string fTag, int fState, int fCreationDate, int fLevel, int fExp, bool fPublic){
+	public void GetFleetData(int fID, int fNumber, string fName, string fTag, int fState, int fCreationDate, int fLevel, int fExp, bool fPublic){
 		
 		if(messageBuffer.Count>0 && messageBuffer[0].message==473){
 			Debug.Log("fleetMessageCleared");
@@ -670,7 +670,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 		}
 
 		if(fleetBoard!=null){
-			fleetBoard.UpdateFleetData(fID, num, fName, fTag, fState, fCreationDate, fLevel, fExp, fPublic);
+			fleetBoard.UpdateFleetData(fID, fNumber, fName, fTag, fState, fCreationDate, fLevel, fExp, fPublic);
 		}
 	}
 
@@ -712,22 +712,22 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 	public void ServerHarbourMovementResponse(int pID, int harbour, int timeLeft){
 		Debug.Log("Server Harbour Movement Respond pID : " + pID + ", harbour : " + harbour + ", timeLeft : " + timeLeft);
 		if(dialogue.fleetMemberList!=null && dialogue.fleetMemberList.Exists(m => m.pID == pID)){
-			int run = 0;
+			int memberIndex = 0;
 			for(int a=0; a<dialogue.fleetMemberList.Count; a++){
 				if(dialogue.fleetMemberList[a].pID == pID){
-					run = a;
+					memberIndex = a;
 				}
 			}
 
 			if(timeLeft<=0){
-				dialogue.fleetMemberList[run].pLocation = harbour;
-				dialogue.fleetMemberList[run].pMoveTime = 0;
+				dialogue.fleetMemberList[memberIndex].pLocation = harbour;
+				dialogue.fleetMemberList[memberIndex].pMoveTime = 0;
 				fleetBoard.UpdateHarbourPageComponents();
 			}else{
-				if(harbour!=dialogue.fleetMemberList[run].pToHarbour){
-					dialogue.fleetMemberList[run].pToHarbour = harbour;
+				if(harbour!=dialogue.fleetMemberList[memberIndex].pToHarbour){
+					dialogue.fleetMemberList[memberIndex].pToHarbour = harbour;
 				}
-				dialogue.fleetMemberList[run].pMoveTime = timeLeft;
+				dialogue.fleetMemberList[memberIndex].pMoveTime = timeLeft;
 				fleetBoard.MoveToHarbour(pID, harbour, timeLeft);
 			}
 		}
@@ -741,10 +741,10 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 		PlayerHarbourMovementRequest(fromHarbour, toHarbour);
 	}
 
-	public void FleetStartBattle(int room, int ch, int match, int condition, bool reliable){
+	public void FleetStartBattle(int room, int group, int match, int condition, bool reliable){
 
 		dialogue.room = room;
-		dialogue.group = ch;
+		dialogue.group = group;
 		dialogue.match = match;
 		dialogue.condition = condition;
 		dialogue.multi = true;
