@@ -76,7 +76,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 		}
 	}
 	
-	private string GetTimeFormTimeStamp(int timestamp)
+	private string GetTimeFromTimeStamp(int timestamp)
 	{
 		int inT = timestamp;
 		string time = ( (inT / 86400 > 0) ? (inT / 86400) + dialogue.sentence[41] + (( inT / 86400 <= 1) ? "  " : ( (dialogue.language == "EN") ? dialogue.sentence[279] : "  " ) ) : "" ) +
@@ -108,7 +108,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 				if (AdMobManager.instance != null) { AdMobManager.instance.hide(); }
 				pBar.gameObject.SetActive(true);
 				pBar.LoadTexture(dialogue.language);
-				pText.text = GetTimeFormTimeStamp(this.pTime);
+				pText.text = GetTimeFromTimeStamp(this.pTime);
 			}
 		}
 		else

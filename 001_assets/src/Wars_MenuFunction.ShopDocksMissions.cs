@@ -654,7 +654,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         mission.map.path = missionData.nationMission[nation].missions[missNum].mapTexturePath;
         mission.map.LoadTexture(dialogue.language);
         mission.briefing.text = dialogue.StringToLanguage(dialogue.sentence[missionData.nationMission[nation].missions[missNum].discription].Replace("\\n", "\n"));
-        mission.winLose.text = dialogue.sentence[116] + " : " + GetTimeFormTimeStamp(missionData.nationMission[nation].missions[missNum].missionTime) +
+        mission.winLose.text = dialogue.sentence[116] + " : " + GetTimeFromTimeStamp(missionData.nationMission[nation].missions[missNum].missionTime) +
             "\n" + dialogue.sentence[119] + (!missionData.nationMission[nation].missions[missNum].stages[0].sunkAll ? "" : "\n" + dialogue.sentence[117]);
         MissionListPlayShip(mission.listStart);
 

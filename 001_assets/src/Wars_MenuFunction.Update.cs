@@ -421,7 +421,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
             if(pTime > 0)
             {
                 pTime--;   
-                pText.text = GetTimeFormTimeStamp(pTime);
+                pText.text = GetTimeFromTimeStamp(pTime);
                 
                 if(pTime <= 0)
                 {
