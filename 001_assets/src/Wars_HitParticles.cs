@@ -17,14 +17,14 @@ public class Wars_HitParticles : MonoBehaviour {
         if(this.maxDis - this.minDis == 0f) {
             return;
         }
-        float num = Vector3.Distance(pos, Camera.main.transform.position);
-        if(num > activeDistance) {
+        float distance = Vector3.Distance(pos, Camera.main.transform.position);
+        if(distance > activeDistance) {
             return;
         }
         this.transform.position = pos;
-        float d = 1f - (Mathf.Clamp(num, minDis, maxDis) - minDis) / (maxDis - minDis);
+        float nearness = 1f - (Mathf.Clamp(distance, minDis, maxDis) - minDis) / (maxDis - minDis);
         for(int i = 0; i < wParticles.Length; i++) {
-            wParticles[i].Emit(Mathf.FloorToInt(Mathf.Clamp((float)((float)burstCount[i] * d), (float)((float)burstCount[i] * minEmit), (float)burstCount[i])));
+            wParticles[i].Emit(Mathf.FloorToInt(Mathf.Clamp((float)burstCount[i] * nearness, (float)burstCount[i] * minEmit, (float)burstCount[i])));
         }
     }
 
@@ -32,15 +32,15 @@ public class Wars_HitParticles : MonoBehaviour {
         if(this.maxDis - this.minDis == 0f) {
             return;
         }
-        float num = Vector3.Distance(pos, Camera.main.transform.position);
-        if(num > activeDistance) {
+        float distance = Vector3.Distance(pos, Camera.main.transform.position);
+        if(distance > activeDistance) {
             return;
         }
         this.transform.position = pos;
         this.transform.forward = normal;
-        float d = 1f - (Mathf.Clamp(num, minDis, maxDis) - minDis) / (maxDis - minDis);
+        float nearness = 1f - (Mathf.Clamp(distance, minDis, maxDis) - minDis) / (maxDis - minDis);
         for(int i = 0; i < wParticles.Length; i++) {
-            wParticles[i].Emit(Mathf.FloorToInt(Mathf.Clamp((float)((float)burstCount[i] * d), (float)((float)burstCount[i] * minEmit), (float)burstCount[i])));
+            wParticles[i].Emit(Mathf.FloorToInt(Mathf.Clamp((float)burstCount[i] * nearness, (float)burstCount[i] * minEmit, (float)burstCount[i])));
         }
     }
 
