@@ -212,7 +212,7 @@ public class Wars_NavalGun : MonoBehaviour
 		}
 	}
 
-	public bool ShootGuns(int room, int number, int barrelUse, int ammoSet, bool useRPC, float x, float y, float b, int numX, int numY, int numB)
+	public bool ShootGuns(int room, int number, int barrelUse, int ammoSet, bool useRPC, float spreadX, float spreadY, float bounceOff, int numX, int numY, int numB)
 	{
 		if (deadAnlge)
 			return false;
@@ -259,8 +259,8 @@ public class Wars_NavalGun : MonoBehaviour
 					}
 			}
 
-		Vector3 vector = gunL.data.firePosition[barrelUse].localEulerAngles;
-		gunL.data.firePosition[barrelUse].localEulerAngles = new Vector3(vector.x + (x - 0.5f) * 2f * (gunG.spread.x * (!addSpread ? 1f : 1.3f)), vector.y + (y - 0.5f) * 2f * (gunG.spread.y * (!addSpread ? 1f : 1.7f)), vector.z);
+		Vector3 fireAngles = gunL.data.firePosition[barrelUse].localEulerAngles;
+		gunL.data.firePosition[barrelUse].localEulerAngles = new Vector3(fireAngles.x + (spreadX - 0.5f) * 2f * (gunG.spread.x * (!addSpread ? 1f : 1.3f)), fireAngles.y + (spreadY - 0.5f) * 2f * (gunG.spread.y * (!addSpread ? 1f : 1.7f)), fireAngles.z);
 
 		Wars_BulletsControl bullet = gunL.RequestBullet();
 		if (bullet != null)
@@ -268,10 +268,10 @@ public class Wars_NavalGun : MonoBehaviour
 				bullet.StartShooting(gunG.bulletData[gunL.bulletType[ammoSet]], gunG.shootForce, 
 				                     gunL.data.firePosition[barrelUse].position, 
 				                     gunL.data.firePosition[barrelUse].forward,
-				                     gunG.bFlyTime, this, gunL.bulletType[ammoSet], -1, b, false);
+				                     gunG.bFlyTime, this, gunL.bulletType[ammoSet], -1, bounceOff, false);
 			}
 		
-		gunL.data.firePosition[barrelUse].localEulerAngles = vector;
+		gunL.data.firePosition[barrelUse].localEulerAngles = fireAngles;
 		reloadTimer[barrelUse] = 0f;
 		if (gunL.data.gunRecoiler != null && gunL.data.gunRecoiler.Length > 0)
 			{
@@ -296,7 +296,7 @@ public class Wars_NavalGun : MonoBehaviour
 		return true;
 	}
 
-	public void ShootGunsNet(int barrelUse, int ammoSet, Vector3 firePos, Vector3 fireDir, int hitID, float x, float y, float b, float delayed, bool invisible)
+	public void ShootGunsNet(int barrelUse, int ammoSet, Vector3 firePos, Vector3 fireDir, int hitID, float spreadX, float spreadY, float bounceOff, float delayed, bool invisible)
 	{
 		if (!invisible)
 		{
@@ -325,16 +325,16 @@ public class Wars_NavalGun : MonoBehaviour
 		if (gunG.gunType != 0)
 			ammoSet = 0;
 		
-		Vector3 v3 = gunL.data.firePosition[barrelUse].position;
+		Vector3 saved = gunL.data.firePosition[barrelUse].position;
 		gunL.data.firePosition[barrelUse].position = firePos;
-		firePos = v3;
+		firePos = saved;
 		
-		v3 = gunL.data.firePosition[barrelUse].forward;
+		saved = gunL.data.firePosition[barrelUse].forward;
 		gunL.data.firePosition[barrelUse].forward = fireDir;
-		fireDir = v3;
+		fireDir = saved;
 
-		v3 = gunL.data.firePosition[barrelUse].localEulerAngles;
-		gunL.data.firePosition[barrelUse].localEulerAngles = new Vector3(v3.x + (x - 0.5f) * 2f * (gunG.spread.x * (!addSpread ? 1f : 1.3f)), v3.y + (y - 0.5f) * 2f * (gunG.spread.y * (!addSpread ? 1f : 1.7f)), v3.z);
+		saved = gunL.data.firePosition[barrelUse].localEulerAngles;
+		gunL.data.firePosition[barrelUse].localEulerAngles = new Vector3(saved.x + (spreadX - 0.5f) * 2f * (gunG.spread.x * (!addSpread ? 1f : 1.3f)), saved.y + (spreadY - 0.5f) * 2f * (gunG.spread.y * (!addSpread ? 1f : 1.7f)), saved.z);
 		
 		Wars_BulletsControl bullet = gunL.RequestBullet();
 		if (bullet != null)
@@ -342,9 +342,9 @@ public class Wars_NavalGun : MonoBehaviour
 				bullet.StartShooting(gunG.bulletData[gunL.bulletType[ammoSet]], gunG.shootForce, 
 				                     gunL.data.firePosition[barrelUse].position, 
 				                     gunL.data.firePosition[barrelUse].forward,
-				                     gunG.bFlyTime, this, gunL.bulletType[ammoSet], hitID, b , invisible);
+				                     gunG.bFlyTime, this, gunL.bulletType[ammoSet], hitID, bounceOff , invisible);
 			}
-		gunL.data.firePosition[barrelUse].localEulerAngles = v3;
+		gunL.data.firePosition[barrelUse].localEulerAngles = saved;
 		gunL.data.firePosition[barrelUse].position = firePos;
 		gunL.data.firePosition[barrelUse].forward = fireDir;
 
@@ -390,11 +390,11 @@ public class Wars_NavalGun : MonoBehaviour
 
 			faceDir = shipValue.faceAngle - currentShipAngle;
 			
-			float a = localFaceAngle;
-			if (a > 180f)
-				a -= 360f;
-			else if (a < -180f)
-				a += 360f;
+			float currentAngle = localFaceAngle;
+			if (currentAngle > 180f)
+				currentAngle -= 360f;
+			else if (currentAngle < -180f)
+				currentAngle += 360f;
 
 			lock (taLock)
 			{
@@ -407,7 +407,7 @@ public class Wars_NavalGun : MonoBehaviour
 				else if (targetAngle < -180f)
 					targetAngle += 360f;
 			
-				if (a == targetAngle && firstCheckRotation)
+				if (currentAngle == targetAngle && firstCheckRotation)
 					return;
 
 				if (!firstCheckRotation)
@@ -438,7 +438,7 @@ public class Wars_NavalGun : MonoBehaviour
 						deadAnlge = false;
 						if (shipData.gunSets[gunNum].igRot != 0)
 							{
-								if (Mathf.Abs(a) < shipData.gunSets[gunNum].igRot)
+								if (Mathf.Abs(currentAngle) < shipData.gunSets[gunNum].igRot)
 									{
 										deadAnlge = true;
 										if (shipData.gunSets[gunNum].igAngle != 0)
@@ -466,7 +466,7 @@ public class Wars_NavalGun : MonoBehaviour
 					}
 			}
 
-			if (gunG.gunType != 4 && gunG.gunType != 5 && gunG.rotateSpeed != 0f && Mathf.Abs(a - targetAngle) > 15f)
+			if (gunG.gunType != 4 && gunG.gunType != 5 && gunG.rotateSpeed != 0f && Mathf.Abs(currentAngle - targetAngle) > 15f)
 				{
 					deadAnlge = true;
 				}
@@ -528,8 +528,8 @@ public class Wars_NavalGun : MonoBehaviour
 	{
 		for (int i = 0; i < gunL.data.gunBarrel.Length; i ++)
 			{
-				Vector3 vector = gunL.data.gunBarrel[i].localEulerAngles;
-				if (vector.x != shipValue.shootAngle * gunG.maxShootAngle && shipValue.shootAngle >= 0f && shipValue.shootAngle <= 1f)
+				Vector3 barrelAngles = gunL.data.gunBarrel[i].localEulerAngles;
+				if (barrelAngles.x != shipValue.shootAngle * gunG.maxShootAngle && shipValue.shootAngle >= 0f && shipValue.shootAngle <= 1f)
 				{
 					gunL.data.gunBarrel[i].localEulerAngles = new Vector3(
 						GunsMoveToAngle(gunL.data.gunBarrel[i].localEulerAngles.x, shipValue.shootAngle * gunG.maxShootAngle, 45f * Time.deltaTime),
@@ -547,11 +547,11 @@ public class Wars_NavalGun : MonoBehaviour
 			return target;
 		else
 		{
-			float c = current;
+			float startAngle = current;
 			current += (target - current) / Mathf.Abs(target - current) * speed;
-			if (target - c > 0 && current > target)
+			if (target - startAngle > 0 && current > target)
 				return target;
-			else if (target - c < 0 && current < target)
+			else if (target - startAngle < 0 && current < target)
 				return target;
 			else
 				return current;
