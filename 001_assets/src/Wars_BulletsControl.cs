@@ -35,7 +35,7 @@ public class Wars_BulletsControl : MonoBehaviour {
 		m_rigi = GetComponent<Rigidbody>();
 	}
 
-	public void StartShooting(Wars_BulletData input, float force, Vector3 pos,Vector3 direction,float bflyTime,Wars_NavalGun gun,int bulletType,int hitID,float b, bool invisible)
+	public void StartShooting(Wars_BulletData input, float force, Vector3 pos,Vector3 direction,float bflyTime,Wars_NavalGun gun,int bulletType,int hitID,float bounceOff, bool invisible)
 	{
 		this.bulletType = bulletType;
 		useData = input;
@@ -55,7 +55,7 @@ public class Wars_BulletsControl : MonoBehaviour {
 		shooting = true;
 		hitted = false;
 		bounce = false;
-		bounceOff = b;
+		this.bounceOff = bounceOff;
 
 		if(invisible){
 			if(bulletObject != null)
