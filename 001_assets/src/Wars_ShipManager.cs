@@ -167,11 +167,11 @@ public class Wars_ShipManager : MonoBehaviour {
 				if (smokeCount * ((mainValue.smokePoint.minLife + mainValue.smokePoint.maxLife) / 2f) < smokingTime || Vector3.Distance(mainValue.smokePoint.transform.position, lastSmokingPosition) > mainValue.smokePool[0].transform.localScale.x * 0.35)
 				{
 					smokeCount++;
-					Wars_SmokeControl obsTemp = mainValue.RequestSmoke();
-					if (obsTemp != null)
+					Wars_SmokeControl smokeScreen = mainValue.RequestSmoke();
+					if (smokeScreen != null)
 					{
-						obsTemp.transform.position = mainValue.smokePoint.transform.position;
-						obsTemp.StartSmoking(mainValue.playerTeam, (mainValue.smokePoint.minLife + mainValue.smokePoint.maxLife) / 2f, obsTemp.transform.localScale.x);
+						smokeScreen.transform.position = mainValue.smokePoint.transform.position;
+						smokeScreen.StartSmoking(mainValue.playerTeam, (mainValue.smokePoint.minLife + mainValue.smokePoint.maxLife) / 2f, smokeScreen.transform.localScale.x);
 						lastSmokingPosition = mainValue.smokePoint.transform.position;
 					}
 				}
@@ -281,10 +281,10 @@ public class Wars_ShipManager : MonoBehaviour {
 			}
 		}
 
-		QUpdate();
+		SubmarineDepthUpdate();
 	}
 
-	private void QUpdate()
+	private void SubmarineDepthUpdate()
 	{
 		//if it is sub
 		//do depth adjustment
@@ -727,9 +727,9 @@ public class Wars_ShipManager : MonoBehaviour {
 		}
 	}
 
-	public bool ShipSunkDamagePart(bool font, bool left)
+	public bool ShipSunkDamagePart(bool front, bool left)
 	{
-		this.font = font;
+		this.font = front;
 		this.left = left;
 		sunkSpeed = 0.05f;
 
@@ -749,15 +749,15 @@ public class Wars_ShipManager : MonoBehaviour {
 	{
 		sunkSpeed += 0.005f * Time.deltaTime;
 
-		float temp1=sunkSpeed * (m_rigi.position.y<(float)0?1:8) * Time.deltaTime;
+		float sinkStep=sunkSpeed * (m_rigi.position.y<0f?1:8) * Time.deltaTime;
 		m_rigi.position = new Vector3(m_rigi.position.x, 
-		                              m_rigi.position.y - temp1, 
+		                              m_rigi.position.y - sinkStep, 
 		                              m_rigi.position.z);
 
 		Quaternion q;
-		float temp2 = font ? 0.5f * Time.deltaTime : -0.5f * Time.deltaTime;
-		float temp3 = left ? 0.5f * Time.deltaTime : -0.5f * Time.deltaTime;
-		q = Quaternion.Euler(new Vector3(m_rigi.rotation.eulerAngles.x +temp2, m_rigi.rotation.eulerAngles.y, m_rigi.rotation.eulerAngles.z + temp3));
+		float pitchStep = font ? 0.5f * Time.deltaTime : -0.5f * Time.deltaTime;
+		float rollStep = left ? 0.5f * Time.deltaTime : -0.5f * Time.deltaTime;
+		q = Quaternion.Euler(new Vector3(m_rigi.rotation.eulerAngles.x +pitchStep, m_rigi.rotation.eulerAngles.y, m_rigi.rotation.eulerAngles.z + rollStep));
 		m_rigi.rotation = q;
 	
 		
@@ -795,7 +795,7 @@ public class Wars_ShipManager : MonoBehaviour {
 
 	private float TurningForce(float moveSpeed, float maxSpeed, float range, float shiftValue)
 	{
-		float atioAd = Mathf.Abs(moveSpeed / maxSpeed);
-		return Mathf.Sin((atioAd * range + shiftValue) * Mathf.Deg2Rad);
+		float speedRatio = Mathf.Abs(moveSpeed / maxSpeed);
+		return Mathf.Sin((speedRatio * range + shiftValue) * Mathf.Deg2Rad);
 	}
 }
