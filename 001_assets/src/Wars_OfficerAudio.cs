@@ -89,12 +89,11 @@ public class Wars_OfficerAudio : MonoBehaviour
 
     void OnValidate()
     {
-        foreach (OfficerData s in officer)
+        foreach (OfficerData data in officer)
         {
-            for (int i = 0; i < s.OfficerEvent.Length; i++)
+            for (int i = 0; i < data.OfficerEvent.Length; i++)
             {
-                AudioEventNumber a = (AudioEventNumber)i;
-                s.OfficerEvent[i].name = a.ToString();
+                data.OfficerEvent[i].name = ((AudioEventNumber)i).ToString();
             }
         }
     }
@@ -230,42 +229,42 @@ public class Wars_OfficerAudio : MonoBehaviour
     
     public void QueueOfficerAudio(int type)
     {
-        int get = 0;
+        int slot = 0;
 		
 		if (!loadedOfficer)
 		{
 			return;
 		}
         
-        int use = officerUse[0];
+        int officerNum = officerUse[0];
         for (int i = 0; i < officerUse.Length; i++) {
-            if (use == officerUse[i]) {
-                get = i;
+            if (officerNum == officerUse[i]) {
+                slot = i;
             }
         }
         
-        if (type < officer[officerUse[get]].OfficerEvent.Length && Random.value < (officer[officerUse[get]].OfficerEvent[type].rate / 100f) )
+        if (type < officer[officerUse[slot]].OfficerEvent.Length && Random.value < (officer[officerUse[slot]].OfficerEvent[type].rate / 100f) )
         {
-            int state;
-            for (int i = officer[officerUse[get]].OfficerEvent[type].audioPlay.Length; i > 0; ) {
-                state = Random.Range(0, officer[officerUse[get]].OfficerEvent[type].audioPlay.Length);
-                if (!IsQueueExist(officer[officerUse[get]].OfficerEvent[type].audioPlay[state].audioNum)) {
+            int audioIndex;
+            for (int i = officer[officerUse[slot]].OfficerEvent[type].audioPlay.Length; i > 0; ) {
+                audioIndex = Random.Range(0, officer[officerUse[slot]].OfficerEvent[type].audioPlay.Length);
+                if (!IsQueueExist(officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].audioNum)) {
                     AudioEvent e;
                     if (uEvent.Count == 0) {
                         e = new AudioEvent();
-                        e.officer = officerUse[get];
-                        e.audioNum = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].audioNum;
-                        e.dialogue = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].dialogue;
-                        e.coolDown = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].coolDown;
-                        e.iconNum = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].iconNum;
+                        e.officer = officerUse[slot];
+                        e.audioNum = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].audioNum;
+                        e.dialogue = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].dialogue;
+                        e.coolDown = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].coolDown;
+                        e.iconNum = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].iconNum;
                         audioQueue.Add(e);
                     } else {
                         e = uEvent[0];
                         uEvent.RemoveAt(0);
-                        e.audioNum = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].audioNum;
-                        e.dialogue = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].dialogue;
-                        e.coolDown = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].coolDown;
-                        e.iconNum = officer[officerUse[get]].OfficerEvent[type].audioPlay[state].iconNum;
+                        e.audioNum = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].audioNum;
+                        e.dialogue = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].dialogue;
+                        e.coolDown = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].coolDown;
+                        e.iconNum = officer[officerUse[slot]].OfficerEvent[type].audioPlay[audioIndex].iconNum;
                         audioQueue.Add(e);
                     }
                     i = 0;
