@@ -73,7 +73,7 @@ public class Wars_ShipControls : Wars_SceneElements
 
 		if (officer != null){
 			officer.LoadOfficerData(0, this);
-			officer.QueueOfficerAudio(0);
+			officer.QueueOfficerAudio((int)Wars_OfficerAudio.AudioEventNumber.Start);
 		}
 		ApplyPlayerArmorDamage();
 	}
@@ -107,8 +107,8 @@ public class Wars_ShipControls : Wars_SceneElements
 		}
 	}
 
-	public void ReceiveRandomTable (int num, float ran) {
-		randomTable[num] = ran;
+	public void ReceiveRandomTable (int index, float value) {
+		randomTable[index] = value;
 	}
 
 	///觀察中船艦狀態更新
@@ -463,7 +463,7 @@ public class Wars_ShipControls : Wars_SceneElements
 				if (gun.gunObject.ShootGuns(dialogue.room, dialogue.number, b, controlObject.ammoSetUsing, multiPlay, randomTable[numX], randomTable[numY], randomTable[numB], numX, numY, numB)){
 					randomIndex = (randomIndex + 3) % randomTable.Length;
 					if (officer != null){
-						officer.QueueOfficerAudio(1);
+						officer.QueueOfficerAudio((int)Wars_OfficerAudio.AudioEventNumber.Fire);
 					}
 				}
 			}
@@ -513,11 +513,11 @@ public class Wars_ShipControls : Wars_SceneElements
 	}
 
 	private void ObserveNext (int step) {
-		int n = ships.IndexOf(observeObject);
+		int index = ships.IndexOf(observeObject);
 		for (int i = 0; i < ships.Count; i++){
-			n = (n + step + ships.Count) % ships.Count;
-			if (!ships[n].sunk && ships[n].playerTeam == controlObject.playerTeam){
-				observeObject = ships[n];
+			index = (index + step + ships.Count) % ships.Count;
+			if (!ships[index].sunk && ships[index].playerTeam == controlObject.playerTeam){
+				observeObject = ships[index];
 				ApplyPlayerArmorDamage();
 				return;
 			}
@@ -555,7 +555,7 @@ public class Wars_ShipControls : Wars_SceneElements
 
 	private void PlayerReturnMenuWithResult (int win) {
 		if (officer != null){
-			officer.QueueOfficerAudio(win > 0 ? 2 : 3);
+			officer.QueueOfficerAudio((int)(win > 0 ? Wars_OfficerAudio.AudioEventNumber.Win : Wars_OfficerAudio.AudioEventNumber.Lose));
 		}
 		endGameTimer = 5f;
 		ReturnMenuNow();
