@@ -15,10 +15,10 @@ public class Wars_SceneManage : MonoBehaviour
 		public int		bulletA;
 		public int		bulletB;
 
-		public GunsBuffer(int gun, int sets, int pn, int typeA, int bulletA, int typeB, int bulletB){
+		public GunsBuffer(int gun, int sets, int viewID, int typeA, int bulletA, int typeB, int bulletB){
 			this.gun		= gun;
 			this.sets		= sets;
-			this.viewID		= pn;
+			this.viewID		= viewID;
 			this.typeA		= typeA;
 			this.bulletA	= bulletA;
 			this.typeB		= typeB;
@@ -36,14 +36,14 @@ public class Wars_SceneManage : MonoBehaviour
 		public int	beltM;
 		public int	beltR;
 
-		public ArmorBuffer(int pn, int df, int dm, int dr, int bf, int bm, int br){
-			this.viewID		= pn;
-			this.deckF		= df;
-			this.deckM		= dm;
-			this.deckR		= dr;
-			this.beltF		= bf;
-			this.beltM		= bm;
-			this.beltR		= br;
+		public ArmorBuffer(int viewID, int deckF, int deckM, int deckR, int beltF, int beltM, int beltR){
+			this.viewID		= viewID;
+			this.deckF		= deckF;
+			this.deckM		= deckM;
+			this.deckR		= deckR;
+			this.beltF		= beltF;
+			this.beltM		= beltM;
+			this.beltR		= beltR;
 		}
 	}
 
@@ -56,13 +56,13 @@ public class Wars_SceneManage : MonoBehaviour
 		public Vector3	pos;
 		public float	rot;
 
-		public ShipBuffer(int pn, string name, string sq, int level, Vector3 df, float dm){
-			this.viewID		= pn;
-			this.shipName	= name;
-			this.squad		= sq;
+		public ShipBuffer(int viewID, string shipName, string squad, int level, Vector3 pos, float rot){
+			this.viewID		= viewID;
+			this.shipName	= shipName;
+			this.squad		= squad;
 			this.level		= level;
-			this.pos		= df;
-			this.rot		= dm;
+			this.pos		= pos;
+			this.rot		= rot;
 		}
 	}
 
@@ -371,7 +371,7 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 
 	///執行序：經過改進後，所有船隻關於炮塔之邏輯均使用此執行情況下進行
-	public void ThreadUpdate(System.Object i){
+	public void ThreadUpdate(System.Object state){
 		frameThread++;
 		lock (playerObj)
 		foreach(Wars_ShipLocalValue targetShip in playerObj.Values){
@@ -509,37 +509,37 @@ public class Wars_SceneManage : MonoBehaviour
 		}
 
 		GameObject createShip		= new GameObject(playerName);
-		Rigidbody	addCom1Data		= createShip.AddComponent<Rigidbody>();
-		Wars_ShipLocalValue addCom2Data		= createShip.AddComponent<Wars_ShipLocalValue>();
-		Wars_ShipManager	addCom3Data		= createShip.AddComponent<Wars_ShipManager>();
+		Rigidbody	shipBody		= createShip.AddComponent<Rigidbody>();
+		Wars_ShipLocalValue shipValue		= createShip.AddComponent<Wars_ShipLocalValue>();
+		Wars_ShipManager	shipManager		= createShip.AddComponent<Wars_ShipManager>();
 
 		///基本剛體設定
-		addCom1Data.drag 							= 3;
-		addCom1Data.angularDrag						= 3;
-		addCom1Data.constraints 					= RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+		shipBody.drag 							= 3;
+		shipBody.angularDrag						= 3;
+		shipBody.constraints 					= RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
 
 		///設定ShipLocalValue裡面基本數值
 		///(基本數值=預設速度、預設加速度、預設減速度、船重)以及移動、旋轉等訊息
-		addCom2Data.ApplyLocalValue(shipData[ship], dialogue.room, team, transform);
+		shipValue.ApplyLocalValue(shipData[ship], dialogue.room, team, transform);
 
 		//外觀實裝，主要為船體鏡頭、砲塔、艦首尾等數值
 		GameObject addInst	= Instantiate(Resources.Load("Objects/Transform/" + shipData[ship].transPath, typeof(GameObject))) as GameObject;
-		addInst.GetComponent<Wars_ApplyData>().ApplyDataToObject(addCom2Data.transform);
+		addInst.GetComponent<Wars_ApplyData>().ApplyDataToObject(shipValue.transform);
 
 		//2D判定處理
-		addCom3Data.InitializeShip(addCom2Data, addCom1Data);
+		shipManager.InitializeShip(shipValue, shipBody);
 
 		//3D判定處理
 		addInst				= Instantiate(Resources.Load("Objects/HitBox/" + shipData[ship].hitboxPath, typeof(GameObject))) as GameObject;
 		addInst.layer		= Wars_Values.tabLayer;
-		if (addCom2Data.gameObject.name == dialogue.playerName){
+		if (shipValue.gameObject.name == dialogue.playerName){
 			addInst.GetComponent<Collider>().enabled		= false;
 			if (!dialogue.multi && playerNum != 0){
-				addCom2Data.gameObject.name					+= dialogue.sentence[123];
+				shipValue.gameObject.name					+= dialogue.sentence[123];
 			}
 		}
-		addCom2Data.clickBox								= addInst.GetComponent<Collider>();
-		addInst.transform.parent							= addCom2Data.transform;
+		shipValue.clickBox								= addInst.GetComponent<Collider>();
+		addInst.transform.parent							= shipValue.transform;
 		addInst.transform.localPosition						= addInst.transform.localEulerAngles = Vector3.zero;
 		addInst.transform.localScale						= Vector3.one;
 
@@ -550,53 +550,53 @@ public class Wars_SceneManage : MonoBehaviour
 		else{
 			addInst												= Instantiate(Resources.Load("Objects/Model/" + shipData[ship].camoPath[camouflage - 1], typeof(GameObject))) as GameObject;
 		}
-		addInst.transform.parent							= addCom2Data.transform;
+		addInst.transform.parent							= shipValue.transform;
 		addInst.transform.localPosition						= addInst.transform.localEulerAngles = Vector3.zero;
 		addInst.transform.localScale						= Vector3.one;
 
 		//水花套用
 		if (addInst.GetComponent<Wars_ApplyData>() != null){
-			addInst.GetComponent<Wars_ApplyData>().ApplyObjects(addCom2Data.transform);
+			addInst.GetComponent<Wars_ApplyData>().ApplyObjects(shipValue.transform);
 		}
-		addCom2Data.shipSteam								= new Wars_ShipParticles[addInst.GetComponent<Wars_ApplyData>().shipSteam.Length];
+		shipValue.shipSteam								= new Wars_ShipParticles[addInst.GetComponent<Wars_ApplyData>().shipSteam.Length];
 		
-		for (int i = 0; i < addCom2Data.shipSteam.Length; i++){
-			addCom2Data.shipSteam[i]						= (Instantiate(Resources.Load<GameObject>(path.shipSteam[shipData[ship].shipData[0].steamUse[i]])) as GameObject).GetComponent<Wars_ShipParticles>();
-			addCom2Data.shipSteam[i].transform.parent		= addInst.GetComponent<Wars_ApplyData>().shipSteam[i].parent;
-			addCom2Data.shipSteam[i].transform.localPosition= addInst.GetComponent<Wars_ApplyData>().shipSteam[i].localPosition;
-			addCom2Data.shipSteam[i].transform.localEulerAngles	= addInst.GetComponent<Wars_ApplyData>().shipSteam[i].localEulerAngles;
+		for (int i = 0; i < shipValue.shipSteam.Length; i++){
+			shipValue.shipSteam[i]						= (Instantiate(Resources.Load<GameObject>(path.shipSteam[shipData[ship].shipData[0].steamUse[i]])) as GameObject).GetComponent<Wars_ShipParticles>();
+			shipValue.shipSteam[i].transform.parent		= addInst.GetComponent<Wars_ApplyData>().shipSteam[i].parent;
+			shipValue.shipSteam[i].transform.localPosition= addInst.GetComponent<Wars_ApplyData>().shipSteam[i].localPosition;
+			shipValue.shipSteam[i].transform.localEulerAngles	= addInst.GetComponent<Wars_ApplyData>().shipSteam[i].localEulerAngles;
 			Destroy(addInst.GetComponent<Wars_ApplyData>().shipSteam[i].gameObject);
 		}
 
 		//作煙處理
-		addCom3Data.smoke									= (Instantiate(smoke.gameObject) as GameObject).GetComponent<ParticleSystem>();
-		addCom3Data.smoke.transform.parent					= addCom3Data.transform;
-		addCom3Data.smoke.transform.localPosition			= Vector3.zero;
+		shipManager.smoke									= (Instantiate(smoke.gameObject) as GameObject).GetComponent<ParticleSystem>();
+		shipManager.smoke.transform.parent					= shipManager.transform;
+		shipManager.smoke.transform.localPosition			= Vector3.zero;
 
-		addCom2Data.playerTeam								= team;
-		addCom2Data.displacement							= displacement - 1;
-		addCom2Data.roomPos									= playerNum;
-		addCom2Data.tagName									= tagName;
-		addCom2Data.viewID									= viewID;
+		shipValue.playerTeam								= team;
+		shipValue.displacement							= displacement - 1;
+		shipValue.roomPos									= playerNum;
+		shipValue.tagName									= tagName;
+		shipValue.viewID									= viewID;
 
-		lock (playerObj) playerObj.Add(viewID, addCom2Data);
+		lock (playerObj) playerObj.Add(viewID, shipValue);
 
-		if (addCom2Data.gameObject.name == dialogue.playerName){
-			player			= addCom2Data;
-			addCom2Data.isPlayer				= true;
+		if (shipValue.gameObject.name == dialogue.playerName){
+			player			= shipValue;
+			shipValue.isPlayer				= true;
 		}
 
-		if (dialogue.multi && addCom2Data.isPlayer){
+		if (dialogue.multi && shipValue.isPlayer){
 			syncShips.Add(player);
 		}
 
-		addCom2Data.gameObject.SetActive(false);
+		shipValue.gameObject.SetActive(false);
 	}
 
 	///接收玩家位置資訊(暫定編號、名稱、隊名、位置)
-	private void ReceivePlayerPosition(int viewID, string name, string squad, int level, float posx, float posy, float posz, float y){
+	private void ReceivePlayerPosition(int viewID, string name, string squad, int level, float posx, float posy, float posz, float rotY){
 		name		= dialogue.StringToLanguage(name);
-		ShipBuffer buffer	= new ShipBuffer(viewID, name, squad, level, new Vector3(posx, posy, posz), y);
+		ShipBuffer buffer	= new ShipBuffer(viewID, name, squad, level, new Vector3(posx, posy, posz), rotY);
 		shipBuffer.Add(buffer);
 	}
 
@@ -678,13 +678,13 @@ public class Wars_SceneManage : MonoBehaviour
 		if (receivePlayer == player){
 			if (GetComponent<Wars_ShipControls>().officer != null){
 				if (buffer.hp <= 0){
-					GetComponent<Wars_ShipControls>().officer.QueueOfficerAudio(9);
+					GetComponent<Wars_ShipControls>().officer.QueueOfficerAudio((int)Wars_OfficerAudio.AudioEventNumber.kill);
 				}
 				else if ((float)(sendPlayer.hp - buffer.hp) / (float)sendPlayer.shipData.maxHp < 0.01f){
 					GetComponent<Wars_ShipControls>().officer.QueueOfficerAudio(6);
 				}
 				else{
-					GetComponent<Wars_ShipControls>().officer.QueueOfficerAudio(5);
+					GetComponent<Wars_ShipControls>().officer.QueueOfficerAudio((int)Wars_OfficerAudio.AudioEventNumber.Hit);
 				}
 			}
 		}
@@ -747,47 +747,47 @@ public class Wars_SceneManage : MonoBehaviour
 				GameObject		systemInstance 				= Instantiate(Resources.Load(gunData[buffer.gun].objectPath, typeof(GameObject))) as GameObject;
 				systemInstance.name			= gunData[buffer.gun].gunName;
 
-				Wars_LocalGunData	com			= systemInstance.AddComponent<Wars_LocalGunData>();
-				systemInstance.GetComponent<Wars_ApplyData>().ApplyGunData(com.transform);
+				Wars_LocalGunData	localGun			= systemInstance.AddComponent<Wars_LocalGunData>();
+				systemInstance.GetComponent<Wars_ApplyData>().ApplyGunData(localGun.transform);
 
 				//////////
-				com.gameObject.AddComponent<Wars_NavalGun>();
+				localGun.gameObject.AddComponent<Wars_NavalGun>();
 
-				com.data.gunFire				= new ParticleSystem[com.data.firePosition.Length];
-				com.data.fireSound				= new AudioSource[com.data.firePosition.Length];
-				for (int i = 0; i < com.data.firePosition.Length; i++){
+				localGun.data.gunFire				= new ParticleSystem[localGun.data.firePosition.Length];
+				localGun.data.fireSound				= new AudioSource[localGun.data.firePosition.Length];
+				for (int i = 0; i < localGun.data.firePosition.Length; i++){
 					if (gunData[buffer.gun].particleUse >= 0 && gunData[buffer.gun].particleUse < path.gunFire.Length){
-						com.data.gunFire[i]			= (Instantiate(Resources.Load<GameObject>(path.gunFire[gunData[buffer.gun].particleUse])) as GameObject).GetComponent<ParticleSystem>();
-						com.data.gunFire[i].transform.parent		= transform;
-						com.data.gunFire[i].transform.localPosition		= Vector3.zero;
-						com.data.gunFire[i].transform.localEulerAngles	= Vector3.zero;
+						localGun.data.gunFire[i]			= (Instantiate(Resources.Load<GameObject>(path.gunFire[gunData[buffer.gun].particleUse])) as GameObject).GetComponent<ParticleSystem>();
+						localGun.data.gunFire[i].transform.parent		= transform;
+						localGun.data.gunFire[i].transform.localPosition		= Vector3.zero;
+						localGun.data.gunFire[i].transform.localEulerAngles	= Vector3.zero;
 					}
 					if (gunData[buffer.gun].soundUse >= 0 && gunData[buffer.gun].soundUse < path.soundEffect.Length){
-						com.data.fireSound[i]		= (Instantiate(Resources.Load<GameObject>(path.soundEffect[gunData[buffer.gun].soundUse])) as GameObject).GetComponent<AudioSource>();
-						Wars_Values.ResetTransformation(com.data.fireSound[i].transform, transform);
+						localGun.data.fireSound[i]		= (Instantiate(Resources.Load<GameObject>(path.soundEffect[gunData[buffer.gun].soundUse])) as GameObject).GetComponent<AudioSource>();
+						Wars_Values.ResetTransformation(localGun.data.fireSound[i].transform, transform);
 					}
 					else{
-						com.data.fireSound[i]		= null;
+						localGun.data.fireSound[i]		= null;
 					}
 				}
 
-				com.InitialLocalGun(gunData[buffer.gun],transform);
-				bufferShip.ApplyGunToObject(com, buffer.sets);
+				localGun.InitialLocalGun(gunData[buffer.gun],transform);
+				bufferShip.ApplyGunToObject(localGun, buffer.sets);
 
-				com.bullets[0]					= buffer.bulletA;
-				com.bullets[1]					= buffer.bulletB;
-				com.bulletType[0]				= buffer.typeA;
-				com.bulletType[1]				= buffer.typeB;
+				localGun.bullets[0]					= buffer.bulletA;
+				localGun.bullets[1]					= buffer.bulletB;
+				localGun.bulletType[0]				= buffer.typeA;
+				localGun.bulletType[1]				= buffer.typeB;
 
-				com.transform.parent					= bufferShip.gunPos[buffer.sets];
-				com.transform.localPosition				= Vector3.zero;
-				com.transform.localEulerAngles			= new Vector3(0, bufferShip.shipData.gunSets[buffer.sets].defaultAngle, 0);
-				if (!com.gameObject.activeSelf){
-					com.gameObject.SetActive(false);
+				localGun.transform.parent					= bufferShip.gunPos[buffer.sets];
+				localGun.transform.localPosition				= Vector3.zero;
+				localGun.transform.localEulerAngles			= new Vector3(0, bufferShip.shipData.gunSets[buffer.sets].defaultAngle, 0);
+				if (!localGun.gameObject.activeSelf){
+					localGun.gameObject.SetActive(false);
 				}
 
-				if (com.data.gunEar != null && !bufferShip.shipData.gunSets[buffer.sets].hasEar){
-					Destroy(com.data.gunEar.gameObject);
+				if (localGun.data.gunEar != null && !bufferShip.shipData.gunSets[buffer.sets].hasEar){
+					Destroy(localGun.data.gunEar.gameObject);
 				}
 
 				CalculateDisplacement(buffer.viewID);
@@ -825,20 +825,20 @@ public class Wars_SceneManage : MonoBehaviour
 		if (!playerObj.ContainsKey(viewID)){return;}
 		Wars_ShipLocalValue		bufferShip = playerObj[viewID];
 
-		int					k = 0;
+		int					gunWeight = 0;
 		for (int i = 0; i < bufferShip.shipData.gunSets.Length; i ++){
 			if (bufferShip.gunMounted[i] != null){
-				k += bufferShip.gunMounted[i].gunData.weight;
-				k += bufferShip.gunMounted[i].bullets[0] / bufferShip.gunMounted[i].gunData.bind * bufferShip.gunMounted[i].gunData.weightPerBind;
-				k += bufferShip.gunMounted[i].bullets[1] / bufferShip.gunMounted[i].gunData.bind * bufferShip.gunMounted[i].gunData.weightPerBind;
+				gunWeight += bufferShip.gunMounted[i].gunData.weight;
+				gunWeight += bufferShip.gunMounted[i].bullets[0] / bufferShip.gunMounted[i].gunData.bind * bufferShip.gunMounted[i].gunData.weightPerBind;
+				gunWeight += bufferShip.gunMounted[i].bullets[1] / bufferShip.gunMounted[i].gunData.bind * bufferShip.gunMounted[i].gunData.weightPerBind;
 			}
 		}
-		int	n	= 0;
+		int	armorWeight	= 0;
 		for (int i = 0; i < 3; i ++){
-			n += bufferShip.deckArmor[i] * bufferShip.shipData.shipData[0].armorWeightDeck;
-			n += bufferShip.beltArmor[i] * bufferShip.shipData.shipData[0].armorWeightBelt;
+			armorWeight += bufferShip.deckArmor[i] * bufferShip.shipData.shipData[0].armorWeightDeck;
+			armorWeight += bufferShip.beltArmor[i] * bufferShip.shipData.shipData[0].armorWeightBelt;
 		}
-		if (bufferShip.shipData.shipData[0].minDisplace + k + n == bufferShip.displacement){
+		if (bufferShip.shipData.shipData[0].minDisplace + gunWeight + armorWeight == bufferShip.displacement){
 			for (int i = 0; i < bufferShip.gunMounted.Length; i++){
 				if (bufferShip.gunMounted[i] != null){
 					bufferShip.gunMounted[i].GetComponent<Wars_NavalGun>().ApplyDataToGun(bufferShip,i);
@@ -929,20 +929,20 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 
 	//申請逃離戰鬥時，清除相關船體
-	private void PlayerQuitBattle(int p){
-		if (!playerObj.ContainsKey(p)){return;}
+	private void PlayerQuitBattle(int viewID){
+		if (!playerObj.ContainsKey(viewID)){return;}
 
-		Wars_ShipLocalValue sunkShip					= playerObj[p];
+		Wars_ShipLocalValue sunkShip					= playerObj[viewID];
 		sunkShip.sunk									= true;
 		sunkShip.shipName								= string.Empty;
 		sunkShip.gameObject.name						= "PlayerQuited";
 	}
 
 	///設定船舶下沉
-	private void PlayerShipBattleSunk(int p){
-		if (!playerObj.ContainsKey(p)){return;}
+	private void PlayerShipBattleSunk(int viewID){
+		if (!playerObj.ContainsKey(viewID)){return;}
 
-		Wars_ShipLocalValue	sunkShip					= playerObj[p];
+		Wars_ShipLocalValue	sunkShip					= playerObj[viewID];
 		if (sunkShip.sunk){
 			return;
 		}
@@ -1009,27 +1009,27 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 
 	///船隻冒煙
-	public void PlayerShipSmoking(int p){
-		if (!playerObj.ContainsKey(p)){return;}
-		if (playerObj[p].sunk){return;}
+	public void PlayerShipSmoking(int viewID){
+		if (!playerObj.ContainsKey(viewID)){return;}
+		if (playerObj[viewID].sunk){return;}
 
 		//比較=>目標船體為敵船
-		playerObj[p].PlayerShipSmoking();
+		playerObj[viewID].PlayerShipSmoking();
 	}
 
 	///獲得艦艇建置數值
-	public void PlayerDataStatus(int p, bool s){
-		int 	shipTemp = p;
-		int 	gunTemp	 = p;
+	public void PlayerDataStatus(int dataID, bool isShip){
+		int 	shipTemp = dataID;
+		int 	gunTemp	 = dataID;
 
 		/////////////////
-		if (s && shipData[shipTemp] == null){
+		if (isShip && shipData[shipTemp] == null){
 			shipData[shipTemp] = Resources.Load<Wars_ObjectData>(path.shipData[shipTemp]);
 			shipData[shipTemp].objectName = dialogue.shipName[shipTemp];
 			shipData[shipTemp].objectNum = shipTemp;
 		}
 
-		if (!s && gunData[gunTemp] == null){
+		if (!isShip && gunData[gunTemp] == null){
 			gunData[gunTemp] = Resources.Load<Wars_GlobalGunData>(path.gunData[gunTemp]);
 			gunData[gunTemp].gunID = gunTemp;
 			for (int i = 0; i < gunData[gunTemp].bulletDataID.Length; i++){
@@ -1064,7 +1064,7 @@ public class Wars_SceneManage : MonoBehaviour
 		/////////////////
 
 		///更新各艦艇編號數值到權限端
-		if (s){
+		if (isShip){
 			PlayerDataStatusBack(shipData[shipTemp].maxSpeed,
 				shipData[shipTemp].shipData[0].acce,
 				shipData[shipTemp].shipData[0].dece,
@@ -1149,8 +1149,8 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 		
 	///給予狀態緩衝時間
-	private void GivePlayerStatus(float d){
-		timeCounter									= d;
+	private void GivePlayerStatus(float delay){
+		timeCounter									= delay;
 		sent 										= true;
 	}
 
@@ -1163,23 +1163,23 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 
 	///射擊主砲
-	private void PlayerFireWeapon(int ammoSet, int barrelUse, int sets, float firePosX, float firePosY, float firePosZ, float fireDirX, float fireDirY, float fireDirZ, int hitID, float x, float y, float b, int p){
-		if (!playerObj.ContainsKey(p)){return;}
-		Wars_ShipLocalValue	firing				= playerObj[p];
+	private void PlayerFireWeapon(int ammoSet, int barrelUse, int sets, float firePosX, float firePosY, float firePosZ, float fireDirX, float fireDirY, float fireDirZ, int hitID, float spreadX, float spreadY, float bounceOff, int viewID){
+		if (!playerObj.ContainsKey(viewID)){return;}
+		Wars_ShipLocalValue	firing				= playerObj[viewID];
 		if (firing.sunk){return;}
 
 		if (firing == player){
-			firing.gunMounted[sets].GetComponent<Wars_NavalGun>().ShootGunsNet(barrelUse, ammoSet, new Vector3(firePosX, firePosY, firePosZ), new Vector3(fireDirX, fireDirY, fireDirZ), hitID, x, y, b, 0f, true);
+			firing.gunMounted[sets].GetComponent<Wars_NavalGun>().ShootGunsNet(barrelUse, ammoSet, new Vector3(firePosX, firePosY, firePosZ), new Vector3(fireDirX, fireDirY, fireDirZ), hitID, spreadX, spreadY, bounceOff, 0f, true);
 		}
 		else{
-			firing.gunMounted[sets].GetComponent<Wars_NavalGun>().ShootGunsNet(barrelUse, ammoSet, new Vector3(firePosX, firePosY, firePosZ), new Vector3(fireDirX, fireDirY, fireDirZ), hitID, x, y, b, 0f, false);
+			firing.gunMounted[sets].GetComponent<Wars_NavalGun>().ShootGunsNet(barrelUse, ammoSet, new Vector3(firePosX, firePosY, firePosZ), new Vector3(fireDirX, fireDirY, fireDirZ), hitID, spreadX, spreadY, bounceOff, 0f, false);
 		}
 	}
 
 	///事件狀態通知
-	private void EventStatus(int t){
-		dialogue.eventTimes = t;
-		if (t >= 300){
+	private void EventStatus(int eventTimes){
+		dialogue.eventTimes = eventTimes;
+		if (eventTimes >= 300){
 			if (shipData[82] == null){
 				shipData[82]	= Resources.Load<Wars_ObjectData>("Data/" + Wars_Values.GetGameModeString() + path.shipData[82]);
 				shipData[82].objectName = dialogue.shipName[82];
@@ -1253,13 +1253,13 @@ public class Wars_SceneManage : MonoBehaviour
 		}
 	}
 
-	private void PlayerBattleSceneReady (int a, int b, int c)
+	private void PlayerBattleSceneReady (int room, int roomPos, int number)
 	{
 		try{
 			var props = new Dictionary<byte, object>();
-			props.Add((byte)(1), a);
-			props.Add((byte)(2), b);
-			props.Add((byte)(3), c);
+			props.Add((byte)(1), room);
+			props.Add((byte)(2), roomPos);
+			props.Add((byte)(3), number);
 			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerBattleSceneReady, props, true);
 		}catch(Exception e){
 			throw e;
@@ -1288,15 +1288,15 @@ public class Wars_SceneManage : MonoBehaviour
 		}
 	}
 
-	private void PlayerDataStatusBack(float a, float b, float c, float d, float e, int f){
+	private void PlayerDataStatusBack(float value1, float value2, float value3, float value4, float value5, int number){
 		try	{
 			var props = new Dictionary<byte, object>();
-			props.Add ((byte)(1), a);
-			props.Add ((byte)(2), b);    
-			props.Add ((byte)(3), c);
-			props.Add ((byte)(4), d);
-			props.Add ((byte)(5), e);
-			props.Add ((byte)(6), f);
+			props.Add ((byte)(1), value1);
+			props.Add ((byte)(2), value2);    
+			props.Add ((byte)(3), value3);
+			props.Add ((byte)(4), value4);
+			props.Add ((byte)(5), value5);
+			props.Add ((byte)(6), number);
 			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerDataStatus, props, true);
 		}	
 		catch (Exception ex){
@@ -1305,7 +1305,7 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 
 	///測試用發炮訊號
-	private void PlayerFireGun (int barrelUse, int gunNum, Vector3 firePos, Vector3 fireDir, int x, int y, int b)
+	private void PlayerFireGun (int barrelUse, int gunNum, Vector3 firePos, Vector3 fireDir, int numX, int numY, int numB)
 	{
 		try{
 			var props = new Dictionary<byte, object>();
@@ -1313,9 +1313,9 @@ public class Wars_SceneManage : MonoBehaviour
 			props.Add((byte)(2), gunNum);
 			props.Add((byte)(3), firePos);
 			props.Add((byte)(4), fireDir);
-			props.Add((byte)(5), x);
-			props.Add((byte)(6), y);
-			props.Add((byte)(7), b);
+			props.Add((byte)(5), numX);
+			props.Add((byte)(6), numY);
+			props.Add((byte)(7), numB);
 			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerFireGun, props, true);
 		}catch(Exception e){
 			throw e;
@@ -1323,9 +1323,9 @@ public class Wars_SceneManage : MonoBehaviour
 	}
 
 	///佔領點更新
-	private void SendCapturePointData(int point, int team, int cp){
+	private void SendCapturePointData(int point, int team, int progress){
 		if (dialogue.multi){
-			GetComponent<Wars_ShipControls>().capturePercentage = (GetComponent<Wars_ShipControls>().controlObject.playerTeam == team ? 1f : -1f) * cp / missionData.multiPlayMatch[dialogue.match].capturePoint[point].captureTime;
+			GetComponent<Wars_ShipControls>().capturePercentage = (GetComponent<Wars_ShipControls>().controlObject.playerTeam == team ? 1f : -1f) * progress / missionData.multiPlayMatch[dialogue.match].capturePoint[point].captureTime;
 		}
 	}
 
@@ -1343,76 +1343,76 @@ public class Wars_SceneManage : MonoBehaviour
 	///============================
 	///鎖定
 	private void CommanderLockTarget(int from, int target){
-		Wars_ShipLocalValue getS1 = null;
-		if (!playerObj.TryGetValue(from, out getS1)){return;}
-		Wars_ShipLocalValue getS2 = null;
-		if (target != -1 && !playerObj.TryGetValue(target, out getS2)){return;}
+		Wars_ShipLocalValue lockingShip = null;
+		if (!playerObj.TryGetValue(from, out lockingShip)){return;}
+		Wars_ShipLocalValue targetShip = null;
+		if (target != -1 && !playerObj.TryGetValue(target, out targetShip)){return;}
 
-		int _st				= getS1.lockedTarget;
-		getS1.lockedTarget	= target;
+		int lastTarget				= lockingShip.lockedTarget;
+		lockingShip.lockedTarget	= target;
 		if (target != -1){
-			GetComponent<Wars_ShipControls>().CheckForCommanderLock(getS2);
+			GetComponent<Wars_ShipControls>().CheckForCommanderLock(targetShip);
 		}
-		if (_st != -1 && playerObj.TryGetValue(_st, out getS2)){
-			GetComponent<Wars_ShipControls>().CheckForCommanderLock(getS2);
+		if (lastTarget != -1 && playerObj.TryGetValue(lastTarget, out targetShip)){
+			GetComponent<Wars_ShipControls>().CheckForCommanderLock(targetShip);
 		}
 	}
 
 	private void OnSynchronizationPosA(int viewID, float px, float pz, float ry, int pCode){
-		Wars_ShipLocalValue getS1 = null;
-		if (!playerObj.TryGetValue(viewID, out getS1)){return;}
+		Wars_ShipLocalValue ship = null;
+		if (!playerObj.TryGetValue(viewID, out ship)){return;}
 		////////////////////////
 		///處理封包亂序問題，當玩家編碼大於接收編碼則執行，跑掉的封包丟棄
-		if (pCode <= getS1.pCodePosA){
+		if (pCode <= ship.pCodePosA){
 			return;
 		}
 
 		//>< 更新物體同步數值
-		getS1.syncPosA = true;
-		getS1.posX			= px;
-		getS1.posZ 			= pz;
-		getS1.rotY 			= ry;
+		ship.syncPosA = true;
+		ship.posX			= px;
+		ship.posZ 			= pz;
+		ship.rotY 			= ry;
 
-		getS1.pCodePosA		= pCode;
+		ship.pCodePosA		= pCode;
 	}
 
 	///權限端
 	private void OnSynchronizationPosB(int viewID, float py, float rx, float rz, int pCode){
-		Wars_ShipLocalValue getS1 = null;
-		if (!playerObj.TryGetValue(viewID, out getS1)){return;}
+		Wars_ShipLocalValue ship = null;
+		if (!playerObj.TryGetValue(viewID, out ship)){return;}
 		////////////////////////
 		///處理封包亂序問題，當玩家編碼大於接收編碼則執行，跑掉的封包丟棄
-		if (pCode <= getS1.pCodePosB){
+		if (pCode <= ship.pCodePosB){
 			return;
 		}
 
 		//>< 更新物體同步數值
-		getS1.syncPosB = true;
-		getS1.posY			= py;
-		getS1.rotX 			= rx;
-		getS1.rotZ 			= rz;
+		ship.syncPosB = true;
+		ship.posY			= py;
+		ship.rotX 			= rx;
+		ship.rotZ 			= rz;
 
-		getS1.pCodePosB		= pCode;
+		ship.pCodePosB		= pCode;
 	}
 
 	///權限端
 	private void OnSynchronizationCon(int viewID, float sp, float ta, float sa, float fa, float fc, int pCode){
-		Wars_ShipLocalValue getS1 = null;
-		if (!playerObj.TryGetValue(viewID, out getS1)){return;}
+		Wars_ShipLocalValue ship = null;
+		if (!playerObj.TryGetValue(viewID, out ship)){return;}
 		////////////////////////
 		///處理封包亂序問題，當玩家編碼大於接收編碼則執行，跑掉的封包丟棄
-		if (pCode <= getS1.pCodeCon){
+		if (pCode <= ship.pCodeCon){
 			return;
 		}
 
 		//>< 更新物體同步數值
-		getS1.syncCon = true;
-		getS1.objectSpeed	= sp;
-		getS1.turnAngle		= ta;
-		getS1.shootAngle	= sa;
-		getS1.faceAngle		= fa;
-		getS1.focusAngle	= fc;
+		ship.syncCon = true;
+		ship.objectSpeed	= sp;
+		ship.turnAngle		= ta;
+		ship.shootAngle	= sa;
+		ship.faceAngle		= fa;
+		ship.focusAngle	= fc;
 
-		getS1.pCodeCon		= pCode;
+		ship.pCodeCon		= pCode;
 	}
 }
