@@ -115,8 +115,8 @@ public class Wars_OfficerAudio : MonoBehaviour
 	
 	public void LoadOfficerData(int load, Wars_SceneElements scaler)
 	{
-        scaler.ScaleFrontSize(officerName);
-        scaler.ScaleFrontSize(dialogueText);
+        scaler.ScaleFontSize(officerName);
+        scaler.ScaleFontSize(dialogueText);
         scaler.ScaleGUITexture(officerIcon);
         scaler.ScaleGUITexture(officerBoard.GetComponent<GUITexture>());
         scaler.ScaleGUITexture(dialogueBG);

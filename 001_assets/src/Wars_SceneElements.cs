@@ -63,7 +63,7 @@ public class Wars_SceneElements : MonoBehaviour
 			if(!Wars_LanguageData.setLoadText)
 			{
 				Wars_LanguageData.setLoadText = true;
-				ScaleFrontSize(dialogue.loadingText[0], dialogue.loadingText[0].pixelOffset, dialogue.loadingText[0].fontSize);
+				ScaleFontSize(dialogue.loadingText[0], dialogue.loadingText[0].pixelOffset, dialogue.loadingText[0].fontSize);
 			}
 		}
 
@@ -79,11 +79,11 @@ public class Wars_SceneElements : MonoBehaviour
 		//GUITexts
 		for(int i=0; i<textUse.Length;i++)
 		{
-			ScaleFrontSize(textUse[i]);
+			ScaleFontSize(textUse[i]);
 		}
 		if(messageText != null)
 		{
-			ScaleFrontSize(messageText);
+			ScaleFontSize(messageText);
 		}
 		
 		int overNum = 0;
@@ -178,7 +178,7 @@ public class Wars_SceneElements : MonoBehaviour
 	{
 	}
 
-	public void ScaleFrontSize(GUIText text)
+	public void ScaleFontSize(GUIText text)
 	{
 		try{
 			text.pixelOffset = new Vector2(text.pixelOffset.x*scaleRatios, text.pixelOffset.y*scaleRatios);
@@ -187,7 +187,7 @@ public class Wars_SceneElements : MonoBehaviour
 		{Debug.Log(gameObject.name);}
 	}
 
-	public void ScaleFrontSize(GUIText text, Vector2 pos, int size)
+	public void ScaleFontSize(GUIText text, Vector2 pos, int size)
 	{
 		text.pixelOffset = new Vector2(pos.x*scaleRatios, pos.y*scaleRatios);
 		text.fontSize = Mathf.RoundToInt(size * scaleRatios);
