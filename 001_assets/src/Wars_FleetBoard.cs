@@ -1460,7 +1460,7 @@ public class Wars_FleetBoard : Wars_SceneElements {
 	}
 
 	public void CreateFleet(){
-		if(menuFunction != null && PhotonGlobal.PS.nflServerConnection){
+		if(menuFunction != null && PhotonGlobal.PS.ServerConnected){
 			menuFunction.CreateFleet();
 		}
 	}

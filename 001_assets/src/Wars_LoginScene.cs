@@ -316,7 +316,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 			
 			userOutput = userInput / scaleRatios;
 			
-			if(PhotonGlobal.PS.nflServerConnection)
+			if(PhotonGlobal.PS.ServerConnected)
 			{
 				if(loginRequestTimer <= 15f)
 				{
@@ -1118,7 +1118,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 	{
 		try
 		{
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.LoginDataBack , new Dictionary<byte, object>{{1,account},{2,pass},{3,vCode},{4,Wars_Values.platform}} , true , 0 , true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.LoginDataBack , new Dictionary<byte, object>{{1,account},{2,pass},{3,vCode},{4,Wars_Values.platform}} , true , 0 , true);
 		}
 		catch(Exception e)
 		{
@@ -1130,7 +1130,7 @@ public class Wars_LoginScene : Wars_SceneElements {
 	{
 		try
 		{
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.NewRegister , new Dictionary<byte, object>{{1,account},{2,pass},{3,inviterName},{4,vCode},{5,Wars_Values.platform}} , true , 0 , true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.NewRegister , new Dictionary<byte, object>{{1,account},{2,pass},{3,inviterName},{4,vCode},{5,Wars_Values.platform}} , true , 0 , true);
 		}
 		catch(Exception e)
 		{

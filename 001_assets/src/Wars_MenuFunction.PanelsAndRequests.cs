@@ -14,7 +14,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{4, type},
 				{5, number}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerChangeCamoRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerChangeCamoRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -29,7 +29,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{2, shipB},
 				{3, number},
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerDockPosChangeRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerDockPosChangeRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -44,7 +44,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{2, fTag},
 				{3, playerNumber},
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerCreateFleetRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerCreateFleetRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -61,7 +61,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{4, fState},
 				{5, fPublic}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerModifyFleetRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerModifyFleetRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -82,7 +82,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{8, fpNum},
 				{9, number}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerModifyFleetMemberRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerModifyFleetMemberRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -95,7 +95,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 			Dictionary<byte, object> serverData = new Dictionary<byte, object>(){
 				{1, harbour}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.playerHarbourArrival, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.playerHarbourArrival, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -109,7 +109,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{1, fromHarbour},
 				{2, toHarbour}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerHarbourMovementRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerHarbourMovementRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -122,7 +122,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 			Dictionary<byte, object> serverData = new Dictionary<byte, object>(){
 				{1, Wars_Values.FleetWarsVer} // make sure battle is the same version with server, because the chance for new patch to exist in any kind of server is impossible, we only allow each room (or language server, US, UK, etc) to serve the same game version that make sure it can be run smoothly
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.JoinFleetBattle, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.JoinFleetBattle, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -135,7 +135,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 			Dictionary<byte, object> serverData = new Dictionary<byte, object>(){
 				{1, harbour}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerHarbourInfoRequest, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerHarbourInfoRequest, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -149,7 +149,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{1, room},
 				{2, number}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerBattleSceneLoaded, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerBattleSceneLoaded, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -164,7 +164,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{2, roomPos},
 				{3, number}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerBattleSceneReady, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerBattleSceneReady, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -178,7 +178,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{1, room},
 				{2, playerNum}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerMissionLoaded, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerMissionLoaded, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -192,7 +192,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{1, room},
 				{2, number}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerStatus, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerStatus, serverData, true);
 		}catch (System.Exception e){
 			throw e;
 		}
@@ -210,7 +210,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements {
 				{5, value5},
 				{6, number}
 			};
-			PhotonGlobal.PS.nflPeer.OpCustom((byte)PhotonService.ClientEventCode.PlayerDataStatusBack, serverData, true);
+			PhotonGlobal.PS.Peer.OpCustom((byte)PhotonService.ClientEventCode.PlayerDataStatusBack, serverData, true);
 		}catch (System.Exception ex){
 			throw ex;
 		}

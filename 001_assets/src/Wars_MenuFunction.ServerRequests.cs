@@ -42,7 +42,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         PhotonGlobal.PS.handleFleetAddHarbour += new PhotonService.FleetAddHarbour(FleetAddHarbour);
         PhotonGlobal.PS.handleServerHarbourMovementResponse += new PhotonService.ServerHarbourMovementResponse(ServerHarbourMovementResponse);
         PhotonGlobal.PS.handleFleetCancelBattle += new PhotonService.FleetCancelBattle(FleetCancelBattle);
-        PhotonGlobal.PS.handlefleetStartBattle += new PhotonService.FleetStartBattle(FleetStartBattle);
+        PhotonGlobal.PS.handleFleetStartBattle += new PhotonService.FleetStartBattle(FleetStartBattle);
         PhotonGlobal.PS.handlePlayerDataUpdate += new PhotonService.PlayerDataUpdate(PlayerDataUpdate);
         PhotonGlobal.PS.handlePlayerStartMission += new PhotonService.PlayerStartMission(PlayerStartMission);
         PhotonGlobal.PS.handleFleetBattleReadyUpdate += new PhotonService.FleetBattleReadyUpdate(FleetBattleReadyUpdate);
@@ -88,7 +88,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
         PhotonGlobal.PS.handleFleetAddHarbour -= new PhotonService.FleetAddHarbour(FleetAddHarbour);
         PhotonGlobal.PS.handleServerHarbourMovementResponse -= new PhotonService.ServerHarbourMovementResponse(ServerHarbourMovementResponse);
         PhotonGlobal.PS.handleFleetCancelBattle -= new PhotonService.FleetCancelBattle(FleetCancelBattle);
-        PhotonGlobal.PS.handlefleetStartBattle -= new PhotonService.FleetStartBattle(FleetStartBattle);
+        PhotonGlobal.PS.handleFleetStartBattle -= new PhotonService.FleetStartBattle(FleetStartBattle);
         PhotonGlobal.PS.handlePlayerDataUpdate -= new PhotonService.PlayerDataUpdate(PlayerDataUpdate);
         PhotonGlobal.PS.handlePlayerStartMission -= new PhotonService.PlayerStartMission(PlayerStartMission);
         PhotonGlobal.PS.handleFleetBattleReadyUpdate -= new PhotonService.FleetBattleReadyUpdate(FleetBattleReadyUpdate);
@@ -126,7 +126,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerResearchShip, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerResearchShip, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -144,7 +144,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerLoginAccountRequest, parameter, true, 0, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerLoginAccountRequest, parameter, true, 0, true);
 
         }catch(System.Exception ex){
                 throw ex;
@@ -162,7 +162,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerNewAccountRequest, parameter, true, 0, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerNewAccountRequest, parameter, true, 0, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -176,7 +176,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerCloseConnect, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerCloseConnect, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -192,7 +192,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerReconnectToServer, parameter, true, 0, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerReconnectToServer, parameter, true, 0, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -209,7 +209,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.ServerPurchaseRequest, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.ServerPurchaseRequest, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -229,7 +229,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerRequestBuy, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerRequestBuy, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -248,7 +248,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.MenuDataRequest, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.MenuDataRequest, parameter, true);
 
         }catch(System.Exception ex){
                 throw ex;
@@ -268,7 +268,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerBuyNewShip, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerBuyNewShip, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -287,7 +287,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerSellGun, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerSellGun, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -305,7 +305,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerSellShip, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerSellShip, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -323,7 +323,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerUpgradeShip, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerUpgradeShip, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -343,7 +343,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerModifyArmorDeck, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerModifyArmorDeck, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -363,7 +363,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerModifyArmorBelt, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerModifyArmorBelt, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -386,7 +386,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerModifyGunData, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerModifyGunData, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -403,7 +403,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerApplyNewName, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerApplyNewName, parameter, true);
 
         }catch(System.Exception ex){
             throw ex;
@@ -423,7 +423,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerWantBattle, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerWantBattle, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -438,7 +438,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     };
             
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerCancelBattle, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerCancelBattle, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -455,7 +455,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerRepairShip, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerRepairShip, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -472,7 +472,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerRepairWithGold, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerRepairWithGold, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -488,7 +488,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerDockRepairFinish, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerDockRepairFinish, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -505,7 +505,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.RequestMissionData, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.RequestMissionData, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -523,7 +523,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerWantMission, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerWantMission, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -541,7 +541,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.CreateNewSquadRequest, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.CreateNewSquadRequest, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }       
@@ -558,7 +558,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerJoinSquad, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerJoinSquad, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }       
@@ -577,7 +577,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerSetSquadReady, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerSetSquadReady, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -594,7 +594,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.InviteSquadiorn, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.InviteSquadiorn, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -611,7 +611,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerCheckShipName, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerCheckShipName, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }      
@@ -627,7 +627,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.SquadKickPlayer, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.SquadKickPlayer, parameter, true);
         }catch(System.Exception ex){
             throw ex;
         }
@@ -643,7 +643,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerLeaveSquad, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerLeaveSquad, parameter, true);
         }
         catch (System.Exception ex)
         {
@@ -665,7 +665,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.SquadInviteResponse, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.SquadInviteResponse, parameter, true);
         }
         catch (System.Exception ex)
         {
@@ -685,7 +685,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerJoinChatRoom, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerJoinChatRoom, parameter, true);
         }
         catch (System.Exception ex)
         {
@@ -704,7 +704,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerLeaveChatRoom, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerLeaveChatRoom, parameter, true);
         }
         catch (System.Exception ex)
         {
@@ -724,7 +724,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                         };
 			
 
-            PhotonGlobal.PS.nflPeer.OpCustom((byte)OperationCode.PlayerChatString, parameter, true);
+            PhotonGlobal.PS.Peer.OpCustom((byte)OperationCode.PlayerChatString, parameter, true);
         }
         catch (System.Exception ex)
         {

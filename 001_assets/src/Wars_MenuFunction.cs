@@ -354,7 +354,7 @@ public partial class Wars_MenuFunction : Wars_SceneElements
                     dialogue.gunBuffer[i].aType, dialogue.gunBuffer[i].aBullets, dialogue.gunBuffer[i].bType, dialogue.gunBuffer[i].bBullets);
             }
             rEXP.nationREXP = dialogue.rEXP.nationREXP;
-            if (!PhotonGlobal.PS.nflServerConnection)
+            if (!PhotonGlobal.PS.ServerConnected)
                 reconnect = true;
             SquadDataUpdate(dialogue.squad.sqID, dialogue.squad.sqName, dialogue.squad.playerPos, dialogue.squad.sqNum);
             for (int i = 0; i < dialogue.squad.playerShipSQ.Length; i++)

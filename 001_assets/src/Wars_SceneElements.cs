@@ -694,7 +694,7 @@ public class Wars_SceneElements : MonoBehaviour
 
 	public void SendChatStringToServer (int channel, int native, string text)
 	{
-		if (!PhotonGlobal.PS.nflServerConnection)
+		if (!PhotonGlobal.PS.ServerConnected)
 			return;
 
 		try {
@@ -704,7 +704,7 @@ public class Wars_SceneElements : MonoBehaviour
 			sendData.Add ((byte)(3), text);
 			sendData.Add ((byte)(4), dialogue.number);
 			
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonService.ClientEventCode.PlayerSendChatString, sendData, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonService.ClientEventCode.PlayerSendChatString, sendData, true);
 		} catch (Exception e) {
 			throw e;
 		}
@@ -716,7 +716,7 @@ public class Wars_SceneElements : MonoBehaviour
 			sendData.Add ((byte)(1), native);
 			sendData.Add ((byte)(2), playerNum);
 			
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonService.ClientEventCode.PlayerLeaveChatRoom, sendData, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonService.ClientEventCode.PlayerLeaveChatRoom, sendData, true);
 		} catch (Exception e) {
 			throw e;
 		}

@@ -340,7 +340,7 @@ public class Wars_SceneManage : MonoBehaviour
 			fpsThread		= frameThread;
 			frameThread		= 0;
 
-			tester.text = "FPS : " + fps.ToString() + " , Thread FPS : " + fpsThread.ToString() + "  ,  Ping : " + (PhotonGlobal.PS.nflServerConnection ? PhotonGlobal.PS.nflPeer.RoundTripTime.ToString() : "No connection");
+			tester.text = "FPS : " + fps.ToString() + " , Thread FPS : " + fpsThread.ToString() + "  ,  Ping : " + (PhotonGlobal.PS.ServerConnected ? PhotonGlobal.PS.Peer.RoundTripTime.ToString() : "No connection");
 
 			fpsTimer		= 0f;
 		}
@@ -1247,7 +1247,7 @@ public class Wars_SceneManage : MonoBehaviour
 			var props = new Dictionary<byte, object>();
 			props.Add((byte)(1), room);
 			props.Add((byte)(2), number);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerBattleSceneLoaded, props, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.PlayerBattleSceneLoaded, props, true);
 		}catch(Exception e){
 			throw e;
 		}
@@ -1260,7 +1260,7 @@ public class Wars_SceneManage : MonoBehaviour
 			props.Add((byte)(1), room);
 			props.Add((byte)(2), roomPos);
 			props.Add((byte)(3), number);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerBattleSceneReady, props, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.PlayerBattleSceneReady, props, true);
 		}catch(Exception e){
 			throw e;
 		}
@@ -1272,7 +1272,7 @@ public class Wars_SceneManage : MonoBehaviour
 			var props = new Dictionary<byte, object>();
 			props.Add((byte)(1), room);
 			props.Add((byte)(2), playerNum);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerMissionLoaded, props, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.PlayerMissionLoaded, props, true);
 		}catch(Exception e){
 			throw e;
 		}
@@ -1282,7 +1282,7 @@ public class Wars_SceneManage : MonoBehaviour
 		try{
 			var props = new Dictionary<byte, object>();
 			props.Add ((byte)(1), room);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerStatus, props, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.PlayerStatus, props, true);
 		}catch(Exception e){
 			throw e;
 		}
@@ -1297,7 +1297,7 @@ public class Wars_SceneManage : MonoBehaviour
 			props.Add ((byte)(4), value4);
 			props.Add ((byte)(5), value5);
 			props.Add ((byte)(6), number);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerDataStatus, props, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.PlayerDataStatus, props, true);
 		}	
 		catch (Exception ex){
 			throw ex;
@@ -1316,7 +1316,7 @@ public class Wars_SceneManage : MonoBehaviour
 			props.Add((byte)(5), numX);
 			props.Add((byte)(6), numY);
 			props.Add((byte)(7), numB);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.PlayerFireGun, props, true);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.PlayerFireGun, props, true);
 		}catch(Exception e){
 			throw e;
 		}
@@ -1334,7 +1334,7 @@ public class Wars_SceneManage : MonoBehaviour
 		try{
 			var props = new Dictionary<byte, object>();
 			props.Add((byte)(1), point);
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)PhotonCodes.SendPlayerCapturing, props, false);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)PhotonCodes.SendPlayerCapturing, props, false);
 		}catch(Exception e){
 			throw e;
 		}

@@ -602,7 +602,7 @@ public class Wars_ShipControls : Wars_SceneElements
 			for (int i = 0; i < values.Length; i++){
 				props.Add((byte)(i + 1), values[i]);
 			}
-			PhotonGlobal.PS.nflPeer.OpCustom ((byte)code, props, reliable);
+			PhotonGlobal.PS.Peer.OpCustom ((byte)code, props, reliable);
 		}catch(Exception e){
 			throw e;
 		}

@@ -1017,7 +1017,7 @@ public class Wars_Tutorial : Wars_SceneElements {
 			playerControl.endGameTimer = 0;
 			playerControl.ReturnMenuNow();
 			
-			if(!PhotonGlobal.PS.nflServerConnection){
+			if(!PhotonGlobal.PS.ServerConnected){
 				playerControl.targetScene = "TitleWars";
 				if(dialogue.steerControl == 0 && PlayerPrefs.GetInt("SteerControl") != 0){
 					PlayerPrefs.SetInt("SteerControl",0);

@@ -51,9 +51,9 @@ public class PhotonService : IPhotonPeerListener
     protected bool connecting = false;
     protected string debugMessage = string.Empty;
 
-    public PhotonPeer nflPeer { get { return peer; } }
-    public bool nflServerConnection { get { return serverConnected; } }
-    public string nflDebugMessage { get { return debugMessage; } }
+    public PhotonPeer Peer { get { return peer; } }
+    public bool ServerConnected { get { return serverConnected; } }
+    public string DebugMessage { get { return debugMessage; } }
 
     #region "Net動作"
     public void Connect(string IP, int Port, string ServerName)
@@ -320,7 +320,7 @@ public class PhotonService : IPhotonPeerListener
     public delegate void PlayerStartBattle(int scene, int group, int match, int condition, bool reli);
     public delegate void PlayerRoomUpdate(int room, int dd, int cl, int ca, int bc, int bb, int ss, bool battleRate);
     public delegate void SetGunStatus(int gun, float shootForce, float reload, float sx, float sy, float rot);
-    public delegate void ReceiveRandomTable(int num, float ran);
+    public delegate void ReceiveRandomTable(int index, float value);
     #endregion
     #region "任務戰場房間事件"
     public delegate void RequestMissionData(int room, int pos);
@@ -443,7 +443,7 @@ public class PhotonService : IPhotonPeerListener
     public event FleetAddHarbour handleFleetAddHarbour;
     public event ServerHarbourMovementResponse handleServerHarbourMovementResponse;
     public event FleetCancelBattle handleFleetCancelBattle;
-    public event FleetStartBattle handlefleetStartBattle;
+    public event FleetStartBattle handleFleetStartBattle;
     public event FleetBattleReadyUpdate handleFleetBattleReadyUpdate;
     public event ReceiveCaptureData handleReceiveCaptureData;
     public event PurchaseStateFinished handlePurchaseStateFinished;
@@ -861,7 +861,7 @@ public class PhotonService : IPhotonPeerListener
 
                 case 98:
                     {
-                        handlefleetStartBattle((int)eventData.Parameters[(byte)1], (int)eventData.Parameters[(byte)2], (int)eventData.Parameters[(byte)3],
+                        handleFleetStartBattle((int)eventData.Parameters[(byte)1], (int)eventData.Parameters[(byte)2], (int)eventData.Parameters[(byte)3],
                                                 (int)eventData.Parameters[(byte)4], (bool)eventData.Parameters[(byte)5]);
 
                     } break;
