@@ -302,21 +302,21 @@ public partial class Wars_MenuFunction : Wars_SceneElements
 				docks[dock].gunNumber[i] = mG;
 				mG ++;
 			}
-			else if (!docks[dock].data.shipData.gunSets[i].availableType[4] && !docks[dock].data.shipData.gunSets[i].availableType[5])
+			else if (!docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_LARGE_SPREAD_TORPEDO] && !docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_SMALL_SPREAD_TORPEDO])
 			{
 				docks[dock].subGuns ++;
 				docks[dock].gunNumber[i] = sG;
 				sG ++;
 			}
 			
-			if (docks[dock].data.shipData.gunSets[i].availableType[1] || docks[dock].data.shipData.gunSets[i].availableType[4] || docks[dock].data.shipData.gunSets[i].availableType[5])
+			if (docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_SINGLE_TORPEDO] || docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_LARGE_SPREAD_TORPEDO] || docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_SMALL_SPREAD_TORPEDO])
 			{
 				docks[dock].torpGuns ++;
 				docks[dock].torpNumber[i] = tpG;
 				tpG ++;
 			}
 			
-			if (docks[dock].data.shipData.gunSets[i].availableType[2] || docks[dock].data.shipData.gunSets[i].availableType[3])
+			if (docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_SMALL_DEPTH_CHARGE] || docks[dock].data.shipData.gunSets[i].availableType[(int)GLOBALGUN_TYPE.TYPE_LARGE_DEPTH_CHARGE])
 			{
 				docks[dock].dcGuns ++;
 				docks[dock].dcNumber[i] = dG;
